@@ -1,0 +1,4 @@
+public class StoreSceneUiStrName
+{
+    public const string Close_Button = "Close_Button";
+}

@@ -1,0 +1,6 @@
+public enum ButtonShareState
+{
+    isClosed,
+    isIcon,
+    isShareWindows,
+}

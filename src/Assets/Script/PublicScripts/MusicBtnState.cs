@@ -1,0 +1,5 @@
+public enum MusicBtnState
+{
+    mute,
+    play,
+}

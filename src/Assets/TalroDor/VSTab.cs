@@ -1,0 +1,7 @@
+namespace TalroDor
+{
+    public enum VSTab
+    {
+        Welcome,
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+namespace RENLAVO
+{
+    internal class DDMobileRATE : IDDRATE
+    {
+        public void Rate()
+        {
+            DDReview.myReviewByEmailOrStore();
+            return;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENLAVO
+{
+    using UnityEngine;
+    using UnityEngine.Purchasing;
+
+    class DDEmptyImpl : DDImpl<DDEmptyIAP, DDEmptyAD, DDEmptyLog, DDEmptyRATE, DDEmptyMoreApps>
+    {
+
+    }
+}

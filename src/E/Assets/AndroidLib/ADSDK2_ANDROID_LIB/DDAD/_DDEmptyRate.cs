@@ -1,0 +1,12 @@
+namespace RENLAVO
+{
+class DDEmptyRATE : IDDRATE
+{
+    #region IDDRATE
+    public void Rate()
+    {
+
+    }
+    #endregion IDDRATE
+}
+}

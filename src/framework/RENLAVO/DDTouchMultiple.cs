@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace RENLAVO {
+public class DDTouchMultiple : MonoBehaviour
+{
+}
+
+} // DD
