@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace RENLAVO {
+public delegate bool DDTouchCallback(DDTouch aTouch);
+
 public class DDTouch
 {
 	public Vector2 Position;

@@ -26,7 +26,7 @@ public class DDWWW : MonoBehaviour
         
     }
 
-    public static void StartWWW(string aUrl, Action<WWW, object> aOnDone, object aUserData)
+    public static void StartWWW(string aUrl, Action<WWW, object> aOnDone, object aUserData = null)
     {
         var wwwGO = new GameObject();
         DontDestroyOnLoad(wwwGO);

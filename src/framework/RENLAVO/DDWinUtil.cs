@@ -40,6 +40,7 @@ public class DDWinUtil
 	public static long GetPerformanceCounter()  
 	{
 		long count = 0;
+		QueryPerformanceCounter(ref count);
 		return count;
 	}
 }

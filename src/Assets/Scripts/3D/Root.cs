@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
-using Grid;
+using static Grid;
 using RENLAVO;
 
 public class Root : MonoBehaviour

@@ -1,0 +1,9 @@
+namespace RENLAVO
+{
+    public enum DDIAPItemType
+    {
+        ConsumableItem,
+        NonConsumableItem,
+        SubscriptionItem,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RENLAVO
+{
+    public interface IDDAD : IDDAdBanner, IDDAdReward, IDDAdPage
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENLAVO
+{
+    public interface IDDAdBanner
+    {
+        void BannerAdShow(bool aBottom = true);
+        void BannerAdDestroy();
+    }
+}

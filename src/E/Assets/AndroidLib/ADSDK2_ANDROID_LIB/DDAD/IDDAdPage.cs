@@ -1,0 +1,11 @@
+using System;
+
+namespace RENLAVO
+{
+    public interface IDDAdPage
+    {
+        bool PageAdIsReady();
+        bool PageAdIsShowing();
+        void PageAdShow(Action<bool> aBonusAction = null);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace RENLAVO
+{
+    public interface IDDAdReward
+    {
+        bool RewardAdIsReady();
+        bool RewardAdIsShowing();
+        void RewardAdShow(Action<bool> aBonusAction = null);
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENLAVO
+{
+    public interface IDDLOG
+    {
+        void LogEvent(string aEventName);
+    }
+}

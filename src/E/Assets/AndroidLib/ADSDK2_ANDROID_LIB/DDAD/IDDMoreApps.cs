@@ -1,0 +1,7 @@
+namespace RENLAVO
+{
+    public interface IDDMoreApps
+    {
+        void Open();
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENLAVO
+{
+    public static class DDForegroundEvent
+    {
+        public static bool HasFGEventCallback()
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for GoogleMobileAds (AdMob SDK): MobileAds.
+namespace GoogleMobileAds.Api
+{
+    public class MobileAds
+    {
+        public static void Initialize(string appId)
+        {
+        }
+    }
+}

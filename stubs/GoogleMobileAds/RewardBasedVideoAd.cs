@@ -1,0 +1,60 @@
+// Stand-in for GoogleMobileAds (AdMob SDK): RewardBasedVideoAd.
+#pragma warning disable 0067
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class RewardBasedVideoAd
+    {
+        static RewardBasedVideoAd sInstance;
+
+        public static RewardBasedVideoAd Instance
+        {
+            get
+            {
+                if (sInstance == null)
+                {
+                    sInstance = new RewardBasedVideoAd();
+                }
+                return sInstance;
+            }
+        }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        bool mLoaded;
+
+        RewardBasedVideoAd()
+        {
+        }
+
+        // OnAdLoaded on the next frame.
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            AdEventDispatcher.NextFrame(() =>
+            {
+                mLoaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        // The video is watched to its end: OnAdRewarded, then OnAdClosed, on the next frame.
+        public void Show()
+        {
+            if (!mLoaded)
+            {
+                return;
+            }
+            mLoaded = false;
+            AdEventDispatcher.NextFrame(() =>
+            {
+                OnAdRewarded?.Invoke(this, new Reward());
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
+        }
+    }
+}

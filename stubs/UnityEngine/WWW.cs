@@ -1,0 +1,89 @@
+// Stand-in for UnityEngine (Unity engine): WWW, loading file:// and http(s) URLs on a background thread.
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace UnityEngine
+{
+    public class WWW
+    {
+        readonly string mUrl;
+        volatile bool mIsDone;
+        string mError;
+        byte[] mBytes = new byte[0];
+
+        public WWW(string url)
+        {
+            mUrl = url;
+            new Thread(Load) { IsBackground = true }.Start();
+        }
+
+        public string url { get { return mUrl; } }
+        public bool isDone { get { return mIsDone; } }
+        public string error { get { return mError; } }
+        public byte[] bytes { get { return mBytes; } }
+
+        public string text
+        {
+            get
+            {
+                using (var reader = new StreamReader(new MemoryStream(mBytes), Encoding.UTF8, true))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+
+        // A new texture of the image's size (8x8 when the data is no PNG or JPEG, as Unity does).
+        public Texture2D texture
+        {
+            get
+            {
+                var texture = new Texture2D(8, 8);
+                texture.LoadImage(mBytes);
+                return texture;
+            }
+        }
+
+        void Load()
+        {
+            try
+            {
+                if (mUrl.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                {
+                    string path = mUrl.Substring(7);
+                    if (path.Length > 2 && path[0] == '/' && path[2] == ':')
+                    {
+                        path = path.Substring(1);
+                    }
+                    mBytes = File.ReadAllBytes(path);
+                }
+                else
+                {
+                    using (var client = new WebClient())
+                    {
+                        mBytes = client.DownloadData(mUrl);
+                    }
+                }
+            }
+            catch (WebException e)
+            {
+                var response = e.Response as HttpWebResponse;
+                mError = response != null ? (int)response.StatusCode + " " + response.StatusDescription : e.Message;
+            }
+            catch (Exception e)
+            {
+                mError = e.Message;
+            }
+            mIsDone = true;
+        }
+
+        // Form encoding: space as '+', other reserved characters as %XX of their UTF-8 bytes.
+        public static string EscapeURL(string s)
+        {
+            return Uri.EscapeDataString(s).Replace("%20", "+");
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine.Purchasing (Unity IAP): the store behind IStoreController, declining or approving as UnityPurchasing.sApprovePurchases says.
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+    internal class StoreController : IStoreController, IExtensionProvider
+    {
+        readonly IStoreListener mListener;
+        int mTransactions;
+
+        public StoreController(IStoreListener aListener, List<Product> aProducts)
+        {
+            mListener = aListener;
+            products = new ProductCollection(aProducts);
+        }
+
+        public ProductCollection products { get; private set; }
+
+        // The store answers on the next frame.
+        public void InitiatePurchase(Product product)
+        {
+            PurchasingDispatcher.NextFrame(() =>
+            {
+                if (!UnityPurchasing.sApprovePurchases)
+                {
+                    mListener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                    return;
+                }
+                mTransactions++;
+                product.transactionID = "transaction" + mTransactions;
+                product.receipt = "receipt of " + product.definition.id;
+                mListener.ProcessPurchase(new PurchaseEventArgs(product));
+            });
+        }
+    }
+}
