@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using RENLAVO;
+using TalroDor.SharingSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -114,9 +115,15 @@ public static class Commands
         return "scenes: " + string.Join(", ", names);
     }
 
-    // The top scene as a person sees it: its texts, its buttons (with their icon), the board, and the open alerts.
+    // The top scene as a person sees it: its texts, its buttons (with their icons), the board, the music,
+    // the pages opened and texts shared since the last show, and the open alerts.
+    static int sUrlsShown;
+    static int sSharesShown;
+
     public static string Show()
     {
+        sUrlsShown = Math.Min(sUrlsShown, Application.OpenedURLs.Count);
+        sSharesShown = Math.Min(sSharesShown, VSSHARE.sSharedTexts.Count);
         var sb = new StringBuilder();
         Scene top = Game.TopScene;
         sb.AppendLine(SceneList() + " (top: " + top.name + ")");
@@ -164,6 +171,14 @@ public static class Commands
         {
             AudioSource source = music.GetComponent<AudioSource>();
             sb.AppendLine("  music  " + source.clip.name + (source.isPlaying ? " (playing)" : " (stopped)"));
+        }
+        for (; sUrlsShown < Application.OpenedURLs.Count; sUrlsShown++)
+        {
+            sb.AppendLine("  opened " + Application.OpenedURLs[sUrlsShown]);
+        }
+        for (; sSharesShown < VSSHARE.sSharedTexts.Count; sSharesShown++)
+        {
+            sb.AppendLine("  shared " + VSSHARE.sSharedTexts[sSharesShown]);
         }
         foreach (PaperPlaneTools.Alert alert in PaperPlaneTools.Alert.sShown)
         {

@@ -77,7 +77,7 @@ namespace UnityEngine
 
         public static string persistentDataPath
         {
-            get { return EngineHost.PersistentDataPath; }
+            get { return System.IO.Directory.CreateDirectory(EngineHost.PersistentDataPath).FullName; }
         }
 
         public static void OpenURL(string url)

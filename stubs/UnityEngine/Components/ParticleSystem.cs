@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine (Unity engine): ParticleSystem with its main and shape modules (no particles drawn).
-using System;
-
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -34,18 +32,6 @@ namespace UnityEngine
                 get { return mSystem.mStartColor; }
                 set { mSystem.mStartColor = value; }
             }
-
-            public float duration
-            {
-                get { return mSystem.mDuration; }
-                set { mSystem.mDuration = value; }
-            }
-
-            public bool loop
-            {
-                get { return mSystem.mLoop; }
-                set { mSystem.mLoop = value; }
-            }
         }
 
         public struct ShapeModule
@@ -65,11 +51,7 @@ namespace UnityEngine
         }
 
         [SerializeField] private MinMaxGradient mStartColor = new MinMaxGradient(Color.white);
-        [SerializeField] private float mDuration = 5f;
-        [SerializeField] private bool mLoop = true;
         [SerializeField] private Vector3 mShapeBox = Vector3.one;
-        [NonSerialized] private bool mPlaying;
-        [NonSerialized] private float mStartTime;
 
         public MainModule main
         {
@@ -79,26 +61,6 @@ namespace UnityEngine
         public ShapeModule shape
         {
             get { return new ShapeModule(this); }
-        }
-
-        public bool isPlaying
-        {
-            get { return mPlaying && (mLoop || Time.time - mStartTime < mDuration); }
-        }
-
-        public void Play()
-        {
-            mPlaying = true;
-            mStartTime = Time.time;
-        }
-
-        public void Stop()
-        {
-            mPlaying = false;
-        }
-
-        public void Clear()
-        {
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity engine): Renderer, MeshRenderer, SpriteRenderer, Material.
+// Stand-in for UnityEngine (Unity engine): Renderer, SpriteRenderer, Material.
 using System;
 
 namespace UnityEngine
@@ -6,15 +6,6 @@ namespace UnityEngine
     public class Material : Object
     {
         [SerializeField] private int mRenderQueue = 2000;
-
-        public Material(Material aSource)
-        {
-            if (aSource != null)
-            {
-                name = aSource.name;
-                mRenderQueue = aSource.mRenderQueue;
-            }
-        }
 
         public int renderQueue
         {
@@ -25,14 +16,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] private Material mSharedMaterial;
         [NonSerialized] private Material mMaterial;
-
-        public Material sharedMaterial
-        {
-            get { return mMaterial ?? mSharedMaterial; }
-            set { mSharedMaterial = value; mMaterial = null; }
-        }
 
         public Material material
         {
@@ -40,16 +24,12 @@ namespace UnityEngine
             {
                 if (mMaterial == null)
                 {
-                    mMaterial = new Material(mSharedMaterial);
+                    mMaterial = new Material();
                 }
                 return mMaterial;
             }
             set { mMaterial = value; }
         }
-    }
-
-    public class MeshRenderer : Renderer
-    {
     }
 
     public class SpriteRenderer : Renderer

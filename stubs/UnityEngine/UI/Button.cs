@@ -17,7 +17,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return mOnClick; }
-            set { mOnClick = value; }
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems (Unity UI): UIBehaviour, event data and handler interfaces.
+// Stand-in for UnityEngine.EventSystems (Unity UI): UIBehaviour, pointer event data and handler interfaces.
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour

@@ -36,7 +36,7 @@ namespace UnityEngine.UI
         public float decelerationRate { get { return mDecelerationRate; } set { mDecelerationRate = value; } }
         public Scrollbar horizontalScrollbar { get { return mHorizontalScrollbar; } set { mHorizontalScrollbar = value; } }
         public Scrollbar verticalScrollbar { get { return mVerticalScrollbar; } set { mVerticalScrollbar = value; } }
-        public Vector2 velocity { get { return mVelocity; } set { mVelocity = value; } }
+        public Vector2 velocity { get { return mVelocity; } }
 
         private RectTransform viewRect
         {

@@ -6,7 +6,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         [SerializeField] private bool mInteractable = true;
-        [SerializeField] private Graphic mTargetGraphic;
 
         public bool interactable
         {
@@ -14,20 +13,15 @@ namespace UnityEngine.UI
             set { mInteractable = value; }
         }
 
-        public Graphic targetGraphic
-        {
-            get { return mTargetGraphic; }
-            set { mTargetGraphic = value; }
-        }
-
+        // The target graphic: the Image on the same object.
         public Image image
         {
-            get { return mTargetGraphic != null ? mTargetGraphic as Image : GetComponent<Image>(); }
+            get { return GetComponent<Image>(); }
         }
 
         protected bool IsClickable()
         {
-            return gameObject.activeInHierarchy && enabled && mInteractable;
+            return isActiveAndEnabled && mInteractable;
         }
     }
 
