@@ -14,9 +14,9 @@ public static class Commands
     public static readonly string Help =
         "help                 this list\n" +
         "scenes               the loaded scenes, bottom to top\n" +
-        "show                 texts, buttons and the board of the top scene, open alerts\n" +
+        "show                 the top scene: texts, buttons, board; the music, pages opened, texts shared, open alerts\n" +
         "tap <object path>    click a button or toggle (the end of its path is enough, e.g. tap Start_Button)\n" +
-        "drag x,y x,y ...     a finger over board cells: pressed on the first, lifted on the last\n" +
+        "drag x,y x,y ...     a finger over board cells (indices as show prints them): pressed on the first, lifted on the last\n" +
         "wait <seconds>       let the game run\n" +
         "key <KeyCode>        press a key, e.g. key Escape\n" +
         "alert <button>       answer the open alert, e.g. alert YES\n" +
@@ -115,11 +115,11 @@ public static class Commands
         return "scenes: " + string.Join(", ", names);
     }
 
-    // The top scene as a person sees it: its texts, its buttons (with their icons), the board, the music,
-    // the pages opened and texts shared since the last show, and the open alerts.
     static int sUrlsShown;
     static int sSharesShown;
 
+    // The top scene as a person sees it: its texts, its buttons (with their icons), the board, the music,
+    // the pages opened and texts shared since the last show, and the open alerts.
     public static string Show()
     {
         sUrlsShown = Math.Min(sUrlsShown, Application.OpenedURLs.Count);
@@ -134,7 +134,7 @@ public static class Commands
                 sb.AppendLine("  text   " + Game.PathOf(text.transform) + " = \"" + text.text.Replace("\n", "\\n") + "\"");
             }
         }
-        foreach (GameObject root in top.GetRootGameObjects())
+        foreach (GameObject root in Game.ReachableScenes().SelectMany(scene => scene.GetRootGameObjects()))
         {
             foreach (Selectable button in root.GetComponentsInChildren<Selectable>())
             {
@@ -157,13 +157,8 @@ public static class Commands
             sb.AppendLine("  board (" + Game.Board().name + "; x,y=number):");
             foreach (var row in pieces.GroupBy(p => (int)Math.Round(p.pos.y)).OrderByDescending(g => g.Key))
             {
-                sb.Append("   ");
-                foreach (GamePiece3d piece in row.OrderBy(p => p.pos.x))
-                {
-                    string number = piece.type == Grid.Piece3dType.empty ? "." : piece.numberComponent.score.ToString();
-                    sb.Append((" " + piece.x + "," + piece.y + "=" + number).PadRight(12));
-                }
-                sb.AppendLine();
+                var cells = row.OrderBy(p => p.pos.x).Select(p => (p.x + "," + p.y + "=" + (p.type == Grid.Piece3dType.empty ? "." : p.numberComponent.score.ToString())).PadRight(12));
+                sb.AppendLine(("    " + string.Concat(cells)).TrimEnd());
             }
         }
         GameObject music = GameObject.Find("/DDPoolMusic");

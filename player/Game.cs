@@ -1,7 +1,8 @@
 // The player's side of a game: start it, let time pass, and feed input the way a person does.
 using System;
 using System.Collections.Generic;
-using TalroDor.SharingSystem;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -10,18 +11,50 @@ public static class Game
 {
     public const string Identifier = "com.welvetia.g1002";
 
-    // A new world at the first scene "main" (loaded, Awake and Start run; the menu still sliding in).
+    // The game launched anew, at the first scene "main" (loaded, Awake and Start run; the menu still sliding in).
     public static void Start()
     {
-        EngineHost.Reset();
-        PaperPlaneTools.Alert.sShown.Clear();
-        Application.OpenedURLs.Clear();
-        Application.QuitCalled = false;
-        VSSHARE.sSharedTexts.Clear();
-        Application.identifier = Identifier;
-        Scenes.Register();
+        Launch();
         SceneManager.LoadScene("main");
         EngineHost.Step(2);
+    }
+
+    // The game launched anew, before its first scene: an empty world, the scenes and resources registered.
+    public static void Launch()
+    {
+        EngineHost.Reset();
+        ReloadStatics();
+        EngineHost.Reset();
+        Application.identifier = Identifier;
+        Scenes.Register();
+    }
+
+    // As Unity's domain reload before play: every static field of the game's assembly back to its initial value
+    // (the host's settings PersistentDataPath and FrameTime kept).
+    static void ReloadStatics()
+    {
+        string dataPath = EngineHost.PersistentDataPath;
+        float frameTime = EngineHost.FrameTime;
+        Type[] types = typeof(Grid).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToArray();
+        foreach (Type type in types)
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
+        }
+        foreach (Type type in types)
+        {
+            if (type.TypeInitializer != null)
+            {
+                type.TypeInitializer.Invoke(null, null);
+            }
+        }
+        EngineHost.PersistentDataPath = dataPath;
+        EngineHost.FrameTime = frameTime;
     }
 
     public static void Wait(float aSeconds)
@@ -34,14 +67,10 @@ public static class Game
         get { return SceneManager.GetSceneAt(SceneManager.sceneCount - 1); }
     }
 
-    // The loaded scenes from the top one down, then the objects kept across scenes.
-    public static List<Scene> ScenesFromTop()
+    // What a finger can reach: the top scene (a popup covers the scenes below), then the objects kept across scenes.
+    public static List<Scene> ReachableScenes()
     {
-        var scenes = new List<Scene>();
-        for (int i = SceneManager.sceneCount - 1; i >= 0; i--)
-        {
-            scenes.Add(SceneManager.GetSceneAt(i));
-        }
+        var scenes = new List<Scene> { TopScene };
         GameObject kept = GameObject.Find("/DDShareComponents");
         if (kept != null)
         {
@@ -50,11 +79,11 @@ public static class Game
         return scenes;
     }
 
-    // The object at that path ("CanvasMain/Start_Button", or its end "Start_Button"), searched from the top scene down; active ones first.
+    // The object at that path ("CanvasMain/Start_Button", or its end "Start_Button") in the reachable scenes; active ones first.
     public static GameObject Find(string aPath)
     {
         GameObject inactive = null;
-        foreach (Scene scene in ScenesFromTop())
+        foreach (Scene scene in ReachableScenes())
         {
             foreach (GameObject root in scene.GetRootGameObjects())
             {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using RENLAVO;
 using TalroDor.SharingSystem;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class Prefabs
@@ -111,7 +112,7 @@ public static class Prefabs
         return sColors[(int)aType];
     }
 
-    public static LinePiece3d.LineColor[] LineColors()
+    static LinePiece3d.LineColor[] LineColors()
     {
         var colors = new LinePiece3d.LineColor[sColors.Length];
         for (int i = 0; i < colors.Length; i++)
@@ -142,10 +143,11 @@ public static class Prefabs
         SelfAdTemplateAI ai = go.GetComponent<SelfAdTemplateAI>();
         ai.mSprites = new[] { Sprite("ad0", 512, 512), Sprite("ad1", 512, 512), Sprite("adInstalled0", 512, 512), Sprite("adInstalled1", 512, 512) };
         Button download = Node("Download", go.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
-        download.onClick.AddListener(ai.OnDownload);
         ai.mBgImage = download.GetComponent<Image>();
         ai.mXButton = Node("X", go.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
-        ai.mXButton.onClick.AddListener(ai.OnClose);
+        PersistentCalls calls = go.AddComponent<PersistentCalls>();
+        calls.mButtons = new[] { download, ai.mXButton };
+        calls.mCalls = new UnityAction[] { ai.OnDownload, ai.OnClose };
         ai.mXBlack = Node("XBlack", ai.mXButton.transform, typeof(Image)).GetComponent<Image>();
         ai.mXWhite = Node("XWhite", ai.mXButton.transform, typeof(Image)).GetComponent<Image>();
         return go;
@@ -219,5 +221,20 @@ public static class Prefabs
         Button button = Node(aName, aParent, typeof(Image), typeof(Button)).GetComponent<Button>();
         Image("Image", button.transform, Sprite(aIcon ?? aName.Replace("_Button", "")));
         return button;
+    }
+}
+
+// A prefab's onClick calls set in the inspector: serialized with the prefab, so each Instantiate copy binds its own buttons.
+public class PersistentCalls : MonoBehaviour
+{
+    public Button[] mButtons;
+    public UnityAction[] mCalls;
+
+    void Awake()
+    {
+        for (int i = 0; i < mButtons.Length; i++)
+        {
+            mButtons[i].onClick.AddListener(mCalls[i]);
+        }
     }
 }

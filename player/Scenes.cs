@@ -29,8 +29,7 @@ public static class Scenes
 
     static void BuildMain()
     {
-        MakeCamera();
-        Node("DDGlobalInitAI", null, typeof(DDGlobalInitAI));
+        MakeRootObjects();
         Node("MainAI", null, typeof(MainAI));
         GameObject canvas = Canvas("CanvasMain", typeof(CanvasMain));
         CanvasMain main = canvas.GetComponent<CanvasMain>();
@@ -56,7 +55,7 @@ public static class Scenes
 
     static void BuildLevel()
     {
-        MakeCamera();
+        MakeRootObjects();
         GameObject canvas = Canvas("CanvasLevel");
         AddColorTable(canvas.transform);
         Grid grid = Node("Grid", canvas.transform, typeof(DDTouchSingle), typeof(Grid)).GetComponent<Grid>();
@@ -214,7 +213,7 @@ public static class Scenes
     // The demo and test scripts: AdIapDemoAI with its ad toggles and a button per handler, and the small test scripts.
     static void BuildTest()
     {
-        MakeCamera();
+        MakeRootObjects();
         GameObject canvas = Canvas("CanvasTest");
         Text("Text", canvas.transform);
         Text("Text (1)", canvas.transform);
@@ -240,7 +239,7 @@ public static class Scenes
         };
         foreach (Action handler in handlers)
         {
-            Button(handler.Method.Name, buttons).onClick.AddListener(handler.Invoke);
+            Node(handler.Method.Name, buttons, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(handler.Invoke);
         }
 
         Node("TestAi01", null, typeof(TestAi01));
@@ -265,9 +264,11 @@ public static class Scenes
         Node("TestCUbedo", null, typeof(TestCUbedo));
     }
 
-    static void MakeCamera()
+    // What every root scene has: the camera, and DDGlobalInitAI (the start-up once, the Escape key always).
+    static void MakeRootObjects()
     {
         Node("Main Camera", null, typeof(Camera), typeof(DDCameraSizeRuntime)).GetComponent<Camera>().orthographic = true;
+        Node("DDGlobalInitAI", null, typeof(DDGlobalInitAI));
     }
 
     static GameObject Canvas(string aName, params Type[] aComponents)

@@ -151,7 +151,7 @@ namespace RENLAVO
                         mIsCurrentStateFinished = lFinished;
                     }
 
-                    if(lFinished)
+                    if(lFinished || lTickID != sStateSwitchCount状态变更计数)
                     {
                         return;
                     }

@@ -419,22 +419,21 @@ public class Grid : MonoBehaviour
     }
 
     /// <summary>
-    /// 新的一盘: aKeep类型的棋子保留, 其余随机, 保证有一步可走
+    /// 新的一盘: aKeep类型的棋子保留, 其余随机, 保证有一步可走 (保留的棋子挡住所有走法时也重排)
     /// </summary>
     private Piece3dType[,] NewTypes(Piece3dType aKeep)
     {
         Piece3dType[,] types = new Piece3dType[xDim, yDim];
-        do
+        for (int tries = 0; tries == 0 || !HasMove(types); tries++)
         {
             for (int x = 0; x < xDim; x++)
             {
                 for (int y = 0; y < yDim; y++)
                 {
-                    types[x, y] = (pieces[x, y] != null && pieces[x, y].type == aKeep) ? aKeep : RandomType();
+                    types[x, y] = (tries < 100 && pieces[x, y] != null && pieces[x, y].type == aKeep) ? aKeep : RandomType();
                 }
             }
         }
-        while (!HasMove(types));
         return types;
     }
 

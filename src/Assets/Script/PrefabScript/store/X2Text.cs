@@ -9,7 +9,6 @@ public class X2Text : MonoBehaviour
     {
         text = GetComponent<Text>();
         text.text = GamePref.sInstance.X2.ToString();
-        GamePref.sInstance.X2 = 10;
         DDEvent.AddListener(this, GameEventType.X2_道具数量变更消息, delegate (object obj)
         {
             text.text = GamePref.sInstance.X2.ToString();

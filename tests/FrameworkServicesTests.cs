@@ -1,0 +1,321 @@
+// Jobs 16-21: ads mediation, self-promotion ads, IAP, the AdIapDemoAI screen, statistics upload and the event log.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Facebook.Unity;
+using GoogleMobileAds.Api;
+using PaperPlaneTools;
+using RENLAVO;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class FrameworkServicesTests
+{
+    const string Panel = "SelfAdTemplate(Clone)";
+
+    static void Tap(GameObject aButton)
+    {
+        aButton.GetComponent<Button>().OnPointerClick(new PointerEventData());
+        EngineHost.Step();
+    }
+
+    static StringWriter sLog;
+
+    // Runs the action with Debug's output (standard error) kept in sLog, and returns that output.
+    static string Logged(Action aAction)
+    {
+        TextWriter error = Console.Error;
+        sLog = new StringWriter();
+        Console.SetError(TextWriter.Synchronized(sLog));
+        try
+        {
+            aAction();
+        }
+        finally
+        {
+            Console.SetError(error);
+        }
+        return sLog.ToString();
+    }
+
+    // The self-ad cache DDMobileSelfAd reads at its creation: its ini (self_percent 100: self ads go first) and the ad's image.
+    static void CacheSelfAd(string aNumId, bool aCached)
+    {
+        byte[] image = { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
+        DDFile.writeToSavePath(DDMobileSelfAd.GetJpgFileInSaveDir(aNumId), image);
+        File.WriteAllText(DDFile.getWritablePath("AdV2CachingANDROID.ini"), "self_percent=100\ncount=1\n[item_0]\nsorted_order=1\nnumid=" + aNumId
+            + "\ncaching=" + aCached + "\nsha1=" + DDSha1.ComputeSha1LowerCase(image) + "\nandroid_url=https://play.example/g" + aNumId + "\n");
+    }
+
+    [Fact]
+    public void Job16_Ads_BannerRewardAndPageThroughTheMediation_ThenNoAds()
+    {
+        World.Fresh();
+        DDIap.sInstance.pGlobalAppNum = 1002;
+        DDAd ad = DDAd.sInstance;
+        var results = new List<string>();
+        Assert.False(ad.RewardAdIsReady());
+        ad.BannerAdShow();
+        Assert.Single(BannerView.sShown);
+        ad.BannerAdDestroy();
+        Assert.Empty(BannerView.sShown);
+
+        // The first interstitial of a run is skipped; then one every 40 s, and no show within 1 s of the last.
+        EngineHost.Wait(1.5f);
+        ad.PageAdShow(ok => results.Add("first page " + ok));
+        EngineHost.Wait(40);
+        ad.PageAdShow(ok => results.Add("page " + ok));
+        Assert.Equal(0, Time.timeScale);
+        Assert.NotNull(GameObject.Find("DDHourGlass"));
+        EngineHost.Wait(1.5f);
+        ad.RewardAdShow(ok => results.Add("reward " + ok));
+        EngineHost.Wait(0.5f);
+        Assert.Equal(new[] { "first page True", "page False", "reward True" }, results);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(GameObject.Find("DDHourGlass"));
+        Assert.Contains(Analytics.sCustomEvents, e => e == "Admob Page Shown" || e == "FB Page Shown");
+        Assert.Contains("Admob Video Shown", Analytics.sCustomEvents);
+
+        ad.SetBuyNoADSuccess(true);
+        ad.BannerAdShow();
+        ad.PageAdShow(ok => results.Add("no-ads page " + ok));
+        Assert.Empty(BannerView.sShown);
+        Assert.Equal("no-ads page False", results.Last());
+        Assert.True(DDAd.IsNoAd());
+    }
+
+    [Fact]
+    public void Mediation_PicksAReadyNetworkByItsShare_AndAnswersAfter3SecondsWhenTheNetworkStaysSilent()
+    {
+        World.Fresh();
+        DDIap.sInstance.pGlobalAppNum = 1002;
+        var mediation = new DDMobileAd();
+        var shares = new DDIni();
+        shares.OpenFromString("UnityPage=1000000000\nFacebookPage=1000000\nAdmobPage=1");
+        mediation.UpdateAdPercentWithIni(shares);
+        // Unity Ads is never ready here; of the two ready networks Audience Network has the far larger share.
+        var results = new List<bool>();
+        mediation.PageAdShow(results.Add);
+        EngineHost.Wait(41);
+        mediation.PageAdShow(results.Add);
+        EngineHost.Wait(0.5f);
+        Assert.Equal(new[] { true, false }, results);
+        Assert.Contains("FB Page Shown", Analytics.sCustomEvents);
+        Assert.DoesNotContain("Unity Page Shown", Analytics.sCustomEvents);
+
+        // The network goes silent (its handler object gone): the mediation answers true itself after 3 s.
+        EngineHost.Wait(41);
+        UnityEngine.Object.Destroy(GameObject.Find("InterstitialAd_AdHandler"));
+        EngineHost.Step();
+        mediation.PageAdShow(results.Add);
+        EngineHost.Wait(2.5f);
+        Assert.Equal(2, results.Count);
+        Assert.Equal(0, Time.timeScale);
+        EngineHost.Wait(1);
+        Assert.Equal(new[] { true, false, true }, results);
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void Job17_SelfAd_FromTheCache_DownloadOpensItsPage_WhileTheIniDownloadFailsAndRetries()
+    {
+        World.Fresh();
+        DDIap.sInstance.pGlobalAppNum = 1002;
+        CacheSelfAd("1003", true);
+        bool? result = null;
+        Func<int> failures = () => sLog.ToString().Split('\n').Count(l => l.StartsWith("OnIniWWWDone"));
+        string log = Logged(() =>
+        {
+            DDAd ad = DDAd.sInstance;
+            ad.PageAdShow(null);
+            World.Until(() => failures() == 1);
+            EngineHost.Wait(10);
+            World.Until(() => failures() == 2);
+            EngineHost.Wait(31);
+            ad.PageAdShow(ok => result = ok);
+            World.Until(() => GameObject.Find(Panel) != null);
+            EngineHost.Step();
+            Tap(GameObject.Find(Panel + "/Download"));
+            EngineHost.Step();
+        });
+        Assert.True(result);
+        Assert.Null(GameObject.Find(Panel));
+        Assert.Equal(new[] { "https://play.example/g1003" }, Application.OpenedURLs);
+        Assert.Contains("Open 1003 URL", Analytics.sCustomEvents);
+        Assert.Contains("url=http://www.adserver.example/ads/adv2/adv2_android_ini.php?adv=2&appid=com.welvetia.g1002&", log);
+    }
+
+    [Fact]
+    public void SelfAd_ReadyOnlyWithACachedImageOfAnotherApp_AndTheTemplateClosesWithItsCallback()
+    {
+        foreach (var cache in new[] { Tuple.Create("1003", false, false), Tuple.Create("1002", true, false), Tuple.Create("1003", true, true) })
+        {
+            World.Fresh();
+            DDIap.sInstance.pGlobalAppNum = 1002;
+            CacheSelfAd(cache.Item1, cache.Item2);
+            Assert.Equal(cache.Item3, DDMobileSelfAd.sInstance.RewardAdIsReady());
+        }
+        bool? result = null;
+        DDMobileSelfAd.sInstance.RewardAdShow(ok => result = ok);
+        World.Until(() => GameObject.Find(Panel) != null);
+        EngineHost.Step();
+        GameObject close = GameObject.Find(Panel).transform.Find("X").gameObject;
+        Assert.False(close.activeSelf);
+        EngineHost.Wait(4);
+        Assert.Null(result);
+        Tap(close);
+        Assert.False(result);
+        Assert.False(DDMobileSelfAd.sInstance.RewardAdIsShowing());
+        Assert.Null(GameObject.Find(Panel));
+        Assert.Empty(Application.OpenedURLs);
+    }
+
+    [Fact]
+    public void Job18_Iap_InitNamesDeclinedBuyLinksAndAppNumberCheck()
+    {
+        World.Fresh();
+        DDIap iap = DDIap.sInstance;
+        iap.RegComsumable可消耗("item01");
+        iap.pGlobalAppNum = 1002;
+        Assert.Empty(Alert.sShown);
+        var answers = new List<string>();
+        iap.Init();
+        iap.Buy("item01", (id, error) => answers.Add(id + ": " + error));
+        EngineHost.Step(2);
+        Assert.True(iap.HasProductInfo());
+        Assert.Equal("g1002item01", iap.GetProductName("item01"));
+        Assert.Equal("item02 name not found", iap.GetProductName("item02"));
+        Alert.sShown.Clear();
+        iap.Buy("item01", (id, error) => answers.Add(id + ": " + error));
+        EngineHost.Step(2);
+        Assert.Equal(new[] { "item01: Waiting for products info, please try again later. (INITING)", "item01: PaymentDeclined" }, answers);
+        Assert.Equal("PaymentDeclined", Alert.sShown.Single().Message);
+        Assert.Equal(new[] { "Buy item01 Start", "Buy item01 Really Failed", "Buy item01 Start", "Buy item01 Really Failed" }, Analytics.sCustomEvents);
+
+        iap.OpenPrivacyPolity();
+        iap.OpenTermsOfUse();
+        Assert.Equal(new[] { "http://welvetia.example/privacypolicy.html", "http://welvetia.example/tos.html" }, Application.OpenedURLs);
+        iap.pGlobalAppNum = 7777;
+        Assert.StartsWith("需要把 pGlobalAppNum", Alert.sShown.Last().Message);
+    }
+
+    [Fact]
+    public void Iap_ApprovedPurchases_AndRestoreGivesBackOnlyTheNonConsumable()
+    {
+        World.Fresh();
+        DDIap iap = DDIap.sInstance;
+        iap.RegComsumable可消耗("coins");
+        iap.RegNonComsumable不可消耗("noads");
+        iap.pGlobalAppNum = 1002;
+        HashSet<string> bought = null;
+        iap.RegFindBoughtDelay(items => bought = items);
+        iap.Init();
+        EngineHost.Step(2);
+        Assert.Empty(bought);
+        var answers = new List<string>();
+        UnityPurchasing.sApprovePurchases = true;
+        iap.Buy("coins", (id, error) => answers.Add(id + ": " + error));
+        EngineHost.Step(2);
+        iap.Buy("noads", (id, error) => answers.Add(id + ": " + error));
+        EngineHost.Step(2);
+        Assert.Equal(new[] { "coins: ", "noads: " }, answers);
+        Assert.Contains("Buy noads Really Success", Analytics.sCustomEvents);
+        var restored = new List<string>();
+        iap.RestoreImmediately(restored.Add);
+        EngineHost.Wait(2.5f);
+        Assert.Empty(restored);
+        EngineHost.Wait(1);
+        Assert.Equal(new[] { "noads" }, restored);
+        iap.RegFindBoughtDelay(items => bought = items);
+        Assert.Equal(new[] { "noads" }, bought);
+    }
+
+    [Fact]
+    public void Job19_DemoScreen_IapAdsAndTogglesFromItsButtons()
+    {
+        World.Fresh();
+        SceneManager.LoadScene("Test");
+        EngineHost.Step(2);
+        Game.Tap("OnIapInit");
+        Assert.Equal(new[] { "需要把 pGlobalAppNum 修改成com.welvetia.gABCD 的 ABCD 相同。7777, com.welvetia.g1002" }, Alert.sShown.Select(a => a.Message));
+        EngineHost.Step();
+        Alert.sShown.Clear();
+        // The scene's DDGlobalInitAI started the store with the game's items first: the demo's Init is ignored, its items unknown.
+        Game.Tap("OnShowProductInfo");
+        Assert.Equal(new[] { "item_consumable", "item_nonconsumable", "item_subscription_auto", "item_subscription_auto_m" }.SelectMany(i => new[] { i + " name not found", i + " price not found" }),
+            Alert.sShown.Select(a => a.Message));
+        Alert.sShown.Clear();
+        Game.Tap("OnIapBuy2222");
+        EngineHost.Step();
+        Assert.Contains(Alert.sShown, a => a.Message == "购买item_nonconsumable失败Item Not Found. (item_nonconsumable)");
+
+        Game.Tap("OnShowBannerTop");
+        Assert.Single(BannerView.sShown);
+        Game.Tap("OnDestroyBanner");
+        Assert.Empty(BannerView.sShown);
+        Alert.sShown.Clear();
+        Game.Find("TAll").GetComponent<Toggle>().isOn = false;
+        Game.Find("TAdmob").GetComponent<Toggle>().isOn = true;
+        EngineHost.Wait(1.5f);
+        Game.Tap("RewardAdOnShow");
+        EngineHost.Wait(0.5f);
+        Assert.Empty(Alert.sShown);
+        Game.Find("TAll").GetComponent<Toggle>().isOn = true;
+        Game.Tap("RewardAdOnShow");
+        EngineHost.Wait(0.5f);
+        Assert.Equal("DDAd.sInstance.RewardAdShow 有   收到奖励", Alert.sShown.Single().Message);
+
+        Game.Tap("OnMoreApps");
+        Assert.True(Game.PressAlert("YES"));
+        Assert.Contains("developer?id=", Application.OpenedURLs.Single());
+        Game.Tap("OnBuyNoADSuccess");
+        Assert.True(DDAd.IsNoAd());
+        Game.Tap("OnGotoMainScene");
+        EngineHost.Step();
+        Assert.Equal("main", Game.TopScene.name);
+    }
+
+    [Fact]
+    public void Job20_StartupAndResumeStatistics_SendTheDeviceParametersThroughDDWWW()
+    {
+        World.Fresh();
+        DDIap.sInstance.pGlobalAppNum = 1002;
+        float kept = 0;
+        string log = Logged(() =>
+        {
+            _DDUploadInfo.UploadStartupEvent();
+            _DDUploadInfo.UploadResumeEvent(); // within 5 minutes of the start-up: nothing sent
+            World.Until(() => sLog.ToString().Contains("UploadStartup() done"));
+            EngineHost.Wait(301);
+            kept = Time.realtimeSinceStartup;
+            _DDUploadInfo.UploadResumeEvent();
+            World.Until(() => sLog.ToString().Contains("UploadResume() done"));
+        });
+        string[] sent = log.Split('\n').Where(l => l.StartsWith("UploadS") || l.StartsWith("UploadR")).Select(l => l.Substring(l.IndexOf("http")).Trim()).ToArray();
+        Assert.Equal(2, sent.Length);
+        Assert.StartsWith("http://stats.example/ddad/adv2/adv2_android_ini.php?adv=2&appid=com.welvetia.g1002&appname=&appversion=1.0&localtime=", sent[0]);
+        Assert.Contains("&platform=android&unityversion=stand-in&screen=", sent[0]);
+        Assert.Contains("&appnum=1002&deviceid=" + SystemInfo.deviceUniqueIdentifier + "&cputype=", sent[0]);
+        Assert.DoesNotContain("keepsecond", sent[0]);
+        Assert.Matches("&twolanguage=[a-z]+$", sent[0]);
+        Assert.StartsWith("http://stats.example/ddad/php/resume.php?adv=2&appid=com.welvetia.g1002&", sent[1]);
+        Assert.Contains("&deviceid=" + SystemInfo.deviceUniqueIdentifier + "&keepsecond=" + WWW.EscapeURL(kept.ToString()) + "&cputype=", sent[1]);
+    }
+
+    [Fact]
+    public void Job21_EventLog_ReachesFacebookAndAnalytics()
+    {
+        World.FreshGame();
+        DDAnalytics.LogEvent("level up");
+        Analytics.enabled = false;
+        DDAnalytics.LogEvent("quiet");
+        Assert.Equal(new[] { "level up", "quiet" }, FB.sAppEvents);
+        Assert.Equal(new[] { "level up" }, Analytics.sCustomEvents);
+    }
+}

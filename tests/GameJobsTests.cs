@@ -1,0 +1,447 @@
+using System;
+using System.Linq;
+using RENLAVO;
+using TalroDor.SharingSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 1-15: the game as a person plays it, from the player's scenes, through taps, drags, keys and alerts.
+public class GameJobsTests
+{
+    // The main menu after start-up, the sign-in popup of a new day closed (aFresh: a new save, else the same save relaunched).
+    static void Menu(bool aFresh = true)
+    {
+        if (aFresh)
+        {
+            World.FreshGame();
+        }
+        else
+        {
+            Game.Start();
+        }
+        Game.Wait(2.5f);
+        Assert.Equal("signIn", Game.TopScene.name);
+        Game.Tap("Close_Button");
+        Game.Wait(1.5f);
+        Assert.Equal("main", Game.TopScene.name);
+    }
+
+    // The level as `load level` opens it, with these saved counts.
+    static Grid Level(int aBest = 0, int aItems = 0)
+    {
+        World.FreshGame();
+        GamePref pref = GamePref.sInstance;
+        pref.BestScore = aBest;
+        pref.X2 = pref.ClearOne = pref.RefreshOneGrid = pref.UpStep = aItems;
+        DDLoadLevel.LoadRoot("level");
+        Game.Wait(1.2f);
+        Assert.Equal("level", Game.TopScene.name);
+        return Grid.Instance;
+    }
+
+    // A board (rows from the top) and score put in place through the undo history, the saved Undo count kept.
+    static void Put(string aBoard, int aScore)
+    {
+        string[] n = aBoard.Replace('/', ' ').Split(' ');
+        var types = new Grid.Piece3dType[5, 5];
+        for (int i = 0; i < 25; i++)
+        {
+            types[i % 5, i / 5] = (Grid.Piece3dType)((int)Math.Log(int.Parse(n[i]), 2) - 1);
+        }
+        Grid.Instance.recordList.Add(new Grid.Record { types = types, score = aScore });
+        GamePref.sInstance.UpStep++;
+        Grid.Instance.UpStep();
+        Game.Wait(1.1f);
+    }
+
+    static int Num(int aX, int aY)
+    {
+        return 2 << (int)Grid.Instance.pieces[aX, aY].type;
+    }
+
+    static string Icon(string aButton)
+    {
+        return Game.Find(aButton + "/Image").GetComponent<Image>().sprite.name;
+    }
+
+    static string Music()
+    {
+        AudioSource source = GameObject.Find("/DDPoolMusic").GetComponent<AudioSource>();
+        return source.clip.name + (source.isPlaying ? " playing" : " stopped");
+    }
+
+    // An item button's count label and whether its reward-ad mark shows.
+    static string Item(string aButton)
+    {
+        return Game.TextOf(aButton + "/num/Text") + (Game.Find(aButton + "/ads").activeSelf ? "+ad" : "");
+    }
+
+    const string NoMove = "8 16 8 16 8/16 8 16 8 16/8 16 8 16 8/16 8 16 8 16/";
+
+    [Fact]
+    public void Job01_StartUp_RegistersTheStoreShowsTheBannerBestScoreSignInMarkAndMusic()
+    {
+        World.FreshGame();
+        GamePref.sInstance.BestScore = 512;
+        GamePref.sInstance.D1 = DateTime.Now.Day;
+        GamePref.sInstance.Save();
+        Game.Start();
+        Game.Wait(3);
+
+        Assert.Equal("main", Game.TopScene.name);
+        Assert.True(Facebook.Unity.FB.IsInitialized);
+        Assert.True(DDIap.sInstance.HasProductInfo());
+        Assert.Equal(new[] { "g1002item01", "g1002item02", "g1002item03", "g1002item04" }, new[] { "item01", "item02", "item03", "item04" }.Select(DDIap.sInstance.GetProductName));
+        Assert.Single(GoogleMobileAds.Api.BannerView.sShown);
+        Assert.Equal("512", Game.TextOf("BestScore_Text"));
+        Assert.Equal("SignIned", Icon("SignIn_Button"));
+        Assert.Equal("main_Bg_music playing", Music());
+        Assert.Empty(PaperPlaneTools.Alert.sShown);
+    }
+
+    [Fact]
+    public void Job02_MusicSwitch_StopsAndStartsSwapsTheIconAndHoldsAcrossScenes()
+    {
+        Menu();
+        Game.Tap("Music_Button");
+        Assert.Equal("main_Bg_music stopped", Music());
+        Assert.Equal("Mute", Icon("Music_Button"));
+        Assert.False(DDPool.GetMusicEnabled());
+
+        DDLoadLevel.LoadRoot("level");
+        Game.Wait(1.2f);
+        Assert.Equal("main_Bg_music stopped", Music());
+        Game.Tap("Pause_Button");
+        Game.Wait(1.2f);
+        Assert.Equal("Mute", Icon("Music_Button"));
+        Game.Tap("Music_Button");
+        Assert.Equal("level_Bg_music playing", Music());
+        Assert.Equal("Music", Icon("Music_Button"));
+
+        Game.Wait(0.6f);
+        Game.Tap("Home_Button");
+        Game.Wait(2);
+        Assert.Equal("main", Game.TopScene.name);
+        Assert.Equal("Music", Icon("Music_Button"));
+        Assert.Equal("main_Bg_music playing", Music());
+    }
+
+    [Fact]
+    public void Job03_StartButton_OpensTheTutorialTheFirstTimeThenTheLevel()
+    {
+        Menu();
+        Game.Tap("Start_Button");
+        Game.Wait(1);
+        Assert.Equal("help main", Game.TopScene.name + " " + UnityEngine.SceneManagement.SceneManager.GetSceneAt(0).name);
+
+        GamePref.sInstance.Enter_新手引导 = 0;
+        GamePref.sInstance.Save();
+        Menu(false);
+        Game.Tap("Start_Button");
+        Game.Wait(1);
+        Assert.Equal("level", Game.TopScene.name);
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.sceneCount);
+    }
+
+    [Fact]
+    public void Job04_Tutorial_WalkedToItsEnd_AFailedStepDealtAgain_ThenTheLevelAndLaterTheCloseButton()
+    {
+        Menu();
+        Game.Tap("Start_Button");
+        Game.Wait(3);
+        Assert.Equal("WELCOME!", Game.TextOf("UpTitle"));
+        Game.Drag((0, 0), (0, 1));
+        Game.Wait(3);
+        Assert.Equal("TRY TO MATCH ALL NUMBERS", Game.TextOf("UpTitle"));
+        Game.Drag((0, 0), (0, 1));
+        Game.Wait(2);
+        Game.Drag((0, 1), (1, 1));
+        Game.Wait(3);
+        Assert.Equal("LONG CHAINS GIVE MORE POINTS", Game.TextOf("UpTitle"));
+        Game.Drag((0, 0), (0, 1));
+        Game.Wait(2);
+        Assert.Equal(Enumerable.Repeat(2, 9), Game.Pieces().Select(p => p.numberComponent.score));
+        Game.Drag((0, 0), (0, 1), (0, 2), (1, 2), (1, 1), (1, 0), (2, 0), (2, 1), (2, 2));
+        Game.Wait(3);
+        Assert.Equal("TOP PANEL SHOWS YOUR PROGRESS", Game.TextOf("UpTitle"));
+        Game.Drag((0, 0), (0, 1), (1, 1), (1, 0));
+        Game.Wait(3);
+        Assert.Equal(new[] { 4, 8, 8, 16 }, Game.Pieces().Select(p => p.numberComponent.score).OrderBy(n => n));
+
+        Game.Tap("Refresh_Button");
+        Game.Wait(3.5f);
+        Game.Tap("X2_Button");
+        int before = Game.Pieces().Single(p => p.x == 0 && p.y == 0).numberComponent.score;
+        Game.Drag((0, 0));
+        Game.Wait(2.5f);
+        Assert.Equal(before * 2, Game.Pieces().Single(p => p.x == 0 && p.y == 0).numberComponent.score);
+        Game.Tap("Clear_Button");
+        Game.Drag((0, 0));
+        Game.Wait(4);
+        Assert.StartsWith("CONGRATULATIONS!\nCOMPLETE", Game.TextOf("Finish"));
+        Game.Wait(2);
+        Assert.Equal("level", Game.TopScene.name);
+        Assert.Equal(0, GamePref.sInstance.Enter_新手引导);
+
+        DDLoadLevel.LoadRoot("main");
+        Game.Wait(1);
+        Game.Tap("Help_Button");
+        Game.Wait(2);
+        Assert.True(Game.Find("Close_Button").activeInHierarchy);
+        Game.Tap("Close_Button");
+        Game.Wait(0.5f);
+        Assert.Equal("main", Game.TopScene.name);
+    }
+
+    [Fact]
+    public void Job05_LevelMerge_UpdatesTheScoreAndBestScoreLabelsAndRefills()
+    {
+        Level(aBest: 103);
+        Assert.Equal("103", Game.TextOf("BestScore"));
+        Put(NoMove + "2 2 2 16 8", 100);
+        Game.Wait(0.7f);
+        Assert.Equal("100 103", Game.TextOf("CurrentScore") + " " + Game.TextOf("BestScore"));
+
+        Game.Drag((0, 4), (1, 4), (2, 4));
+        Game.Wait(1.8f);
+        Assert.Equal("106 106", Game.TextOf("CurrentScore") + " " + Game.TextOf("BestScore"));
+        Assert.Equal(106, GamePref.sInstance.BestScore);
+        Assert.Equal(4, Num(2, 4));
+        Assert.Equal(25, Game.Pieces().Count);
+    }
+
+    [Fact]
+    public void Job06_Items_ASavedCountIsUsedAndItsLabelFollows_AtZeroARewardAd()
+    {
+        Level(aItems: 1);
+        Assert.Equal(new[] { "1", "1", "1", "1" }, new[] { "X2_Button", "Clear_Button", "Refresh_Button", "UpStep_Button" }.Select(Item));
+        Put(NoMove + "2 2 4 16 32", 10);
+        Assert.False(Game.Find("UpStep_Button").activeSelf);
+
+        Game.Drag((0, 4), (1, 4));
+        Game.Wait(1);
+        Assert.True(Game.Find("UpStep_Button").activeSelf);
+        Game.Tap("UpStep_Button");
+        Assert.Equal("+ad", Item("UpStep_Button"));
+        Game.Wait(1.1f);
+        Assert.Equal(2, Num(0, 4));
+        Game.Tap("X2_Button");
+        Assert.Equal("+ad", Item("X2_Button"));
+        Game.Drag((2, 4));
+        Game.Wait(1.1f);
+        Assert.Equal(8, Num(2, 4));
+        Game.Tap("Clear_Button");
+        Assert.Equal("+ad", Item("Clear_Button"));
+        Game.Drag((4, 4));
+        Game.Wait(1);
+        Assert.Equal(16, Num(4, 4));
+        Game.Tap("Refresh_Button");
+        Assert.Equal("+ad", Item("Refresh_Button"));
+        Game.Wait(1.1f);
+
+        int before = Num(0, 0);
+        Game.Tap("X2_Button");
+        Game.Wait(1.2f);
+        Game.Drag((0, 0));
+        Game.Wait(1.1f);
+        Assert.Equal(before * 2, Num(0, 0));
+        GamePref pref = GamePref.sInstance;
+        Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { pref.X2, pref.ClearOne, pref.RefreshOneGrid, pref.UpStep });
+        Assert.Equal("+ad", Item("X2_Button"));
+    }
+
+    [Fact]
+    public void Job07_LevelUp_TheLowestNumberLeavesAndTheUndoButtonGoesWithTheHistory()
+    {
+        Level();
+        Put(NoMove + "512 512 2 2 8", 0);
+        Game.Drag((2, 4), (3, 4));
+        Game.Wait(1);
+        Assert.True(Game.Find("UpStep_Button").activeSelf);
+
+        Game.Drag((0, 4), (1, 4));
+        Game.Wait(2.5f);
+        Assert.DoesNotContain(Game.Pieces(), p => p.type == Grid.Piece3dType.num2);
+        Assert.Empty(Grid.Instance.recordList);
+        Assert.False(Game.Find("UpStep_Button").activeSelf);
+    }
+
+    [Fact]
+    public void Job08_GameOver_ShowsScoreAndBest_RestartDealsANewLevel_CloseGoesToTheMenu()
+    {
+        Grid first = Level(aBest: 120);
+        Put(NoMove + "8 16 8 16 8", 50);
+        Game.Wait(2.5f);
+        Assert.Equal("gameover", Game.TopScene.name);
+        Assert.Equal("50 120", Game.TextOf("Score_Text") + " " + Game.TextOf("Highest_Text"));
+        Assert.True(Game.Find("Word_Text").activeSelf);
+
+        Game.Tap("Restart_Button");
+        Game.Wait(2);
+        Assert.Equal("level", Game.TopScene.name);
+        Assert.NotSame(first, Grid.Instance);
+        Assert.Equal("0", Game.TextOf("CurrentScore"));
+
+        Put(NoMove + "8 16 8 16 8", 0);
+        Game.Wait(1);
+        Game.Tap("Close_Button");
+        Game.Wait(1.5f);
+        Assert.Equal("main", Game.TopScene.name);
+        Assert.Equal("120", Game.TextOf("BestScore_Text"));
+    }
+
+    [Fact]
+    public void Job09_Pause_CloseAndResumeReturn_RestartDealsAgain_HomeGoesToTheMenu()
+    {
+        Grid first = Level();
+        Put(NoMove + "2 2 4 16 32", 30);
+        foreach (string button in new[] { "Close_Button", "Resume_Button" })
+        {
+            Game.Tap("Pause_Button");
+            Game.Wait(1.2f);
+            Assert.Equal("pause", Game.TopScene.name);
+            Game.Tap(button);
+            Game.Wait(1.5f);
+            Assert.Equal("level", Game.TopScene.name);
+            Assert.Equal(30, Grid.Instance.CurScore);
+        }
+        Game.Tap("Pause_Button");
+        Game.Wait(1.2f);
+        Game.Tap("Restart_Button");
+        Game.Wait(2.5f);
+        Assert.Equal("level", Game.TopScene.name);
+        Assert.NotSame(first, Grid.Instance);
+        Assert.Equal(0, Grid.Instance.CurScore);
+
+        Game.Tap("Pause_Button");
+        Game.Wait(1.2f);
+        Game.Tap("Home_Button");
+        Game.Wait(1.5f);
+        Assert.Equal("main", Game.TopScene.name);
+    }
+
+    [Fact]
+    public void Job10_DailySignIn_TheNextDaysRewardMarksAndCountdown_NoSecondClaimTheSameDay()
+    {
+        World.FreshGame();
+        GamePref pref = GamePref.sInstance;
+        pref.D1 = DateTime.Now.Day == 1 ? 2 : DateTime.Now.Day - 1;
+        pref.Save();
+        Game.Start();
+        Game.Wait(2.5f);
+        Assert.Equal("signIn", Game.TopScene.name);
+        Assert.True(Game.Find("Day1_Button/pos/GouZi").activeSelf);
+        Assert.Equal(new[] { false, true, false }, new[] { 1, 2, 3 }.Select(d => Game.Find("Day" + d + "_Button").GetComponent<Button>().enabled));
+
+        Game.Tap("Day2_Button");
+        Assert.Equal(1, pref.X2);
+        Assert.Equal(DateTime.Now.Day, pref.D2);
+        Game.Wait(4);
+        Assert.True(Game.Find("Day2_Button/pos/GouZi").activeSelf);
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", Game.TextOf("Day3_Button/Timer_Text"));
+        Game.Tap("Day2_Button");
+        Game.Wait(4);
+        Assert.Equal(1, pref.X2);
+
+        Game.Tap("Close_Button");
+        Game.Wait(1.5f);
+        Assert.Equal("SignIned", Icon("SignIn_Button"));
+        Game.Tap("SignIn_Button");
+        Game.Wait(2);
+        Assert.Equal("signIn", Game.TopScene.name);
+        Assert.DoesNotContain(Enumerable.Range(1, 7), d => Game.Find("Day" + d + "_Button").GetComponent<Button>().enabled);
+        Assert.Equal(1, pref.X2);
+    }
+
+    [Fact]
+    public void Job11_Store_DeclinedGivesAMessage_ApprovedGivesThePack_AnAdGivesOne_Store2UndoPack()
+    {
+        Menu();
+        Game.Tap("Store_Button");
+        Game.Wait(2);
+        Assert.Equal("store", Game.TopScene.name);
+        Game.Tap("X2+4_Button");
+        Game.Wait(1.5f);
+        Assert.Equal("PaymentDeclined", PaperPlaneTools.Alert.sShown.Single().Message);
+        Assert.Equal(0, GamePref.sInstance.X2);
+        Assert.True(Game.PressAlert("OK"));
+
+        UnityEngine.Purchasing.UnityPurchasing.sApprovePurchases = true;
+        Game.Tap("Clear+3_Button");
+        Game.Wait(1.5f);
+        Assert.Equal(3, GamePref.sInstance.ClearOne);
+        Assert.Equal("3", Game.TextOf("Clear_Count"));
+        Game.Tap("Refresh+1_Button");
+        Game.Wait(2.5f);
+        Assert.Equal(1, GamePref.sInstance.RefreshOneGrid);
+        Assert.Equal("1", Game.TextOf("Refresh_Count"));
+        Game.Tap("Close_Button");
+        Game.Wait(1.5f);
+        Assert.Equal("main", Game.TopScene.name);
+
+        DDLoadLevel.PushScene("store2");
+        Game.Wait(1.5f);
+        Game.Tap("UPStep_Button");
+        Game.Wait(1.5f);
+        Assert.Equal(3, GamePref.sInstance.UpStep);
+        Assert.Empty(PaperPlaneTools.Alert.sShown);
+    }
+
+    [Fact]
+    public void Job12_Share_FromTheMenuAndThePause_SharesAScreenshotWithTheAppLinks()
+    {
+        Menu();
+        Game.Tap("Share_Button");
+        Game.Wait(1);
+        DDLoadLevel.LoadRoot("level");
+        Game.Wait(1.2f);
+        Game.Tap("Pause_Button");
+        Game.Wait(1.2f);
+        Game.Tap("Share_Button");
+        Game.Wait(1);
+
+        Assert.Equal(2, VSSHARE.sSharedTexts.Count);
+        Assert.All(VSSHARE.sSharedTexts, text => Assert.Equal("I'm playing , Get it here, iOS: " + DDGlobalData.APPSTORE_URL +
+            "; Android: https://play.google.com/store/apps/details?id=com.welvetia.g1002", text));
+        Assert.NotNull(VSSHARE.shareInstance().spriteGO);
+    }
+
+    [Fact]
+    public void Job13_MoreApps_AsksFirst_YesOpensTheDeveloperPage()
+    {
+        Menu();
+        Game.Tap("AppStore_Button");
+        Game.Wait(1);
+        Assert.True(Game.PressAlert("NO"));
+        Assert.Empty(Application.OpenedURLs);
+        Game.Tap("AppStore_Button");
+        Game.Wait(1);
+        Assert.True(Game.PressAlert("YES"));
+        Assert.Contains("play.google.com/store/apps/developer?id=", Application.OpenedURLs.Single());
+    }
+
+    [Fact]
+    public void Job14_Rate_AsksFirst_YesOpensTheGamesStorePage()
+    {
+        Menu();
+        Game.Tap("Praise_Button");
+        Game.Wait(1);
+        Assert.Equal("Rate", PaperPlaneTools.Alert.sShown.Single().Title);
+        Assert.True(Game.PressAlert("YES"));
+        Assert.Equal("https://play.google.com/store/apps/details?id=com.welvetia.g1002", Application.OpenedURLs.Single());
+    }
+
+    [Fact]
+    public void Job15_EscapeKey_AsksToQuit_NoStays_YesLeaves()
+    {
+        Menu();
+        Game.Key(KeyCode.Escape);
+        Assert.Equal("Want to quit this game?", PaperPlaneTools.Alert.sShown.Single().Message);
+        Assert.True(Game.PressAlert("NO"));
+        Assert.False(Application.QuitCalled);
+        Game.Key(KeyCode.Escape);
+        Assert.True(Game.PressAlert("YES"));
+        Assert.True(Application.QuitCalled);
+    }
+}
