@@ -10,7 +10,7 @@ namespace AudienceNetwork
         public FBAdViewBridgeCallback AdViewWillLogImpression { get; set; }
         public FBAdViewBridgeCallback AdViewDidClick { get; set; }
 
-        AdHandler mHandler;
+        GameObject mHandler;
         bool mDisposed;
 
         public AdView(string placementId, AdSize size)
@@ -19,7 +19,7 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            mHandler = gameObject.AddComponent<AdHandler>();
+            mHandler = gameObject;
         }
 
         // AdViewDidLoad on the next frame.

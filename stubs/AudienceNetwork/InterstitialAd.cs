@@ -11,7 +11,7 @@ namespace AudienceNetwork
         public FBInterstitialAdBridgeCallback InterstitialAdDidClick { get; set; }
         public FBInterstitialAdBridgeCallback InterstitialAdDidClose { get; set; }
 
-        AdHandler mHandler;
+        GameObject mHandler;
         bool mLoaded;
         bool mDisposed;
 
@@ -21,7 +21,7 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            mHandler = gameObject.AddComponent<AdHandler>();
+            mHandler = gameObject;
         }
 
         // InterstitialAdDidLoad on the next frame.

@@ -11,7 +11,7 @@ namespace AudienceNetwork
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdComplete { get; set; }
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClose { get; set; }
 
-        AdHandler mHandler;
+        GameObject mHandler;
         bool mLoaded;
         bool mDisposed;
 
@@ -21,7 +21,7 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            mHandler = gameObject.AddComponent<AdHandler>();
+            mHandler = gameObject;
         }
 
         // RewardedVideoAdDidLoad on the next frame.

@@ -1,6 +1,7 @@
 // Stand-in for GoogleMobileAds (AdMob SDK): InterstitialAd.
 #pragma warning disable 0067
 using System;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -21,7 +22,7 @@ namespace GoogleMobileAds.Api
         // OnAdLoaded on the next frame.
         public void LoadAd(AdRequest request)
         {
-            AdEventDispatcher.NextFrame(() =>
+            Engine.Later(() =>
             {
                 if (!mDestroyed)
                 {
@@ -39,7 +40,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             mLoaded = false;
-            AdEventDispatcher.NextFrame(() =>
+            Engine.Later(() =>
             {
                 if (!mDestroyed)
                 {

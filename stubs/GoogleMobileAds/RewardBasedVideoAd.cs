@@ -1,6 +1,7 @@
 // Stand-in for GoogleMobileAds (AdMob SDK): RewardBasedVideoAd.
 #pragma warning disable 0067
 using System;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -35,7 +36,7 @@ namespace GoogleMobileAds.Api
         // OnAdLoaded on the next frame.
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            AdEventDispatcher.NextFrame(() =>
+            Engine.Later(() =>
             {
                 mLoaded = true;
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -50,7 +51,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             mLoaded = false;
-            AdEventDispatcher.NextFrame(() =>
+            Engine.Later(() =>
             {
                 OnAdRewarded?.Invoke(this, new Reward());
                 OnAdClosed?.Invoke(this, EventArgs.Empty);

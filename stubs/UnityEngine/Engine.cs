@@ -29,6 +29,7 @@ namespace UnityEngine
         public static SceneData sDontDestroyScene;
         public static SceneData sActiveScene;
         public static List<Action> sSceneOps = new List<Action>();
+        public static List<Action> sLater = new List<Action>();
         public static Dictionary<string, Action> sBuilders = new Dictionary<string, Action>();
         public static Dictionary<string, Object> sResources = new Dictionary<string, Object>();
         public static int sBuilding;
@@ -54,6 +55,7 @@ namespace UnityEngine
             sDontDestroyScene = null;
             sActiveScene = null;
             sSceneOps.Clear();
+            sLater.Clear();
             sBuilders.Clear();
             sResources.Clear();
             sBuilding = 0;
@@ -355,6 +357,12 @@ namespace UnityEngine
             }
         }
 
+        // Run at the next frame, before Update: how the plug-in stand-ins answer later, as their SDKs do.
+        public static void Later(Action aAction)
+        {
+            sLater.Add(aAction);
+        }
+
         public static void Frame()
         {
             Time.Advance(EngineHost.FrameTime);
@@ -383,6 +391,20 @@ namespace UnityEngine
                             mb.StartCoroutine(routine);
                         }
                     }
+                }
+            }
+
+            Action[] later = sLater.ToArray();
+            sLater.Clear();
+            foreach (Action action in later)
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
                 }
             }
 

@@ -19,7 +19,7 @@ namespace UnityEngine.Purchasing
         // The store answers on the next frame.
         public void InitiatePurchase(Product product)
         {
-            PurchasingDispatcher.NextFrame(() =>
+            Engine.Later(() =>
             {
                 if (!UnityPurchasing.sApprovePurchases)
                 {

@@ -11,7 +11,7 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             StoreController controller = new StoreController(listener, builder.mProducts);
-            PurchasingDispatcher.NextFrame(() => listener.OnInitialized(controller, controller));
+            Engine.Later(() => listener.OnInitialized(controller, controller));
         }
     }
 }
