@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    public static readonly string Help =
+    static readonly string Help =
         "help                 this list\n" +
         "scenes               the loaded scenes, bottom to top\n" +
         "show                 the top scene: texts, buttons, board; the music, pages opened, texts shared, open alerts\n" +
@@ -52,10 +52,10 @@ public static class Commands
                     break;
                 case "drag":
                     Game.Drag(words.Skip(1).Select(Cell).ToArray());
-                    Game.Wait(1);
+                    EngineHost.Wait(1);
                     break;
                 case "wait":
-                    Game.Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
+                    EngineHost.Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
                     break;
                 case "key":
                     Game.Key((KeyCode)Enum.Parse(typeof(KeyCode), argument, true));
@@ -105,7 +105,7 @@ public static class Commands
         return (int.Parse(xy[0]), int.Parse(xy[1]));
     }
 
-    public static string SceneList()
+    static string SceneList()
     {
         var names = new string[SceneManager.sceneCount];
         for (int i = 0; i < names.Length; i++)
@@ -120,7 +120,7 @@ public static class Commands
 
     // The top scene as a person sees it: its texts, its buttons (with their icons), the board, the music,
     // the pages opened and texts shared since the last show, and the open alerts.
-    public static string Show()
+    static string Show()
     {
         sUrlsShown = Math.Min(sUrlsShown, Application.OpenedURLs.Count);
         sSharesShown = Math.Min(sSharesShown, VSSHARE.sSharedTexts.Count);
@@ -182,7 +182,7 @@ public static class Commands
         return sb.ToString();
     }
 
-    public static string Prefs()
+    static string Prefs()
     {
         GamePref pref = GamePref.sInstance;
         return "X2=" + pref.X2 + " ClearOne=" + pref.ClearOne + " RefreshOneGrid=" + pref.RefreshOneGrid + " UpStep=" + pref.UpStep +

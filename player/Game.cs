@@ -9,8 +9,6 @@ using UnityEngine.SceneManagement;
 
 public static class Game
 {
-    public const string Identifier = "com.welvetia.g1002";
-
     // The game launched anew, at the first scene "main" (loaded, Awake and Start run; the menu still sliding in).
     public static void Start()
     {
@@ -22,10 +20,9 @@ public static class Game
     // The game launched anew, before its first scene: an empty world, the scenes and resources registered.
     public static void Launch()
     {
-        EngineHost.Reset();
         ReloadStatics();
         EngineHost.Reset();
-        Application.identifier = Identifier;
+        Application.identifier = "com.welvetia.g1002";
         Scenes.Register();
     }
 
@@ -55,11 +52,6 @@ public static class Game
         }
         EngineHost.PersistentDataPath = dataPath;
         EngineHost.FrameTime = frameTime;
-    }
-
-    public static void Wait(float aSeconds)
-    {
-        EngineHost.Wait(aSeconds);
     }
 
     public static Scene TopScene

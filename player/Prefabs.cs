@@ -9,19 +9,19 @@ using UnityEngine.UI;
 
 public static class Prefabs
 {
-    public static readonly string[] Sounds =
+    static readonly string[] Sounds =
     {
         "ButtonAudio", "ItemAudio", "Store_SignIn_Item_Music", "Gameover_Gameover_Music", "Level_X2_Music",
         "Level_Refresh_Music", "Level_Star_Music", "AS1000tBoom", "ASLineMusic", "ASSurpriseMusic", "ASMouseUpMusic",
     };
 
-    public static readonly string[] Effects =
+    static readonly string[] Effects =
     {
         "MyEffect_Blue", "MyEffect_Green", "MyEffect_Red", "MyEffect_Yellow", "MyPSHelp粒子", "MyPieceYuanQuan",
         "MySmoke", "MyPS1000tBoom", "MyPSEffect", "Level_MyStar",
     };
 
-    public static readonly string[] Music = { "Music/main_Bg_music", "Music/level_Bg_music" };
+    static readonly string[] Music = { "Music/main_Bg_music", "Music/level_Bg_music" };
 
     // The line colour of each piece type (the last is the empty cell).
     static readonly Color[] sColors =
@@ -54,7 +54,6 @@ public static class Prefabs
         }
         GameObject x2Effect = Prefab("MyX2Effect_Green", typeof(ParticleSystem));
         Node("Ring", x2Effect.transform, typeof(ParticleSystem));
-        Node("Spark", x2Effect.transform, typeof(ParticleSystem));
         EngineHost.RegisterResource(x2Effect.name, x2Effect);
         foreach (string path in Music)
         {
@@ -71,23 +70,22 @@ public static class Prefabs
             EngineHost.RegisterResource("help_" + (2 << (int)type), Piece("help_" + (2 << (int)type), type));
         }
         Assets = new Dictionary<string, GameObject>();
-        foreach (string name in new[] { "bgCell", "finger", "X2Mask" })
+        Assets["bgCell"] = Prefab("bgCell", typeof(Image));
+        foreach (string name in new[] { "finger", "X2Mask", "ChuiZi1000t" })
         {
-            Assets[name] = Prefab(name, typeof(Image));
+            Assets[name] = Prefab(name);
         }
-        Assets["ChuiZi1000t"] = Prefab("ChuiZi1000t");
-        Node("model", Assets["ChuiZi1000t"].transform);
         for (int day = 1; day <= 7; day++)
         {
             GameObject reward = Prefab("day" + day + "_reward", typeof(Image));
             reward.tag = "day" + day;
-            Node("Point", reward.transform, typeof(Image));
+            Node("Point", reward.transform);
             Assets[reward.name] = reward;
         }
         foreach (string name in new[] { "x2sub4", "x2sub1", "clear3", "clear1", "refresh2", "refresh1" })
         {
             Assets[name] = Prefab(name, typeof(Image));
-            Node("PPoint", Assets[name].transform, typeof(Image));
+            Node("PPoint", Assets[name].transform);
         }
         Assets["upstep3"] = Prefab("upstep3", typeof(Text));
         Assets["upstep3"].GetComponent<Text>().text = "+3";
@@ -131,8 +129,6 @@ public static class Prefabs
             go.AddComponent<MovablePiece3d>();
             Node("model", go.transform);
         }
-        go.GetComponent<GamePiece3d>().type = aType;
-        go.GetComponent<NumberPiece3d>().SetScore(aType);
         go.GetComponent<LinePiece3d>().lineColors = LineColors();
         return go;
     }

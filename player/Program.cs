@@ -7,7 +7,7 @@ public static class Program
     public static int Main()
     {
         Game.Start();
-        Game.Wait(2);
+        EngineHost.Wait(2);
         Console.WriteLine("scene main; type help for the commands");
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -33,10 +33,10 @@ public static class Scenes
         Node("MainAI", null, typeof(MainAI));
         GameObject canvas = Canvas("CanvasMain", typeof(CanvasMain));
         CanvasMain main = canvas.GetComponent<CanvasMain>();
-        main.title = Node("title", canvas.transform, typeof(Image)).transform;
-        main.owl_Animator = Node("mainSceneOwl", main.title, typeof(Image), typeof(Animator)).GetComponent<Animator>();
+        main.title = Node("title", canvas.transform).transform;
+        main.owl_Animator = Node("mainSceneOwl", main.title, typeof(Animator)).GetComponent<Animator>();
         main.signInBt = Button("SignIn_Button", canvas.transform);
-        main.BestScore_tran = Node("BestScore", canvas.transform, typeof(Image)).transform;
+        main.BestScore_tran = Node("BestScore", canvas.transform).transform;
         main.BestScore_Text = Text("BestScore_Text", main.BestScore_tran);
         main.startBt = Button("Start_Button", canvas.transform);
         main.storeBt = Button("Store_Button", canvas.transform);
@@ -46,18 +46,14 @@ public static class Scenes
         main.musicBt = Button("Music_Button", main.ButtonParent);
         main.appstBt = Button("AppStore_Button", main.ButtonParent);
         main.aapraiseBt = Button("Praise_Button", main.ButtonParent);
-        main.musicImage = Icon(main.musicBt);
-        main.musicSprite = main.musicImage.sprite;
-        main.muteSprite = Sprite("Mute");
+        (main.musicImage, main.musicSprite, main.muteSprite) = MusicIcons(main.musicBt);
         main.signIned_sprite = Sprite("SignIned");
-        main.Target = Node("Target", canvas.transform).transform;
     }
 
     static void BuildLevel()
     {
         MakeRootObjects();
         GameObject canvas = Canvas("CanvasLevel");
-        AddColorTable(canvas.transform);
         Grid grid = Node("Grid", canvas.transform, typeof(DDTouchSingle), typeof(Grid)).GetComponent<Grid>();
         grid.piece3dPrefabs = PiecePrefabs();
         grid.bgCell = Assets["bgCell"];
@@ -67,8 +63,7 @@ public static class Scenes
         Button("Pause_Button", canvas.transform).gameObject.AddComponent<Pause_Button>();
         ItemButton("X2_Button", canvas.transform, typeof(X2_Button));
         ItemButton("Clear_Button", canvas.transform, typeof(Clear_Button));
-        GameObject refresh = ItemButton("Refresh_Button", canvas.transform, typeof(Reflesh_Button));
-        refresh.GetComponent<Reflesh_Button>().reFlesh3d = Node("Refresh3D", refresh.transform).gameObject;
+        ItemButton("Refresh_Button", canvas.transform, typeof(Reflesh_Button));
         ItemButton("UpStep_Button", canvas.transform, typeof(UpStep_Button));
     }
 
@@ -80,7 +75,6 @@ public static class Scenes
         GameObject go = Node("Root", canvas.transform, typeof(DDTouchSingle), typeof(Root));
         Root root = go.GetComponent<Root>();
         root.parent = panel.rectTransform;
-        root.help2 = Image("help2", canvas.transform).gameObject;
         root.sssstars = Node("Stars", canvas.transform).GetComponent<RectTransform>();
         for (int i = 1; i <= 3; i++)
         {
@@ -98,7 +92,7 @@ public static class Scenes
         root.RefreshButton = Button("Refresh_Button", canvas.transform);
         root.RefreshButton.onClick.AddListener(root.Click_Refresh_Button);
         Node("Refresh3D", root.RefreshButton.transform);
-        root.ItemMask = Node("ItemMask", canvas.transform, typeof(Image)).transform;
+        root.ItemMask = Node("ItemMask", canvas.transform).transform;
         root.itemButtonMaskText = Text("Text", root.ItemMask);
         root.ItemMask.gameObject.SetActive(false);
         root.close_button = Button("Close_Button", canvas.transform);
@@ -116,9 +110,9 @@ public static class Scenes
     {
         GameObject canvas = Canvas("CanvasSignIn", typeof(Image), typeof(CanvasSignIn), typeof(DDPopupSetup));
         CanvasSignIn signIn = canvas.GetComponent<CanvasSignIn>();
-        signIn.Root = Node("Root", canvas.transform, typeof(Image)).GetComponent<RectTransform>();
+        signIn.Root = Node("Root", canvas.transform).GetComponent<RectTransform>();
         signIn.Close_Button = Button("Close_Button", signIn.Root);
-        signIn.owl = Image("owl", signIn.Root).gameObject;
+        signIn.owl = Node("owl", signIn.Root);
         signIn.p1_p7 = new Transform[7];
         signIn.btn1_btn7 = new Button[7];
         signIn.rewards = new GameObject[7];
@@ -139,9 +133,9 @@ public static class Scenes
     {
         GameObject canvas = Canvas(aStore2 ? "CanvasStore2" : "CanvasStore", typeof(Image), typeof(CanvaStore), typeof(DDPopupSetup));
         CanvaStore store = canvas.GetComponent<CanvaStore>();
-        store.BG = Node("BG", canvas.transform, typeof(Image)).GetComponent<RectTransform>();
+        store.BG = Node("BG", canvas.transform).GetComponent<RectTransform>();
         store.Close_Button = Button(StoreSceneUiStrName.Close_Button, store.BG);
-        store.owl = Image("owl", store.BG).gameObject;
+        store.owl = Node("owl", store.BG);
         store.X2Sub4_Button = Button("X2+4_Button", store.BG, "X2");
         store.X2Sub4_Price = Text("Price", store.X2Sub4_Button.transform);
         store.ClearSub3_Button = Button("Clear+3_Button", store.BG, "Clear");
@@ -168,34 +162,29 @@ public static class Scenes
             store.refresh1 = Assets["refresh1"];
             store.targets = Targets(store.BG, 6);
         }
-        Text x2 = Text("X2_Count", store.BG);
-        x2.gameObject.AddComponent<X2Text>();
+        Text("X2_Count", store.BG).gameObject.AddComponent<X2Text>();
         Text("Clear_Count", store.BG).gameObject.AddComponent<ClearText>();
         Text("Refresh_Count", store.BG).gameObject.AddComponent<RefrelshText>();
-        store.BG.gameObject.AddComponent<StoreAi>().ui = x2;
     }
 
     static void BuildPause()
     {
         GameObject canvas = Canvas("CanvasPause", typeof(Image), typeof(CanvasPause), typeof(DDPopupSetup));
         CanvasPause pause = canvas.GetComponent<CanvasPause>();
-        pause.Pause_panel = Node("Pause_panel", canvas.transform, typeof(Image)).GetComponent<RectTransform>();
+        pause.Pause_panel = Node("Pause_panel", canvas.transform).GetComponent<RectTransform>();
         foreach (string name in new[] { "Close_Button", "Restart_Button", "Resume_Button", "Music_Button", "Share_Button", "AppStore_Button" })
         {
             Button(name, pause.Pause_panel);
         }
         pause.Home_Button = Button("Home_Button", pause.Pause_panel);
-        pause.musicImage = pause.Pause_panel.Find("Music_Button/Image").GetComponent<Image>();
-        pause.musicSprite = pause.musicImage.sprite;
-        pause.muteSprite = Sprite("Mute");
-        Node("owl", pause.Pause_panel, typeof(Image), typeof(owl_Pause));
+        (pause.musicImage, pause.musicSprite, pause.muteSprite) = MusicIcons(pause.Pause_panel.Find("Music_Button"));
     }
 
     static void BuildGameover()
     {
         GameObject canvas = Canvas("CanvasGameover", typeof(Image), typeof(CanvasGameover), typeof(DDPopupSetup));
         CanvasGameover gameover = canvas.GetComponent<CanvasGameover>();
-        gameover.root = Node("root", canvas.transform, typeof(Image)).GetComponent<RectTransform>();
+        gameover.root = Node("root", canvas.transform).GetComponent<RectTransform>();
         gameover.scoreText = Text("Score_Text", gameover.root, "0");
         gameover.highestText = Text("Highest_Text", gameover.root, "0");
         gameover.Word_Text = Text("Word_Text", gameover.root, "SO CLOSE TO THE BEST!").gameObject;
@@ -205,9 +194,7 @@ public static class Scenes
         gameover.musicBt = Button("Music_Button", gameover.root);
         gameover.shareBt = Button("Share_Button", gameover.root);
         gameover.appStBt = Button("AppStore_Button", gameover.root);
-        gameover.musicImage = Icon(gameover.musicBt);
-        gameover.musicSprite = gameover.musicImage.sprite;
-        gameover.muteSprite = Sprite("Mute");
+        (gameover.musicImage, gameover.musicSprite, gameover.muteSprite) = MusicIcons(gameover.musicBt);
     }
 
     // The demo and test scripts: AdIapDemoAI with its ad toggles and a button per handler, and the small test scripts.
@@ -243,7 +230,6 @@ public static class Scenes
         }
 
         Node("TestAi01", null, typeof(TestAi01));
-        Node("TestAi", null, typeof(TestAi));
         SignINteset days = Node("SignINteset", canvas.transform, typeof(SignINteset)).GetComponent<SignINteset>();
         days.text1 = Text("D1", days.transform);
         days.text2 = Text("D2", days.transform);
@@ -252,7 +238,7 @@ public static class Scenes
         days.text5 = Text("D5", days.transform);
         days.text6 = Text("D6", days.transform);
         days.text7 = Text("D7", days.transform);
-        Node("SetPosition", canvas.transform, typeof(Image), typeof(SetPosition));
+        Node("SetPosition", canvas.transform, typeof(SetPosition));
 
         Basics basics = Node("Basics", null, typeof(Basics)).GetComponent<Basics>();
         basics.cubeA = Node("CubeA", null).transform;
@@ -281,19 +267,20 @@ public static class Scenes
         return canvas;
     }
 
-    static Image Icon(Button aButton)
+    // A music button's icon with its two sprites: the icon's own (music on) and "Mute".
+    static (Image, Sprite, Sprite) MusicIcons(Component aButton)
     {
-        return aButton.transform.Find("Image").GetComponent<Image>();
+        Image icon = aButton.transform.Find("Image").GetComponent<Image>();
+        return (icon, icon.sprite, Sprite("Mute"));
     }
 
     // A level item button: its count ("num/Text", shown when above 0) first, then the reward-ad mark "ads".
-    static GameObject ItemButton(string aName, Transform aParent, Type aScript)
+    static void ItemButton(string aName, Transform aParent, Type aScript)
     {
         GameObject go = Node(aName, aParent, typeof(Image), typeof(Button));
-        Text("Text", Image("num", go.transform).transform);
+        Text("Text", Node("num", go.transform).transform);
         Image("ads", go.transform, Sprite("ads"));
         go.AddComponent(aScript);
-        return go;
     }
 
     static void AddColorTable(Transform aParent)

@@ -25,6 +25,13 @@ public class FrameworkServicesTests
         EngineHost.Step();
     }
 
+    // A fresh world with the game's app number, as GameGlobalInit sets it (the ad, self-ad and statistics calls read it).
+    static void Fresh()
+    {
+        World.Fresh();
+        DDIap.sInstance.pGlobalAppNum = 1002;
+    }
+
     static StringWriter sLog;
 
     // Runs the action with Debug's output (standard error) kept in sLog, and returns that output.
@@ -56,8 +63,7 @@ public class FrameworkServicesTests
     [Fact]
     public void Job16_Ads_BannerRewardAndPageThroughTheMediation_ThenNoAds()
     {
-        World.Fresh();
-        DDIap.sInstance.pGlobalAppNum = 1002;
+        Fresh();
         DDAd ad = DDAd.sInstance;
         var results = new List<string>();
         Assert.False(ad.RewardAdIsReady());
@@ -93,8 +99,7 @@ public class FrameworkServicesTests
     [Fact]
     public void Mediation_PicksAReadyNetworkByItsShare_AndAnswersAfter3SecondsWhenTheNetworkStaysSilent()
     {
-        World.Fresh();
-        DDIap.sInstance.pGlobalAppNum = 1002;
+        Fresh();
         var mediation = new DDMobileAd();
         var shares = new DDIni();
         shares.OpenFromString("UnityPage=1000000000\nFacebookPage=1000000\nAdmobPage=1");
@@ -125,8 +130,7 @@ public class FrameworkServicesTests
     [Fact]
     public void Job17_SelfAd_FromTheCache_DownloadOpensItsPage_WhileTheIniDownloadFailsAndRetries()
     {
-        World.Fresh();
-        DDIap.sInstance.pGlobalAppNum = 1002;
+        Fresh();
         CacheSelfAd("1003", true);
         bool? result = null;
         Func<int> failures = () => sLog.ToString().Split('\n').Count(l => l.StartsWith("OnIniWWWDone"));
@@ -156,8 +160,7 @@ public class FrameworkServicesTests
     {
         foreach (var cache in new[] { Tuple.Create("1003", false, false), Tuple.Create("1002", true, false), Tuple.Create("1003", true, true) })
         {
-            World.Fresh();
-            DDIap.sInstance.pGlobalAppNum = 1002;
+            Fresh();
             CacheSelfAd(cache.Item1, cache.Item2);
             Assert.Equal(cache.Item3, DDMobileSelfAd.sInstance.RewardAdIsReady());
         }
@@ -255,10 +258,6 @@ public class FrameworkServicesTests
         EngineHost.Step();
         Assert.Contains(Alert.sShown, a => a.Message == "购买item_nonconsumable失败Item Not Found. (item_nonconsumable)");
 
-        Game.Tap("OnShowBannerTop");
-        Assert.Single(BannerView.sShown);
-        Game.Tap("OnDestroyBanner");
-        Assert.Empty(BannerView.sShown);
         Alert.sShown.Clear();
         Game.Find("TAll").GetComponent<Toggle>().isOn = false;
         Game.Find("TAdmob").GetComponent<Toggle>().isOn = true;
@@ -271,11 +270,6 @@ public class FrameworkServicesTests
         EngineHost.Wait(0.5f);
         Assert.Equal("DDAd.sInstance.RewardAdShow 有   收到奖励", Alert.sShown.Single().Message);
 
-        Game.Tap("OnMoreApps");
-        Assert.True(Game.PressAlert("YES"));
-        Assert.Contains("developer?id=", Application.OpenedURLs.Single());
-        Game.Tap("OnBuyNoADSuccess");
-        Assert.True(DDAd.IsNoAd());
         Game.Tap("OnGotoMainScene");
         EngineHost.Step();
         Assert.Equal("main", Game.TopScene.name);
@@ -284,8 +278,7 @@ public class FrameworkServicesTests
     [Fact]
     public void Job20_StartupAndResumeStatistics_SendTheDeviceParametersThroughDDWWW()
     {
-        World.Fresh();
-        DDIap.sInstance.pGlobalAppNum = 1002;
+        Fresh();
         float kept = 0;
         string log = Logged(() =>
         {

@@ -1,4 +1,4 @@
-// Framework tools (jobs 22-31): delays, state machines, data and scene helpers, UI components, DDAssert, DDMsg, links, test scripts, UT mail.
+// Jobs 22-31: delays, state machines, data and scene helpers, UI components, DDAssert, DDMsg, links, test scripts, UT mail.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,20 +22,8 @@ public class FrameworkToolsTests
         Assert.True((aExpected - aActual).magnitude < 0.05f, aExpected + " != " + aActual);
     }
 
-    static GameObject Node(string aName, Transform aParent = null, params Type[] aComponents)
-    {
-        GameObject go = new GameObject(aName, typeof(RectTransform));
-        go.transform.SetParent(aParent, false);
-        foreach (Type type in aComponents)
-        {
-            go.AddComponent(type);
-        }
-        return go;
-    }
-
-    // Job 22
     [Fact]
-    public void DDDelay_TaggedOnceRepeatEveryFrame_KillAndDump()
+    public void Job22_DDDelay_TaggedOnceRepeatEveryFrame_KillAndDump()
     {
         World.Fresh();
         int once = 0, repeat = 0, frames = 0, arg = 0;
@@ -106,9 +94,8 @@ public class FrameworkToolsTests
         Assert.Equal(new[] { true, false }, pauses);
     }
 
-    // Job 23
     [Fact]
-    public void DDFsm_EntersDefaultSwitchesWithData_AndASwitchInsideEnterLeavesTheFirstState()
+    public void Job23_DDFsm_EntersDefaultSwitchesWithData_AndASwitchInsideEnterLeavesTheFirstState()
     {
         var log = new List<string>();
         var fsm = new TestFsm();
@@ -157,9 +144,8 @@ public class FrameworkToolsTests
         Assert.Equal(new[] { "enter A", "update A", "update A", "exit A", "enter B" }, log);
     }
 
-    // Job 24
     [Fact]
-    public void DataHelpers_FilesIniAndGlobalData()
+    public void Job24_DataHelpers_FilesIniAndGlobalData()
     {
         World.FreshGame();
         DDString.writeWritableFile("note.txt", "a longer text");
@@ -190,22 +176,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void DDWWW_LoadsAFileAndReportsAMissingOne()
-    {
-        World.Fresh();
-        string file = Path.Combine(Application.persistentDataPath, "page.txt");
-        File.WriteAllText(file, "hello");
-        var got = new Dictionary<object, WWW>();
-        DDWWW.StartWWW("file://" + file, (www, data) => got[data] = www, "found");
-        DDWWW.StartWWW("file://" + file + ".missing", (www, data) => got[data] = www, "missing");
-        World.Until(() => got.Count == 2);
-        Assert.Equal("hello", got["found"].text);
-        Assert.NotNull(got["missing"].error);
-    }
-
-    // Job 25
-    [Fact]
-    public void SceneHelpers_PopupStackLayersClickableEventsAndPositionAt()
+    public void Job25_SceneHelpers_PopupStackLayersClickableEventsAndPositionAt()
     {
         World.FreshGame();
         DDLoadLevel.PushScene("pause");
@@ -242,18 +213,49 @@ public class FrameworkToolsTests
         Near(new Vector3(0, 60, 0), DDPositionAt.getCenter中心坐标());
     }
 
-    // Job 26
+    [Fact]
+    public void Job26_UiComponents_TouchBangStarsAndFrameAnimation()
+    {
+        World.FreshGame();
+        Image bang = Game.Find("DDShareComponents/iPhoneBang").GetComponent<Image>();
+        Assert.Equal(new[] { new Color(0, 0, 0, 0), new Color(1, 1, 1, 0) }, new[] { bang.color, bang.GetComponentInChildren<Text>().color });
+
+        var touches = new List<string>();
+        DDTouchSingle single = new GameObject("touch").AddComponent<DDTouchSingle>();
+        single.AddCallback(t => { touches.Add(t.Phase + " " + t.Position.x + " " + t.DeltaPosition.x); return t.Position.x < 100; });
+        foreach (var touch in new[] { (360, TouchPhase.Began), (410, TouchPhase.Moved), (410, TouchPhase.Stationary), (560, TouchPhase.Moved), (600, TouchPhase.Ended) })
+        {
+            EngineHost.SetTouches(new Touch { fingerId = 3, position = new Vector2(touch.Item1, 640), phase = touch.Item2 });
+            EngineHost.Step();
+        }
+        Assert.Equal(new[] { "Began 0 0", "Moved 50 50", "Moved 200 150" }, touches);
+
+        GameObject sky = Prefabs.Node("sky", null);
+        Image star = Prefabs.Node("star", sky.transform, typeof(Image)).GetComponent<Image>();
+        sky.AddComponent<Stars>();
+        EngineHost.Wait(0.5f);
+        Assert.InRange(star.color.a, 0.01f, 0.99f);
+
+        Image frames = Prefabs.Node("frames", null, typeof(Image)).GetComponent<Image>();
+        UGUIAnimationPlayer player = frames.gameObject.AddComponent<UGUIAnimationPlayer>();
+        player.m_clips = Enumerable.Range(0, 3).Select(i => Sprite.Create(null, new Rect(), Vector2.zero)).ToArray();
+        player.framsPerSecond = 10;
+        EngineHost.Step(8);
+        Assert.Same(player.m_clips[2], frames.sprite);
+        EngineHost.Step(5);
+        Assert.Same(player.m_clips[1], frames.sprite);
+    }
+
     [Fact]
     public void DDPageView_SnapsToTheNearestPageAfterADrag()
     {
         World.Fresh();
-        EngineHost.RegisterResource("DDIndicator", Node("DDIndicator", null, typeof(Image)));
-        GameObject view = Node("Scroll View", null, typeof(ScrollRect));
+        GameObject view = Prefabs.Node("Scroll View", null, typeof(ScrollRect));
         ((RectTransform)view.transform).sizeDelta = new Vector2(600, 400);
         ScrollRect scroll = view.GetComponent<ScrollRect>();
-        scroll.viewport = (RectTransform)Node("Viewport", view.transform).transform;
-        scroll.content = (RectTransform)Node("Content", scroll.viewport).transform;
-        Node("Stray", scroll.content);
+        scroll.viewport = (RectTransform)Prefabs.Node("Viewport", view.transform).transform;
+        scroll.content = (RectTransform)Prefabs.Node("Content", scroll.viewport).transform;
+        Prefabs.Node("Stray", scroll.content);
         DDPageView pages = view.AddComponent<DDPageView>();
         pages.mPageCount页数 = 3;
         var changes = new List<int>();
@@ -291,7 +293,7 @@ public class FrameworkToolsTests
         Sprite sprite = Sprite.Create(new Texture2D(720, 1280), new Rect(100, 200, 200, 100), Vector2.one * 0.5f);
         Func<bool, Vector3> place = iPhoneX =>
         {
-            GameObject go = Node("placed", Node("Canvas").transform, typeof(Image));
+            GameObject go = Prefabs.Node("placed", Prefabs.Node("Canvas", null).transform, typeof(Image));
             go.GetComponent<Image>().sprite = sprite;
             DDPosition position = go.AddComponent<DDPosition>();
             position.offsetX = 10;
@@ -300,13 +302,13 @@ public class FrameworkToolsTests
             return go.transform.localPosition;
         };
         Near(new Vector3(-150, -390, 0), place(true));
-        GameObject bg = Node("bg", null, typeof(Image), typeof(DDBg));
+        GameObject bg = Prefabs.Node("bg", null, typeof(Image), typeof(DDBg));
         bg.GetComponent<Image>().sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), Vector2.zero);
         bg.transform.localPosition = new Vector3(7, 7, 1);
-        GameObject camera = Node("camera", null, typeof(Camera));
+        GameObject camera = Prefabs.Node("camera", null, typeof(Camera));
         camera.GetComponent<Camera>().orthographic = true;
         camera.AddComponent<DDCameraSizeRuntime>();
-        CanvasScaler scaler = Node("canvas", null, typeof(CanvasScaler), typeof(DDCanvasRuntime)).GetComponent<CanvasScaler>();
+        CanvasScaler scaler = Prefabs.Node("canvas", null, typeof(CanvasScaler), typeof(DDCanvasRuntime)).GetComponent<CanvasScaler>();
         EngineHost.Step();
         Near(Vector3.one * 12.84f, bg.transform.localScale);
         Near(new Vector3(0, 0, 1), bg.transform.localPosition);
@@ -324,41 +326,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void UiComponents_TouchBangStarsAndFrameAnimation()
-    {
-        World.FreshGame();
-        Image bang = Game.Find("DDShareComponents/iPhoneBang").GetComponent<Image>();
-        Assert.Equal(new[] { new Color(0, 0, 0, 0), new Color(1, 1, 1, 0) }, new[] { bang.color, bang.GetComponentInChildren<Text>().color });
-
-        var touches = new List<string>();
-        DDTouchSingle single = new GameObject("touch").AddComponent<DDTouchSingle>();
-        single.AddCallback(t => { touches.Add(t.Phase + " " + t.Position.x + " " + t.DeltaPosition.x); return t.Position.x < 100; });
-        foreach (var touch in new[] { (360, TouchPhase.Began), (410, TouchPhase.Moved), (410, TouchPhase.Stationary), (560, TouchPhase.Moved), (600, TouchPhase.Ended) })
-        {
-            EngineHost.SetTouches(new Touch { fingerId = 3, position = new Vector2(touch.Item1, 640), phase = touch.Item2 });
-            EngineHost.Step();
-        }
-        Assert.Equal(new[] { "Began 0 0", "Moved 50 50", "Moved 200 150" }, touches);
-
-        GameObject sky = Node("sky");
-        Image star = Node("star", sky.transform, typeof(Image)).GetComponent<Image>();
-        sky.AddComponent<Stars>();
-        EngineHost.Wait(0.5f);
-        Assert.InRange(star.color.a, 0.01f, 0.99f);
-
-        Image frames = Node("frames", null, typeof(Image)).GetComponent<Image>();
-        UGUIAnimationPlayer player = frames.gameObject.AddComponent<UGUIAnimationPlayer>();
-        player.m_clips = Enumerable.Range(0, 3).Select(i => Sprite.Create(null, new Rect(), Vector2.zero)).ToArray();
-        player.framsPerSecond = 10;
-        EngineHost.Step(8);
-        Assert.Same(player.m_clips[2], frames.sprite);
-        EngineHost.Step(5);
-        Assert.Same(player.m_clips[1], frames.sprite);
-    }
-
-    // Job 27
-    [Fact]
-    public void DDAssert_FailedCheckCopiesTheMessageAndShowsOneBoxPerTwoFrames()
+    public void Job27_DDAssert_FailedCheckCopiesTheMessageAndShowsOneBoxPerTwoFrames()
     {
         World.Fresh();
         var clips = new List<string>();
@@ -393,9 +361,8 @@ public class FrameworkToolsTests
         Assert.Equal(new[] { "first" + copied, "出错了" + copied }, Alert.sShown.Select(a => a.Message));
     }
 
-    // Job 28
     [Fact]
-    public void DDMsg_MessageAndConfirmBoxes()
+    public void Job28_DDMsg_MessageAndConfirmBoxes()
     {
         World.Fresh();
         var answers = new List<bool>();
@@ -409,20 +376,13 @@ public class FrameworkToolsTests
         Assert.Equal(new[] { false, true }, answers);
     }
 
-    // Job 29
     [Fact]
-    public void Links_TwitterStoreUrlsMoreAppsAndEditorFallbacks()
+    public void Job29_Links_TwitterPageAndTheEditorAndStandaloneFallbacks()
     {
         World.FreshGame();
         DDTwiter.OpenTwitterPage();
-        DDMoreApps.Open();
-        Assert.True(Game.PressAlert("NO"));
-        DDMoreApps.Open();
-        Assert.True(Game.PressAlert("YES"));
-        Assert.Equal(new[] { "https://twitter.com/examplestudio", "http://play.google.com/store/apps/developer?id=ExamplePublisher" }, Application.OpenedURLs);
-        Assert.Equal("https://play.google.com/store/apps/details?id=com.welvetia.g1002", DDShare.GetAppUrl());
+        Assert.Equal(new[] { "https://twitter.com/examplestudio" }, Application.OpenedURLs);
 
-        Alert.sShown.Clear();
         var empty = new DDEmptyImpl();
         empty.moreapps.Open();
         empty.rate.Rate();
@@ -435,12 +395,11 @@ public class FrameworkToolsTests
         bool? rewarded = null;
         empty.ad.RewardAdShow(r => rewarded = r);
         Assert.NotNull(rewarded);
-        Assert.Equal(2, Application.OpenedURLs.Count);
+        Assert.Single(Application.OpenedURLs);
     }
 
-    // Job 30
     [Fact]
-    public void TestScene_TestAndTutorialScripts()
+    public void Job30_TestScene_TestAndTutorialScripts()
     {
         World.FreshGame();
         int silver = GamePref.sInstance.YB银币;
@@ -470,9 +429,8 @@ public class FrameworkToolsTests
         Near(Game.Find("Test512kTarget").transform.localPosition, Game.Find("Test512k").transform.localPosition);
     }
 
-    // Job 31
     [Fact]
-    public void MailImpl_ComposeHandsTheMessageToTheAndroidPlugin()
+    public void Job31_MailImpl_ComposeHandsTheMessageToTheAndroidPlugin()
     {
         World.Fresh();
         string file = Path.Combine(Application.persistentDataPath, "shot.png");

@@ -95,13 +95,13 @@ public class GameGlobalsTests
     public void GamePoolSoundsPlayOnlyWithTheSoundSwitchOnAndReturnAfterPlaying()
     {
         Transform caller = FreshWorld();
-        DDPool.SetAudioEnabled(false);
+        PlayerPrefs.SetInt("DDPool_AudioEnabled", 0);
         AudioSource muted = GamePool.SpawnButtonAudio(caller);
         Assert.False(muted.isPlaying);
         EngineHost.Step(2);
         Assert.False(muted.gameObject.activeSelf);
 
-        DDPool.SetAudioEnabled(true);
+        PlayerPrefs.SetInt("DDPool_AudioEnabled", 1);
         AudioSource sound = GamePool.SpawnButtonAudio(caller);
         Assert.Same(muted, sound);
         Assert.True(sound.isPlaying);

@@ -1,9 +1,7 @@
 // Stand-in for AudienceNetwork (Facebook Audience Network): InterstitialAd.
-using UnityEngine;
-
 namespace AudienceNetwork
 {
-    public class InterstitialAd
+    public class InterstitialAd : AdBase
     {
         public FBInterstitialAdBridgeCallback InterstitialAdDidLoad { get; set; }
         public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError { get; set; }
@@ -11,61 +9,18 @@ namespace AudienceNetwork
         public FBInterstitialAdBridgeCallback InterstitialAdDidClick { get; set; }
         public FBInterstitialAdBridgeCallback InterstitialAdDidClose { get; set; }
 
-        GameObject mHandler;
-        bool mLoaded;
-        bool mDisposed;
-
         public InterstitialAd(string placementId)
         {
         }
 
-        public void Register(GameObject gameObject)
+        protected override void DidLoad()
         {
-            mHandler = gameObject;
+            InterstitialAdDidLoad?.Invoke();
         }
 
-        // InterstitialAdDidLoad on the next frame.
-        public void LoadAd()
+        public void Show()
         {
-            AdHandler.NextFrame(mHandler, () =>
-            {
-                if (!mDisposed)
-                {
-                    mLoaded = true;
-                    if (InterstitialAdDidLoad != null)
-                    {
-                        InterstitialAdDidLoad();
-                    }
-                }
-            });
-        }
-
-        public bool IsValid()
-        {
-            return mLoaded && !mDisposed;
-        }
-
-        // The ad is seen and closed: InterstitialAdDidClose on the next frame.
-        public bool Show()
-        {
-            if (!IsValid())
-            {
-                return false;
-            }
-            mLoaded = false;
-            AdHandler.NextFrame(mHandler, () =>
-            {
-                if (!mDisposed && InterstitialAdDidClose != null)
-                {
-                    InterstitialAdDidClose();
-                }
-            });
-            return true;
-        }
-
-        public void Dispose()
-        {
-            mDisposed = true;
+            Play(() => InterstitialAdDidClose?.Invoke());
         }
     }
 }

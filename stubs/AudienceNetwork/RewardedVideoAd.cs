@@ -1,9 +1,7 @@
 // Stand-in for AudienceNetwork (Facebook Audience Network): RewardedVideoAd.
-using UnityEngine;
-
 namespace AudienceNetwork
 {
-    public class RewardedVideoAd
+    public class RewardedVideoAd : AdBase
     {
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidLoad { get; set; }
         public FBRewardedVideoAdBridgeErrorCallback RewardedVideoAdDidFailWithError { get; set; }
@@ -11,60 +9,22 @@ namespace AudienceNetwork
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdComplete { get; set; }
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClose { get; set; }
 
-        GameObject mHandler;
-        bool mLoaded;
-        bool mDisposed;
-
         public RewardedVideoAd(string placementId)
         {
         }
 
-        public void Register(GameObject gameObject)
+        protected override void DidLoad()
         {
-            mHandler = gameObject;
+            RewardedVideoAdDidLoad?.Invoke();
         }
 
-        // RewardedVideoAdDidLoad on the next frame.
-        public void LoadAd()
+        public void Show()
         {
-            AdHandler.NextFrame(mHandler, () =>
+            Play(() =>
             {
-                if (!mDisposed)
-                {
-                    mLoaded = true;
-                    if (RewardedVideoAdDidLoad != null)
-                    {
-                        RewardedVideoAdDidLoad();
-                    }
-                }
+                RewardedVideoAdComplete?.Invoke();
+                RewardedVideoAdDidClose?.Invoke();
             });
-        }
-
-        // The video is watched to its end: RewardedVideoAdComplete, then RewardedVideoAdDidClose, on the next frame.
-        public bool Show()
-        {
-            if (!mLoaded || mDisposed)
-            {
-                return false;
-            }
-            mLoaded = false;
-            AdHandler.NextFrame(mHandler, () =>
-            {
-                if (!mDisposed && RewardedVideoAdComplete != null)
-                {
-                    RewardedVideoAdComplete();
-                }
-                if (!mDisposed && RewardedVideoAdDidClose != null)
-                {
-                    RewardedVideoAdDidClose();
-                }
-            });
-            return true;
-        }
-
-        public void Dispose()
-        {
-            mDisposed = true;
         }
     }
 }

@@ -1,7 +1,6 @@
-// Stand-in for DG.Tweening (DOTween): DOTween, the tween manager.
+// Stand-in for DG.Tweening (DOTween): DOTween, the tween manager, and its hidden kept object that moves the tweens every frame.
 using System;
 using System.Collections.Generic;
-using DG.Tweening.Core;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -12,13 +11,21 @@ namespace DG.Tweening
         static readonly List<Tween> sTweens = new List<Tween>();
         static DOTweenComponent sComponent;
 
+        class DOTweenComponent : MonoBehaviour
+        {
+            void Update()
+            {
+                DOTween.Update(Time.deltaTime);
+            }
+        }
+
         public static void Init(bool recycleAllByDefault, bool useSafeMode, LogBehaviour logBehaviour)
         {
         }
 
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
+        public static Tweener To(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
         {
-            return Tweener.ForVector3(null, () => getter(), v => setter(v), endValue, duration);
+            return Tweener.ForVector3(null, getter, setter, endValue, duration);
         }
 
         public static Sequence Sequence()
@@ -45,26 +52,23 @@ namespace DG.Tweening
 
         // A tween whose target was destroyed is dropped without its OnComplete; an error inside a tween kills it
         // and is logged, as DOTween's safe mode does.
-        internal static void Update(float aDeltaTime)
+        static void Update(float aDeltaTime)
         {
             foreach (Tween tween in sTweens.ToArray())
             {
-                if (tween.mIsActive && !tween.TargetDestroyed())
-                {
-                    try
-                    {
-                        tween.Update(aDeltaTime);
-                    }
-                    catch (Exception e)
-                    {
-                        tween.mIsActive = false;
-                        Debug.LogException(e);
-                    }
-                }
                 if (!tween.mIsActive || tween.TargetDestroyed())
                 {
-                    tween.mIsActive = false;
                     sTweens.Remove(tween);
+                    continue;
+                }
+                try
+                {
+                    tween.Update(aDeltaTime);
+                }
+                catch (Exception e)
+                {
+                    tween.mIsActive = false;
+                    Debug.LogException(e);
                 }
             }
         }

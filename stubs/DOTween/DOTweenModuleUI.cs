@@ -9,12 +9,7 @@ namespace DG.Tweening
     {
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            return Tweener.ForFloat(target, () => target.color.a, a =>
-            {
-                Color color = target.color;
-                color.a = a;
-                target.color = color;
-            }, endValue, duration);
+            return Tweener.ForPart(target, () => target.color, c => target.color = c, c => c.a, (c, a) => new Color(c.r, c.g, c.b, a), endValue, duration);
         }
 
         // Types endValue in over the old text, which the new letters replace.
@@ -22,16 +17,11 @@ namespace DG.Tweening
         {
             return new Tweener(target, duration, aTweener =>
             {
-                string start = target.text ?? string.Empty;
+                string start = target.text;
                 return k =>
                 {
-                    if (k >= 1)
-                    {
-                        target.text = endValue;
-                        return;
-                    }
-                    int count = Math.Max(0, (int)Math.Round(endValue.Length * k));
-                    target.text = endValue.Substring(0, count) + (start.Length > count ? start.Substring(count) : string.Empty);
+                    int count = (int)Math.Round(endValue.Length * k);
+                    target.text = k >= 1 ? endValue : endValue.Substring(0, count) + (start.Length > count ? start.Substring(count) : string.Empty);
                 };
             });
         }

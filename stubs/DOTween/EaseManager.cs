@@ -50,18 +50,10 @@ namespace DG.Tweening
             }
         }
 
-        // There and back aFlashes times: an even count ends where it started.
+        // There and back aFlashes times (t: 0..1): an even count ends where it started.
         static float Flash(float t, float aFlashes)
         {
             int count = Math.Max(1, (int)Math.Round(aFlashes));
-            if (t <= 0)
-            {
-                return 0;
-            }
-            if (t >= 1)
-            {
-                return count % 2 == 1 ? 1 : 0;
-            }
             float place = t * count;
             int step = (int)place;
             return step % 2 == 0 ? place - step : 1 - (place - step);

@@ -27,10 +27,6 @@ namespace DG.Tweening
             return aTween.mDuration * Math.Max(1, aTween.mLoops);
         }
 
-        internal override void Startup()
-        {
-        }
-
         internal override void Render(float aT)
         {
             float position = EaseManager.Evaluate(mEase, aT, mOvershoot) * mDuration;
@@ -40,12 +36,7 @@ namespace DG.Tweening
                 float length = Length(tween);
                 if (position >= start)
                 {
-                    bool end = tween.Goto(Math.Min(position - start, length));
-                    if (end && !tween.mAtEnd && tween.mOnComplete != null)
-                    {
-                        tween.mOnComplete();
-                    }
-                    tween.mAtEnd = end;
+                    tween.Goto(Math.Min(position - start, length));
                 }
                 start += length;
             }

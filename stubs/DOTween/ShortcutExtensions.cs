@@ -14,12 +14,7 @@ namespace DG.Tweening
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            return Tweener.ForFloat(target, () => target.position.y, y =>
-            {
-                Vector3 position = target.position;
-                position.y = y;
-                target.position = position;
-            }, endValue, duration);
+            return Tweener.ForPart(target, () => target.position, v => target.position = v, v => v.y, (v, y) => new Vector3(v.x, y, v.z), endValue, duration);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -29,12 +24,7 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return Tweener.ForFloat(target, () => target.localPosition.y, y =>
-            {
-                Vector3 position = target.localPosition;
-                position.y = y;
-                target.localPosition = position;
-            }, endValue, duration);
+            return Tweener.ForPart(target, () => target.localPosition, v => target.localPosition = v, v => v.y, (v, y) => new Vector3(v.x, y, v.z), endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -49,22 +39,12 @@ namespace DG.Tweening
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            return Tweener.ForFloat(target, () => target.localScale.x, x =>
-            {
-                Vector3 scale = target.localScale;
-                scale.x = x;
-                target.localScale = scale;
-            }, endValue, duration);
+            return Tweener.ForPart(target, () => target.localScale, v => target.localScale = v, v => v.x, (v, x) => new Vector3(x, v.y, v.z), endValue, duration);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return Tweener.ForFloat(target, () => target.localScale.y, y =>
-            {
-                Vector3 scale = target.localScale;
-                scale.y = y;
-                target.localScale = scale;
-            }, endValue, duration);
+            return Tweener.ForPart(target, () => target.localScale, v => target.localScale = v, v => v.y, (v, y) => new Vector3(v.x, y, v.z), endValue, duration);
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
@@ -84,13 +64,12 @@ namespace DG.Tweening
             {
                 Quaternion startRotation = aGet();
                 Vector3 start = startRotation.eulerAngles;
-                Vector3 end = aTweener.mRelative ? start + aEnd : aEnd;
-                Vector3 way = end - start;
+                Vector3 way = aEnd - start;
                 if (aMode == RotateMode.Fast)
                 {
                     way = new Vector3(ShortestAngle(way.x), ShortestAngle(way.y), ShortestAngle(way.z));
                 }
-                return k => aSet(k == 0 ? startRotation : Quaternion.Euler(k == 1 ? end : start + way * k));
+                return k => aSet(k == 0 ? startRotation : Quaternion.Euler(k == 1 ? aEnd : start + way * k));
             });
         }
 
@@ -114,11 +93,7 @@ namespace DG.Tweening
         static Vector3 CatmullRom(List<Vector3> aPoints, float k)
         {
             int last = aPoints.Count - 1;
-            if (k <= 0 || last == 0)
-            {
-                return aPoints[k <= 0 ? 0 : last];
-            }
-            if (k >= 1)
+            if (k >= 1 || last == 0)
             {
                 return aPoints[last];
             }

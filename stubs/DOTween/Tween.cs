@@ -1,5 +1,6 @@
 // Stand-in for DG.Tweening (DOTween): Tween, the base of tweeners and sequences.
-using UnityEngine;
+using System;
+using Object = UnityEngine.Object;
 
 namespace DG.Tweening
 {
@@ -12,13 +13,9 @@ namespace DG.Tweening
         internal Ease mEase = Ease.OutQuad;
         internal float mOvershoot = EaseManager.DEFAULT_OVERSHOOT;
         internal bool mRelative;
-        internal TweenCallback mOnComplete;
+        internal Action mOnComplete;
         internal bool mIsActive = true;
-        internal bool mAtEnd;
-        bool mStarted;
         float mElapsed;
-
-        internal abstract void Startup();
 
         // aT: the (un-eased) place in the current loop, 0..1, already reversed for a backward yoyo loop.
         internal abstract void Render(float aT);
@@ -28,20 +25,9 @@ namespace DG.Tweening
             return (object)mTarget != null && mTarget == null;
         }
 
-        public void Kill(bool complete = false)
+        public void Kill(bool complete)
         {
-            if (!mIsActive)
-            {
-                return;
-            }
-            if (!complete)
-            {
-                mIsActive = false;
-                return;
-            }
-            StartOnce();
-            Render(mLoopType == LoopType.Yoyo && mLoops > 0 && mLoops % 2 == 0 ? 0 : 1);
-            Finish();
+            mIsActive = false;
         }
 
         internal void Update(float aDeltaTime)
@@ -49,14 +35,14 @@ namespace DG.Tweening
             mElapsed += aDeltaTime;
             if (Goto(mElapsed))
             {
-                Finish();
+                mIsActive = false;
+                mOnComplete?.Invoke();
             }
         }
 
         // Puts the tween at aPosition seconds from its start (loops included); true when that is its end.
         internal bool Goto(float aPosition)
         {
-            StartOnce();
             bool complete = mLoops >= 0 && aPosition >= mDuration * mLoops;
             int loop = complete ? mLoops - 1 : mDuration > 0 ? (int)(aPosition / mDuration) : 0;
             float t = complete || mDuration <= 0 ? 1 : aPosition / mDuration - loop;
@@ -66,24 +52,6 @@ namespace DG.Tweening
             }
             Render(t);
             return complete;
-        }
-
-        void StartOnce()
-        {
-            if (!mStarted)
-            {
-                mStarted = true;
-                Startup();
-            }
-        }
-
-        void Finish()
-        {
-            mIsActive = false;
-            if (mOnComplete != null)
-            {
-                mOnComplete();
-            }
         }
     }
 }

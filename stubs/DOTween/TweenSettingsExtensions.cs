@@ -1,16 +1,12 @@
 // Stand-in for DG.Tweening (DOTween): TweenSettingsExtensions, the chained settings.
+using System;
+
 namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
-        {
-            t.mEase = ease;
-            t.mOvershoot = EaseManager.DEFAULT_OVERSHOOT;
-            return t;
-        }
-
-        public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween
+        // amplitude: the overshoot of the Back eases, the number of flashes of the Flash eases.
+        public static T SetEase<T>(this T t, Ease ease, float amplitude = EaseManager.DEFAULT_OVERSHOOT, float period = 0) where T : Tween
         {
             t.mEase = ease;
             t.mOvershoot = amplitude;
@@ -18,13 +14,7 @@ namespace DG.Tweening
         }
 
         // loops: -1 = forever.
-        public static T SetLoops<T>(this T t, int loops) where T : Tween
-        {
-            t.mLoops = loops;
-            return t;
-        }
-
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
             t.mLoops = loops;
             t.mLoopType = loopType;
@@ -37,7 +27,7 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        public static T OnComplete<T>(this T t, Action action) where T : Tween
         {
             t.mOnComplete = action;
             return t;

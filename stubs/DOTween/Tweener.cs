@@ -19,24 +19,13 @@ namespace DG.Tweening
             DOTween.Add(this);
         }
 
-        internal override void Startup()
-        {
-            mApply = mSetup(this);
-        }
-
         internal override void Render(float aT)
         {
-            mApply(EaseManager.Evaluate(mEase, aT, mOvershoot));
-        }
-
-        internal static Tweener ForFloat(Object aTarget, Func<float> aGet, Action<float> aSet, float aEnd, float aDuration)
-        {
-            return new Tweener(aTarget, aDuration, aTweener =>
+            if (mApply == null)
             {
-                float start = aGet();
-                float end = aTweener.mRelative ? start + aEnd : aEnd;
-                return k => aSet(k == 0 ? start : k == 1 ? end : start + (end - start) * k);
-            });
+                mApply = mSetup(this);
+            }
+            mApply(EaseManager.Evaluate(mEase, aT, mOvershoot));
         }
 
         internal static Tweener ForVector3(Object aTarget, Func<Vector3> aGet, Action<Vector3> aSet, Vector3 aEnd, float aDuration)
@@ -45,7 +34,17 @@ namespace DG.Tweening
             {
                 Vector3 start = aGet();
                 Vector3 end = aTweener.mRelative ? start + aEnd : aEnd;
-                return k => aSet(k == 0 ? start : k == 1 ? end : start + (end - start) * k);
+                return k => aSet(k == 1 ? end : start + (end - start) * k);
+            });
+        }
+
+        // One number inside a value (aPart reads it, aWith puts it in), the rest left as other tweens set it.
+        internal static Tweener ForPart<T>(Object aTarget, Func<T> aGet, Action<T> aSet, Func<T, float> aPart, Func<T, float, T> aWith, float aEnd, float aDuration)
+        {
+            return new Tweener(aTarget, aDuration, aTweener =>
+            {
+                float start = aPart(aGet());
+                return k => aSet(aWith(aGet(), k == 1 ? aEnd : start + (aEnd - start) * k));
             });
         }
     }

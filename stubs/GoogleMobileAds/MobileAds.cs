@@ -1,7 +1,7 @@
 // Stand-in for GoogleMobileAds (AdMob SDK): MobileAds.
 namespace GoogleMobileAds.Api
 {
-    public class MobileAds
+    public static class MobileAds
     {
         public static void Initialize(string appId)
         {

@@ -7,19 +7,7 @@ namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
-        static RewardBasedVideoAd sInstance;
-
-        public static RewardBasedVideoAd Instance
-        {
-            get
-            {
-                if (sInstance == null)
-                {
-                    sInstance = new RewardBasedVideoAd();
-                }
-                return sInstance;
-            }
-        }
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -28,10 +16,6 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
 
         bool mLoaded;
-
-        RewardBasedVideoAd()
-        {
-        }
 
         // OnAdLoaded on the next frame.
         public void LoadAd(AdRequest request, string adUnitId)

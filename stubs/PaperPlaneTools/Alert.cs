@@ -18,23 +18,21 @@ namespace PaperPlaneTools
             Message = message;
         }
 
-        public string Title { get; private set; }
-        public string Message { get; private set; }
+        public string Title { get; }
+        public string Message { get; }
         public string PositiveButton { get; private set; }
         public string NegativeButton { get; private set; }
 
-        public Alert SetPositiveButton(string label, Action action)
+        public void SetPositiveButton(string label, Action action)
         {
             PositiveButton = label;
             mPositiveAction = action;
-            return this;
         }
 
-        public Alert SetNegativeButton(string label, Action action)
+        public void SetNegativeButton(string label, Action action)
         {
             NegativeButton = label;
             mNegativeAction = action;
-            return this;
         }
 
         public void Show()
@@ -45,28 +43,12 @@ namespace PaperPlaneTools
         // Presses the button with that label: the alert closes, then the button's action runs. False if no such button.
         public bool Press(string aButton)
         {
-            Action action;
-            if (aButton == null)
-            {
-                return false;
-            }
-            if (aButton == PositiveButton)
-            {
-                action = mPositiveAction;
-            }
-            else if (aButton == NegativeButton)
-            {
-                action = mNegativeAction;
-            }
-            else
+            if (aButton == null || (aButton != PositiveButton && aButton != NegativeButton))
             {
                 return false;
             }
             sShown.Remove(this);
-            if (action != null)
-            {
-                action();
-            }
+            (aButton == PositiveButton ? mPositiveAction : mNegativeAction)?.Invoke();
             return true;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for UT (Universal Tools mail plug-in): MailUtil, the message parts as plain strings for the Android side.
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Mail;
 
 namespace UT
@@ -9,24 +9,13 @@ namespace UT
     {
         public static string[] MailAddressCollectionToStrings(MailAddressCollection aAddresses)
         {
-            List<string> result = new List<string>();
-            foreach (MailAddress address in aAddresses)
-            {
-                result.Add(address.ToString());
-            }
-            return result.ToArray();
+            return aAddresses.Select(address => address.ToString()).ToArray();
         }
 
-        // The path of each attachment's file (its name when it was not made from a file).
+        // The path of each attachment's file.
         public static string[] AttachmentsToFilePaths(AttachmentCollection aAttachments)
         {
-            List<string> result = new List<string>();
-            foreach (Attachment attachment in aAttachments)
-            {
-                FileStream file = attachment.ContentStream as FileStream;
-                result.Add(file != null ? file.Name : attachment.Name);
-            }
-            return result.ToArray();
+            return aAttachments.Select(attachment => ((FileStream)attachment.ContentStream).Name).ToArray();
         }
     }
 }

@@ -16,10 +16,7 @@ namespace UnityEngine.Advertisements
         // Not initialized, nothing can show: the result is Failed.
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            if (showOptions != null && showOptions.resultCallback != null)
-            {
-                showOptions.resultCallback(ShowResult.Failed);
-            }
+            showOptions.resultCallback?.Invoke(ShowResult.Failed);
         }
     }
 }

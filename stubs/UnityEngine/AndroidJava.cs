@@ -17,7 +17,7 @@ namespace UnityEngine
 
         readonly string mClassName;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
             mClassName = className;
         }
@@ -30,7 +30,6 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { Record(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return default(T); }
         public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
-        public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return default(T); }
         public T GetStatic<T>(string fieldName) { Record(fieldName, new object[0]); return default(T); }
 
         public void Dispose()

@@ -44,7 +44,6 @@ namespace UnityEngine
         public static bool QuitCalled;
 
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
 
         public static RuntimePlatform platform
         {
@@ -64,20 +63,18 @@ namespace UnityEngine
             get
             {
                 SystemLanguage language;
-                string code = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-                string name = code == "iv" ? "" : new CultureInfo(code).EnglishName;
-                return Enum.TryParse(name, out language) ? language : SystemLanguage.Unknown;
+                return Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0], out language) ? language : SystemLanguage.Unknown;
             }
         }
 
         public static string dataPath
         {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data").Replace('\\', '/'); }
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"); }
         }
 
         public static string persistentDataPath
         {
-            get { return System.IO.Directory.CreateDirectory(EngineHost.PersistentDataPath).FullName; }
+            get { return Directory.CreateDirectory(EngineHost.PersistentDataPath).FullName; }
         }
 
         public static void OpenURL(string url)

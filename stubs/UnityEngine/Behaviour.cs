@@ -16,19 +16,9 @@ namespace UnityEngine
                 }
                 mEnabled = value;
                 MonoBehaviour mb = this as MonoBehaviour;
-                if (mb == null || !mb.mAwoken || !gameObject.activeInHierarchy)
+                if (mb != null && mb.mAwoken && gameObject.activeInHierarchy)
                 {
-                    return;
-                }
-                if (value && !mb.mEnableSent)
-                {
-                    mb.mEnableSent = true;
-                    Engine.Call(mb, "OnEnable");
-                }
-                else if (!value && mb.mEnableSent)
-                {
-                    mb.mEnableSent = false;
-                    Engine.Call(mb, "OnDisable");
+                    mb.SendEnable(value);
                 }
             }
         }

@@ -5,14 +5,7 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        [ThreadStatic] internal static GameObject sNewOwner;
-
         internal GameObject mGameObject;
-
-        public Component()
-        {
-            mGameObject = sNewOwner;
-        }
 
         public GameObject gameObject
         {
@@ -21,18 +14,7 @@ namespace UnityEngine
 
         public Transform transform
         {
-            get { return mGameObject.mTransform; }
-        }
-
-        public string tag
-        {
-            get { return mGameObject.tag; }
-            set { mGameObject.tag = value; }
-        }
-
-        public bool CompareTag(string aTag)
-        {
-            return mGameObject.CompareTag(aTag);
+            get { return mGameObject.transform; }
         }
 
         public T GetComponent<T>()
@@ -45,39 +27,14 @@ namespace UnityEngine
             return mGameObject.GetComponent(aType);
         }
 
-        public T[] GetComponents<T>()
+        public T GetComponentInChildren<T>()
         {
-            return mGameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool aIncludeInactive = false)
-        {
-            return mGameObject.GetComponentInChildren<T>(aIncludeInactive);
+            return mGameObject.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool aIncludeInactive = false)
         {
             return mGameObject.GetComponentsInChildren<T>(aIncludeInactive);
-        }
-
-        public void SendMessage(string aMethodName, SendMessageOptions aOptions)
-        {
-            mGameObject.SendMessage(aMethodName, null, aOptions);
-        }
-
-        public void SendMessage(string aMethodName, object aValue = null, SendMessageOptions aOptions = SendMessageOptions.RequireReceiver)
-        {
-            mGameObject.SendMessage(aMethodName, aValue, aOptions);
-        }
-
-        public void BroadcastMessage(string aMethodName, SendMessageOptions aOptions)
-        {
-            mGameObject.BroadcastMessage(aMethodName, null, aOptions);
-        }
-
-        public void BroadcastMessage(string aMethodName, object aValue = null, SendMessageOptions aOptions = SendMessageOptions.RequireReceiver)
-        {
-            mGameObject.BroadcastMessage(aMethodName, aValue, aOptions);
         }
     }
 }

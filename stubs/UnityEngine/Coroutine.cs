@@ -1,15 +1,11 @@
-// Stand-in for UnityEngine (Unity engine): Coroutine and the yield instructions (YieldInstruction, WaitForSeconds, AsyncOperation).
+// Stand-in for UnityEngine (Unity engine): Coroutine and WaitForSeconds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float mSeconds;
 
@@ -19,53 +15,27 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour mOwner;
         internal IEnumerator mRoutine;
-        internal string mMethodName;
         internal bool mDone;
         Stack<IEnumerator> mStack = new Stack<IEnumerator>();
-        object mWait;
         int mFrame;
         double mUntil;
+        WWW mWww;
 
-        internal Coroutine(MonoBehaviour aOwner, IEnumerator aRoutine, string aMethodName)
+        internal Coroutine(MonoBehaviour aOwner, IEnumerator aRoutine)
         {
             mOwner = aOwner;
             mRoutine = aRoutine;
-            mMethodName = aMethodName;
             mStack.Push(aRoutine);
         }
 
+        // What it yielded last is over: a frame (yield null), the WaitForSeconds or the WWW.
         internal bool Ready()
         {
-            if (Time.frameCount <= mFrame)
-            {
-                return false;
-            }
-            if (mWait is WaitForSeconds)
-            {
-                return Time.sTime + 1e-6 >= mUntil;
-            }
-            if (mWait is Coroutine)
-            {
-                return ((Coroutine)mWait).mDone;
-            }
-            if (mWait is WWW)
-            {
-                return ((WWW)mWait).isDone;
-            }
-            if (mWait is AsyncOperation)
-            {
-                return ((AsyncOperation)mWait).isDone;
-            }
-            return true;
+            return Time.frameCount > mFrame && Time.sTime + 1e-6 >= mUntil && (mWww == null || mWww.isDone);
         }
 
         internal void Step()
@@ -100,12 +70,10 @@ namespace UnityEngine
                     mStack.Push((IEnumerator)current);
                     continue;
                 }
-                mWait = current;
+                WaitForSeconds wait = current as WaitForSeconds;
                 mFrame = Time.frameCount;
-                if (current is WaitForSeconds)
-                {
-                    mUntil = Time.sTime + ((WaitForSeconds)current).mSeconds;
-                }
+                mUntil = wait != null ? Time.sTime + wait.mSeconds : 0;
+                mWww = current as WWW;
                 return;
             }
         }

@@ -24,42 +24,37 @@ namespace UnityEngine
         public static HashSet<GameObject> sObjects = new HashSet<GameObject>();
         public static List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
         public static List<Coroutine> sCoroutines = new List<Coroutine>();
-        public static List<Object> sDestroyQueue = new List<Object>();
+        public static List<GameObject> sDestroyQueue = new List<GameObject>();
         public static List<SceneData> sScenes = new List<SceneData>();
-        public static SceneData sDontDestroyScene;
+        public static SceneData sDontDestroyScene = new SceneData("DontDestroyOnLoad");
         public static SceneData sActiveScene;
         public static List<Action> sSceneOps = new List<Action>();
         public static List<Action> sLater = new List<Action>();
         public static Dictionary<string, Action> sBuilders = new Dictionary<string, Action>();
         public static Dictionary<string, Object> sResources = new Dictionary<string, Object>();
-        public static int sBuilding;
-        public static List<GameObject> sPendingAwake = new List<GameObject>();
+        // The objects of the scene being built, awoken once the host's builder is done (null when no scene is being built).
+        public static List<GameObject> sPendingAwake;
 
-        static Dictionary<Type, Dictionary<string, MethodInfo>> sMethods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+        static Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
 
         public static void Clear()
         {
             foreach (GameObject go in sObjects)
             {
-                go.mDestroyed = true;
-                foreach (Component c in go.mComponents)
-                {
-                    c.mDestroyed = true;
-                }
+                Forget(go);
             }
             sObjects.Clear();
             sBehaviours.Clear();
             sCoroutines.Clear();
             sDestroyQueue.Clear();
             sScenes.Clear();
-            sDontDestroyScene = null;
+            sDontDestroyScene = new SceneData("DontDestroyOnLoad");
             sActiveScene = null;
             sSceneOps.Clear();
             sLater.Clear();
             sBuilders.Clear();
             sResources.Clear();
-            sBuilding = 0;
-            sPendingAwake.Clear();
+            sPendingAwake = null;
         }
 
         public static SceneData CreationScene()
@@ -72,25 +67,11 @@ namespace UnityEngine
             return sActiveScene;
         }
 
-        public static SceneData DontDestroyScene()
+        // The message method of that name (private ones too) declared by the behaviour's class or a base class of it.
+        static MethodInfo FindMethod(Type aType, string aName)
         {
-            if (sDontDestroyScene == null)
-            {
-                sDontDestroyScene = new SceneData("DontDestroyOnLoad");
-            }
-            return sDontDestroyScene;
-        }
-
-        public static MethodInfo FindMethod(Type aType, string aName)
-        {
-            Dictionary<string, MethodInfo> byName;
-            if (!sMethods.TryGetValue(aType, out byName))
-            {
-                byName = new Dictionary<string, MethodInfo>();
-                sMethods[aType] = byName;
-            }
             MethodInfo found;
-            if (byName.TryGetValue(aName, out found))
+            if (sMethods.TryGetValue((aType, aName), out found))
             {
                 return found;
             }
@@ -106,7 +87,7 @@ namespace UnityEngine
                     }
                 }
             }
-            byName[aName] = found;
+            sMethods[(aType, aName)] = found;
             return found;
         }
 
@@ -147,7 +128,7 @@ namespace UnityEngine
             {
                 return;
             }
-            if (sBuilding > 0)
+            if (sPendingAwake != null)
             {
                 if (!sPendingAwake.Contains(go))
                 {
@@ -160,116 +141,62 @@ namespace UnityEngine
                 aBehaviour.mAwoken = true;
                 Call(aBehaviour, "Awake");
             }
-            if (aBehaviour.mEnabled && !aBehaviour.mEnableSent && !aBehaviour.mDestroyed && go.activeInHierarchy)
+            if (aBehaviour.mEnabled && !aBehaviour.mDestroyed && go.activeInHierarchy)
             {
-                aBehaviour.mEnableSent = true;
-                Call(aBehaviour, "OnEnable");
+                aBehaviour.SendEnable(true);
             }
         }
 
-        public static void Activate(GameObject aObject)
+        // The object became active (Awake, OnEnable) or inactive (OnDisable, its coroutines stop) in the hierarchy.
+        public static void Activate(GameObject aObject, bool aActive)
         {
-            foreach (Component c in aObject.mComponents.ToArray())
+            foreach (MonoBehaviour mb in aObject.GetComponents<MonoBehaviour>())
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
+                if (aActive)
                 {
                     AwakeBehaviour(mb);
                 }
-            }
-            foreach (Transform child in aObject.transform.mChildren.ToArray())
-            {
-                if (child.gameObject.mActiveSelf)
+                else
                 {
-                    Activate(child.gameObject);
-                }
-            }
-        }
-
-        public static void Deactivate(GameObject aObject)
-        {
-            foreach (Component c in aObject.mComponents.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null)
-                {
-                    continue;
-                }
-                mb.StopAllCoroutines();
-                if (mb.mEnableSent)
-                {
-                    mb.mEnableSent = false;
-                    Call(mb, "OnDisable");
+                    mb.StopAllCoroutines();
+                    mb.SendEnable(false);
                 }
             }
             foreach (Transform child in aObject.transform.mChildren.ToArray())
             {
                 if (child.gameObject.mActiveSelf)
                 {
-                    Deactivate(child.gameObject);
+                    Activate(child.gameObject, aActive);
                 }
             }
-        }
-
-        public static void DestroyComponent(Component aComponent)
-        {
-            if (aComponent.mDestroyed)
-            {
-                return;
-            }
-            MonoBehaviour mb = aComponent as MonoBehaviour;
-            if (mb != null)
-            {
-                mb.StopAllCoroutines();
-                if (mb.mEnableSent)
-                {
-                    mb.mEnableSent = false;
-                    Call(mb, "OnDisable");
-                }
-                if (mb.mAwoken)
-                {
-                    Call(mb, "OnDestroy");
-                }
-            }
-            aComponent.mDestroyed = true;
-            aComponent.gameObject.mComponents.Remove(aComponent);
         }
 
         public static void DestroyObject(GameObject aObject)
         {
-            if (aObject.mDestroyed)
+            if (aObject == null)
             {
                 return;
             }
             if (aObject.activeInHierarchy)
             {
-                Deactivate(aObject);
+                Activate(aObject, false);
             }
-            List<GameObject> all = new List<GameObject>();
-            Collect(aObject, all);
-            foreach (GameObject go in all)
+            Transform[] all = aObject.GetComponentsInChildren<Transform>(true);
+            foreach (Transform t in all)
             {
-                foreach (Component c in go.mComponents.ToArray())
+                foreach (MonoBehaviour mb in t.gameObject.GetComponents<MonoBehaviour>())
                 {
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null)
+                    mb.StopAllCoroutines();
+                    if (mb.mAwoken && !mb.mDestroyed)
                     {
-                        mb.StopAllCoroutines();
-                        if (mb.mAwoken && !mb.mDestroyed)
-                        {
-                            Call(mb, "OnDestroy");
-                        }
+                        Call(mb, "OnDestroy");
                     }
                 }
             }
-            foreach (GameObject go in all)
+            foreach (Transform t in all)
             {
-                go.mDestroyed = true;
-                foreach (Component c in go.mComponents)
-                {
-                    c.mDestroyed = true;
-                }
-                sObjects.Remove(go);
+                Forget(t.gameObject);
+                sObjects.Remove(t.gameObject);
             }
             Transform parent = aObject.transform.mParent;
             if (parent != null)
@@ -282,46 +209,12 @@ namespace UnityEngine
             }
         }
 
-        static void Collect(GameObject aObject, List<GameObject> aAll)
+        static void Forget(GameObject aObject)
         {
-            aAll.Add(aObject);
-            foreach (Transform child in aObject.transform.mChildren)
+            aObject.mDestroyed = true;
+            foreach (Component c in aObject.mComponents)
             {
-                Collect(child.gameObject, aAll);
-            }
-        }
-
-        public static void Build(SceneData aScene, Action aBuild)
-        {
-            sActiveScene = aScene;
-            sBuilding++;
-            try
-            {
-                aBuild();
-            }
-            finally
-            {
-                sBuilding--;
-            }
-            if (sBuilding > 0)
-            {
-                return;
-            }
-            GameObject[] pending = sPendingAwake.ToArray();
-            sPendingAwake.Clear();
-            foreach (GameObject go in pending)
-            {
-                if (!go.mDestroyed && go.activeInHierarchy)
-                {
-                    foreach (Component c in go.mComponents.ToArray())
-                    {
-                        MonoBehaviour mb = c as MonoBehaviour;
-                        if (mb != null)
-                        {
-                            AwakeBehaviour(mb);
-                        }
-                    }
-                }
+                c.mDestroyed = true;
             }
         }
 
@@ -334,9 +227,24 @@ namespace UnityEngine
                     UnloadNow(s);
                 }
             }
-            SceneData scene = new SceneData(aName);
-            sScenes.Add(scene);
-            Build(scene, sBuilders[aName]);
+            sActiveScene = new SceneData(aName);
+            sScenes.Add(sActiveScene);
+            List<GameObject> pending = sPendingAwake = new List<GameObject>();
+            try
+            {
+                sBuilders[aName]();
+            }
+            finally
+            {
+                sPendingAwake = null;
+            }
+            foreach (GameObject go in pending)
+            {
+                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                {
+                    AwakeBehaviour(mb);
+                }
+            }
         }
 
         public static void UnloadNow(SceneData aScene)
@@ -418,7 +326,7 @@ namespace UnityEngine
             }
             foreach (Coroutine c in sCoroutines.ToArray())
             {
-                if (!c.mDone && c.Ready())
+                if (c.Ready())
                 {
                     c.Step();
                 }
@@ -432,15 +340,11 @@ namespace UnityEngine
                 }
             }
 
-            while (sDestroyQueue.Count > 0)
+            for (int i = 0; i < sDestroyQueue.Count; i++)
             {
-                Object[] queue = sDestroyQueue.ToArray();
-                sDestroyQueue.Clear();
-                foreach (Object o in queue)
-                {
-                    Object.DestroyImmediate(o);
-                }
+                DestroyObject(sDestroyQueue[i]);
             }
+            sDestroyQueue.Clear();
             sBehaviours.RemoveAll(mb => mb.mDestroyed);
             Input.EndFrame();
         }

@@ -29,12 +29,6 @@ namespace UnityEngine
             Engine.sResources[path] = asset;
         }
 
-        internal static Object GetResource(string path)
-        {
-            Object asset;
-            return Engine.sResources.TryGetValue(path, out asset) ? asset : null;
-        }
-
         public static GameObject MakePrefab(string name)
         {
             return new GameObject(name, null, false);

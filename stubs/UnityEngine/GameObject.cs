@@ -14,7 +14,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal List<Component> mComponents = new List<Component>();
-        internal Transform mTransform;
         internal bool mActiveSelf = true;
         internal SceneData mScene;
 
@@ -40,19 +39,14 @@ namespace UnityEngine
         internal GameObject(string aName, SceneData aScene, bool aRect)
         {
             name = aName;
-            AddComponentInternal(aRect ? typeof(RectTransform) : typeof(Transform));
+            mComponents.Add(New(aRect ? typeof(RectTransform) : typeof(Transform)));
             MoveToScene(aScene);
             Engine.sObjects.Add(this);
         }
 
         public Transform transform
         {
-            get { return mTransform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
+            get { return (Transform)mComponents[0]; }
         }
 
         public bool activeSelf
@@ -62,7 +56,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return mActiveSelf && (mTransform.mParent == null || mTransform.mParent.gameObject.activeInHierarchy); }
+            get { return mActiveSelf && (transform.mParent == null || transform.mParent.gameObject.activeInHierarchy); }
         }
 
         public Scene scene
@@ -72,7 +66,7 @@ namespace UnityEngine
 
         internal SceneData sceneData
         {
-            get { return mTransform.root.gameObject.mScene; }
+            get { return transform.root.gameObject.mScene; }
         }
 
         internal void MoveToScene(SceneData aScene)
@@ -90,26 +84,12 @@ namespace UnityEngine
 
         public void SetActive(bool aValue)
         {
-            if (mActiveSelf == aValue)
-            {
-                return;
-            }
             bool was = activeInHierarchy;
             mActiveSelf = aValue;
-            bool now = activeInHierarchy;
-            if (was && !now)
+            if (activeInHierarchy != was)
             {
-                Engine.Deactivate(this);
+                Engine.Activate(this, !was);
             }
-            else if (!was && now)
-            {
-                Engine.Activate(this);
-            }
-        }
-
-        public bool CompareTag(string aTag)
-        {
-            return tag == aTag;
         }
 
         public T AddComponent<T>() where T : Component
@@ -121,7 +101,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent required in aType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                if (GetComponent(required.m_Type0) == null && !required.m_Type0.IsAbstract)
+                if (GetComponent(required.m_Type0) == null)
                 {
                     AddComponent(required.m_Type0);
                 }
@@ -137,25 +117,19 @@ namespace UnityEngine
 
         internal Component AddComponentInternal(Type aType)
         {
-            if (mTransform != null && typeof(Transform).IsAssignableFrom(aType))
+            if (typeof(Transform).IsAssignableFrom(aType))
             {
-                if (aType == typeof(RectTransform) && !(mTransform is RectTransform))
+                if (aType == typeof(RectTransform) && !(transform is RectTransform))
                 {
-                    Transform old = mTransform;
-                    RectTransform rect = (RectTransform)Create(aType);
-                    rect.Replace(old);
+                    RectTransform rect = (RectTransform)New(aType);
+                    rect.Replace(transform);
+                    transform.mDestroyed = true;
                     mComponents[0] = rect;
-                    mTransform = rect;
-                    old.mDestroyed = true;
                 }
-                return mTransform;
+                return transform;
             }
-            Component c = Create(aType);
+            Component c = New(aType);
             mComponents.Add(c);
-            if (c is Transform)
-            {
-                mTransform = (Transform)c;
-            }
             if (c is MonoBehaviour)
             {
                 Engine.sBehaviours.Add((MonoBehaviour)c);
@@ -163,32 +137,16 @@ namespace UnityEngine
             return c;
         }
 
-        Component Create(Type aType)
+        Component New(Type aType)
         {
-            GameObject previous = Component.sNewOwner;
-            Component.sNewOwner = this;
-            try
-            {
-                Component c = (Component)Activator.CreateInstance(aType, true);
-                c.mGameObject = this;
-                return c;
-            }
-            finally
-            {
-                Component.sNewOwner = previous;
-            }
+            Component c = (Component)Activator.CreateInstance(aType, true);
+            c.mGameObject = this;
+            return c;
         }
 
         public T GetComponent<T>()
         {
-            foreach (Component c in mComponents)
-            {
-                if (c is T)
-                {
-                    return (T)(object)c;
-                }
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public Component GetComponent(Type aType)
@@ -216,9 +174,9 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool aIncludeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(aIncludeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
 
@@ -236,7 +194,7 @@ namespace UnityEngine
                 return;
             }
             aList.AddRange(GetComponents<T>());
-            foreach (Transform child in mTransform.mChildren)
+            foreach (Transform child in transform.mChildren)
             {
                 child.gameObject.CollectInChildren(aIncludeInactive, aList);
             }
@@ -244,62 +202,25 @@ namespace UnityEngine
 
         public void SendMessage(string aMethodName, SendMessageOptions aOptions)
         {
-            SendMessage(aMethodName, null, aOptions);
-        }
-
-        public void SendMessage(string aMethodName, object aValue = null, SendMessageOptions aOptions = SendMessageOptions.RequireReceiver)
-        {
-            if (!Send(aMethodName, aValue) && aOptions == SendMessageOptions.RequireReceiver)
+            bool received = false;
+            if (activeInHierarchy)
+            {
+                foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+                {
+                    object result;
+                    received |= !mb.mDestroyed && Engine.Call(mb, aMethodName, null, out result);
+                }
+            }
+            if (!received && aOptions == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + aMethodName + " has no receiver!");
             }
         }
 
-        public void BroadcastMessage(string aMethodName, SendMessageOptions aOptions)
-        {
-            BroadcastMessage(aMethodName, null, aOptions);
-        }
-
-        public void BroadcastMessage(string aMethodName, object aValue = null, SendMessageOptions aOptions = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (Transform t in GetComponentsInChildren<Transform>())
-            {
-                received |= t.gameObject.Send(aMethodName, aValue);
-            }
-            if (!received && aOptions == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + aMethodName + " has no receiver!");
-            }
-        }
-
-        bool Send(string aMethodName, object aValue)
-        {
-            bool received = false;
-            if (!activeInHierarchy)
-            {
-                return false;
-            }
-            foreach (Component c in mComponents.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                object result;
-                if (mb != null && !mb.mDestroyed && Engine.Call(mb, aMethodName, aValue, out result))
-                {
-                    received = true;
-                }
-            }
-            return received;
-        }
-
         public static GameObject Find(string aName)
         {
             string[] path = aName.TrimStart('/').Split('/');
-            List<SceneData> scenes = new List<SceneData>(Engine.sScenes);
-            if (Engine.sDontDestroyScene != null)
-            {
-                scenes.Add(Engine.sDontDestroyScene);
-            }
+            List<SceneData> scenes = new List<SceneData>(Engine.sScenes) { Engine.sDontDestroyScene };
             foreach (SceneData s in scenes)
             {
                 foreach (GameObject root in s.mRoots.ToArray())

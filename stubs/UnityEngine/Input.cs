@@ -14,24 +14,13 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Menu = 319
+        Escape
     }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -79,16 +68,6 @@ namespace UnityEngine
             get { return (Touch[])sTouches.Clone(); }
         }
 
-        public static bool GetKey(KeyCode aKey)
-        {
-            return sKeys.Contains(aKey);
-        }
-
-        public static bool GetKeyDown(KeyCode aKey)
-        {
-            return sKeys.Contains(aKey);
-        }
-
         public static bool GetKeyUp(KeyCode aKey)
         {
             return sKeys.Contains(aKey);
@@ -114,10 +93,8 @@ namespace UnityEngine
         {
             sMousePosition = Vector3.zero;
             sMouse = false;
-            sMouseDown = false;
-            sMouseUp = false;
             sTouches = new Touch[0];
-            sKeys.Clear();
+            EndFrame();
         }
     }
 }

@@ -9,33 +9,37 @@ namespace UnityEngine
         internal bool mStarted;
         internal bool mEnableSent;
 
-        public Coroutine StartCoroutine(IEnumerator aRoutine)
+        internal void SendEnable(bool aEnable)
         {
-            return StartCoroutine(aRoutine, null);
-        }
-
-        public Coroutine StartCoroutine(string aMethodName, object aValue = null)
-        {
-            object result;
-            if (!Engine.Call(this, aMethodName, aValue, out result) || !(result is IEnumerator))
+            if (mEnableSent != aEnable)
             {
-                Debug.LogError("Coroutine '" + aMethodName + "' couldn't be started!");
-                return null;
+                mEnableSent = aEnable;
+                Engine.Call(this, aEnable ? "OnEnable" : "OnDisable");
             }
-            return StartCoroutine((IEnumerator)result, aMethodName);
         }
 
-        Coroutine StartCoroutine(IEnumerator aRoutine, string aMethodName)
+        public Coroutine StartCoroutine(IEnumerator aRoutine)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(this, aRoutine, aMethodName);
+            Coroutine c = new Coroutine(this, aRoutine);
             Engine.sCoroutines.Add(c);
             c.Step();
             return c;
+        }
+
+        public Coroutine StartCoroutine(string aMethodName)
+        {
+            object result;
+            if (!Engine.Call(this, aMethodName, null, out result) || !(result is IEnumerator))
+            {
+                Debug.LogError("Coroutine '" + aMethodName + "' couldn't be started!");
+                return null;
+            }
+            return StartCoroutine((IEnumerator)result);
         }
 
         public void StopCoroutine(IEnumerator aRoutine)
@@ -43,25 +47,6 @@ namespace UnityEngine
             foreach (Coroutine c in Engine.sCoroutines)
             {
                 if (ReferenceEquals(c.mOwner, this) && c.mRoutine == aRoutine)
-                {
-                    c.mDone = true;
-                }
-            }
-        }
-
-        public void StopCoroutine(Coroutine aRoutine)
-        {
-            if (aRoutine != null && ReferenceEquals(aRoutine.mOwner, this))
-            {
-                aRoutine.mDone = true;
-            }
-        }
-
-        public void StopCoroutine(string aMethodName)
-        {
-            foreach (Coroutine c in Engine.sCoroutines)
-            {
-                if (ReferenceEquals(c.mOwner, this) && c.mMethodName == aMethodName)
                 {
                     c.mDone = true;
                 }

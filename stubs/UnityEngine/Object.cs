@@ -70,102 +70,29 @@ namespace UnityEngine
             return aObject != null;
         }
 
-        public static void Destroy(Object aObject)
+        public static void Destroy(GameObject aObject)
         {
-            if (aObject != null && !Engine.sDestroyQueue.Contains(aObject))
-            {
-                Engine.sDestroyQueue.Add(aObject);
-            }
+            Engine.sDestroyQueue.Add(aObject);
         }
 
-        public static void DestroyImmediate(Object aObject)
+        public static void DestroyImmediate(GameObject aObject)
         {
-            if (aObject == null)
-            {
-                return;
-            }
-            GameObject go = aObject as GameObject;
-            Component c = aObject as Component;
-            if (go != null)
-            {
-                Engine.DestroyObject(go);
-            }
-            else if (c is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not allowed.");
-            }
-            else if (c != null)
-            {
-                Engine.DestroyComponent(c);
-            }
-            else
-            {
-                aObject.mDestroyed = true;
-            }
+            Engine.DestroyObject(aObject);
         }
 
-        public static void DontDestroyOnLoad(Object aTarget)
+        public static void DontDestroyOnLoad(GameObject aTarget)
         {
-            GameObject go = aTarget as GameObject;
-            if (go == null && aTarget is Component)
-            {
-                go = ((Component)aTarget).gameObject;
-            }
-            if (go == null)
-            {
-                return;
-            }
-            if (go.transform.parent != null)
-            {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-                return;
-            }
-            go.MoveToScene(Engine.DontDestroyScene());
+            aTarget.MoveToScene(Engine.sDontDestroyScene);
         }
 
         public static T Instantiate<T>(T aOriginal) where T : Object
         {
-            return Instantiate(aOriginal, null, false);
+            return Instantiate(aOriginal, null);
         }
 
         public static T Instantiate<T>(T aOriginal, Transform aParent) where T : Object
         {
-            return Instantiate(aOriginal, aParent, false);
-        }
-
-        public static T Instantiate<T>(T aOriginal, Vector3 aPosition, Quaternion aRotation) where T : Object
-        {
-            return Instantiate(aOriginal, aPosition, aRotation, null);
-        }
-
-        public static T Instantiate<T>(T aOriginal, Vector3 aPosition, Quaternion aRotation, Transform aParent) where T : Object
-        {
-            T copy = Instantiate(aOriginal, aParent, false);
-            Component c = copy as Component;
-            Transform t = c != null ? c.transform : ((GameObject)(Object)copy).transform;
-            t.position = aPosition;
-            t.rotation = aRotation;
-            return copy;
-        }
-
-        public static T Instantiate<T>(T aOriginal, Transform aParent, bool aInstantiateInWorldSpace) where T : Object
-        {
-            if (aOriginal == null)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = aOriginal as GameObject;
-            if (source == null && aOriginal is Component)
-            {
-                source = ((Component)(Object)aOriginal).gameObject;
-            }
-            if (source == null)
-            {
-                Object plain = (Object)((Object)aOriginal).MemberwiseClone();
-                plain.name = aOriginal.name + "(Clone)";
-                return (T)plain;
-            }
-
+            GameObject source = (GameObject)(Object)aOriginal;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneObject(source, map);
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -177,33 +104,20 @@ namespace UnityEngine
                 }
             }
             copy.name = source.name + "(Clone)";
-
-            Transform st = source.transform;
-            Transform ct = copy.transform;
             if (aParent == null)
             {
                 copy.MoveToScene(Engine.CreationScene());
-                if (st.parent != null)
-                {
-                    ct.position = st.position;
-                    ct.rotation = st.rotation;
-                }
             }
             else
             {
-                ct.mParent = aParent;
-                aParent.mChildren.Add(ct);
-                if (aInstantiateInWorldSpace)
-                {
-                    ct.position = st.position;
-                    ct.rotation = st.rotation;
-                }
+                copy.transform.mParent = aParent;
+                aParent.mChildren.Add(copy.transform);
             }
             if (copy.activeInHierarchy)
             {
-                Engine.Activate(copy);
+                Engine.Activate(copy, true);
             }
-            return (T)map[aOriginal];
+            return (T)(Object)copy;
         }
 
         static GameObject CloneObject(GameObject aSource, Dictionary<Object, Object> aMap)
@@ -257,7 +171,7 @@ namespace UnityEngine
             }
             List<FieldInfo> list = new List<FieldInfo>();
             const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            for (Type t = aType; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            for (Type t = aType; !t.IsAssignableFrom(typeof(MonoBehaviour)); t = t.BaseType)
             {
                 bool standIn = IsStandIn(t);
                 foreach (FieldInfo f in t.GetFields(flags))
@@ -298,11 +212,10 @@ namespace UnityEngine
                 return true;
             }
             Type t = aValue.GetType();
-            Object o = aValue as Object;
-            if (o != null)
+            if (aValue is Object)
             {
                 Object mapped;
-                if (aMap.TryGetValue(o, out mapped))
+                if (aMap.TryGetValue((Object)aValue, out mapped))
                 {
                     aCopy = mapped;
                 }

@@ -9,13 +9,11 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        const string FileName = "PlayerPrefs.txt";
-
         static Dictionary<string, object> sValues;
 
         static string FilePath
         {
-            get { return Path.Combine(Application.persistentDataPath, FileName); }
+            get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); }
         }
 
         static Dictionary<string, object> Values
@@ -30,29 +28,19 @@ namespace UnityEngine
             }
         }
 
+        // One line a key: "i" or "s", the key and the value, escaped, separated by tabs.
         internal static void Reload()
         {
             sValues = new Dictionary<string, object>();
-            string path = FilePath;
-            if (!File.Exists(path))
+            if (!File.Exists(FilePath))
             {
                 return;
             }
-            foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
+            foreach (string line in File.ReadAllLines(FilePath, Encoding.UTF8))
             {
                 string[] parts = line.Split('\t');
-                if (parts.Length != 3)
-                {
-                    continue;
-                }
-                string key = Uri.UnescapeDataString(parts[1]);
                 string text = Uri.UnescapeDataString(parts[2]);
-                switch (parts[0])
-                {
-                    case "i": sValues[key] = int.Parse(text, CultureInfo.InvariantCulture); break;
-                    case "f": sValues[key] = float.Parse(text, CultureInfo.InvariantCulture); break;
-                    case "s": sValues[key] = text; break;
-                }
+                sValues[Uri.UnescapeDataString(parts[1])] = parts[0] == "i" ? (object)int.Parse(text, CultureInfo.InvariantCulture) : text;
             }
         }
 
@@ -61,11 +49,9 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var pair in Values)
             {
-                string type = pair.Value is int ? "i" : (pair.Value is float ? "f" : "s");
-                string text = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-                sb.Append(type).Append('\t').Append(Uri.EscapeDataString(pair.Key)).Append('\t').Append(Uri.EscapeDataString(text)).Append('\n');
+                string text = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                sb.Append(pair.Value is int ? "i" : "s").Append('\t').Append(Uri.EscapeDataString(pair.Key)).Append('\t').Append(Uri.EscapeDataString(text)).Append('\n');
             }
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
         }
 
@@ -82,10 +68,8 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
@@ -95,12 +79,6 @@ namespace UnityEngine
             {
                 Save();
             }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine (Unity engine): Quaternion.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -78,10 +77,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees360(ex), Degrees360(ey), Degrees360(ez));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         static float Degrees360(double aRadians)
@@ -116,10 +111,5 @@ namespace UnityEngine
         public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
         public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-        }
     }
 }

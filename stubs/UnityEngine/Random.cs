@@ -3,22 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static int sSeed = System.Environment.TickCount;
-        static System.Random sRandom = new System.Random(sSeed);
-
-        public static void InitState(int seed)
-        {
-            sSeed = seed;
-            sRandom = new System.Random(seed);
-        }
-
-        public static int seed
-        {
-            get { return sSeed; }
-            set { InitState(value); }
-        }
-
-        public static float value { get { return (float)sRandom.NextDouble(); } }
+        static System.Random sRandom = new System.Random();
 
         // min inclusive, max exclusive (min when max <= min)
         public static int Range(int min, int max)

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine (Unity engine): Rect.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Rect
@@ -22,10 +20,5 @@ namespace UnityEngine
         public Vector2 size { get { return new Vector2(width, height); } }
 
         public float xMin { get { return x; } }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-        }
     }
 }

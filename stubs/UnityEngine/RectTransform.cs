@@ -6,31 +6,26 @@ namespace UnityEngine
         Vector2 mAnchorMin = new Vector2(0.5f, 0.5f);
         Vector2 mAnchorMax = new Vector2(0.5f, 0.5f);
         Vector2 mPivot = new Vector2(0.5f, 0.5f);
-        Vector2 mSizeDelta = new Vector2(100f, 100f);
 
         public Vector2 anchorMin
         {
             get { return mAnchorMin; }
-            set { Vector2 p = anchoredPosition; mAnchorMin = value; anchoredPosition = p; }
+            set { KeepAnchoredPosition(ref mAnchorMin, value); }
         }
 
         public Vector2 anchorMax
         {
             get { return mAnchorMax; }
-            set { Vector2 p = anchoredPosition; mAnchorMax = value; anchoredPosition = p; }
+            set { KeepAnchoredPosition(ref mAnchorMax, value); }
         }
 
         public Vector2 pivot
         {
             get { return mPivot; }
-            set { Vector2 p = anchoredPosition; mPivot = value; anchoredPosition = p; }
+            set { KeepAnchoredPosition(ref mPivot, value); }
         }
 
-        public Vector2 sizeDelta
-        {
-            get { return mSizeDelta; }
-            set { mSizeDelta = value; }
-        }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
         public Vector2 anchoredPosition
         {
@@ -48,22 +43,22 @@ namespace UnityEngine
 
         public Vector2 offsetMin
         {
-            get { return anchoredPosition - Scale(mSizeDelta, mPivot); }
+            get { return anchoredPosition - Scale(sizeDelta, mPivot); }
             set
             {
                 Vector2 offset = value - offsetMin;
-                mSizeDelta -= offset;
+                sizeDelta -= offset;
                 anchoredPosition += Scale(offset, Vector2.one - mPivot);
             }
         }
 
         public Vector2 offsetMax
         {
-            get { return anchoredPosition + Scale(mSizeDelta, Vector2.one - mPivot); }
+            get { return anchoredPosition + Scale(sizeDelta, Vector2.one - mPivot); }
             set
             {
                 Vector2 offset = value - offsetMax;
-                mSizeDelta += offset;
+                sizeDelta += offset;
                 anchoredPosition += Scale(offset, mPivot);
             }
         }
@@ -72,7 +67,7 @@ namespace UnityEngine
         {
             get
             {
-                Vector2 size = mSizeDelta;
+                Vector2 size = sizeDelta;
                 RectTransform p = parent as RectTransform;
                 if (p != null)
                 {
@@ -95,6 +90,14 @@ namespace UnityEngine
                 pr.y + pr.height * (mAnchorMin.y + (mAnchorMax.y - mAnchorMin.y) * mPivot.y));
         }
 
+        // Anchors and pivot are set as in Unity: the object keeps its anchoredPosition.
+        void KeepAnchoredPosition(ref Vector2 aField, Vector2 aValue)
+        {
+            Vector2 position = anchoredPosition;
+            aField = aValue;
+            anchoredPosition = position;
+        }
+
         static Vector2 Scale(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x * b.x, a.y * b.y);
@@ -105,7 +108,7 @@ namespace UnityEngine
             mAnchorMin = aFrom.mAnchorMin;
             mAnchorMax = aFrom.mAnchorMax;
             mPivot = aFrom.mPivot;
-            mSizeDelta = aFrom.mSizeDelta;
+            sizeDelta = aFrom.sizeDelta;
         }
     }
 }

@@ -69,33 +69,6 @@ namespace UnityEngine.SceneManagement
             return new Scene(Engine.sScenes[aIndex]);
         }
 
-        public static Scene GetActiveScene()
-        {
-            return new Scene(Engine.sActiveScene);
-        }
-
-        public static bool SetActiveScene(Scene aScene)
-        {
-            if (!aScene.isLoaded || aScene.mData == Engine.sDontDestroyScene)
-            {
-                return false;
-            }
-            Engine.sActiveScene = aScene.mData;
-            return true;
-        }
-
-        public static Scene GetSceneByName(string aName)
-        {
-            foreach (SceneData s in Engine.sScenes)
-            {
-                if (s.mName == aName)
-                {
-                    return new Scene(s);
-                }
-            }
-            return new Scene();
-        }
-
         public static void LoadScene(string aName, LoadSceneMode aMode = LoadSceneMode.Single)
         {
             if (!Engine.sBuilders.ContainsKey(aName))
@@ -106,24 +79,9 @@ namespace UnityEngine.SceneManagement
             Engine.sSceneOps.Add(() => Engine.LoadNow(aName, aMode));
         }
 
-        public static AsyncOperation UnloadSceneAsync(string aName)
+        public static void UnloadSceneAsync(Scene aScene)
         {
-            return UnloadSceneAsync(GetSceneByName(aName));
-        }
-
-        public static AsyncOperation UnloadSceneAsync(Scene aScene)
-        {
-            if (!aScene.isLoaded)
-            {
-                return null;
-            }
-            AsyncOperation operation = new AsyncOperation();
-            Engine.sSceneOps.Add(() =>
-            {
-                Engine.UnloadNow(aScene.mData);
-                operation.isDone = true;
-            });
-            return operation;
+            Engine.sSceneOps.Add(() => Engine.UnloadNow(aScene.mData));
         }
 
         public static void MoveGameObjectToScene(GameObject aObject, Scene aScene)

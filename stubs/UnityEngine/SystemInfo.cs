@@ -8,10 +8,7 @@ namespace UnityEngine
 {
     public enum DeviceType
     {
-        Unknown,
-        Handheld,
-        Console,
-        Desktop,
+        Desktop
     }
 
     public static class SystemInfo
@@ -33,7 +30,7 @@ namespace UnityEngine
 
         public static string processorType
         {
-            get { return CpuInfo("model name") ?? Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER") ?? System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); }
+            get { return CpuInfo("model name") ?? System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); }
         }
 
         public static int processorFrequency

@@ -11,16 +11,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
 
-        public static float time
-        {
-            get { return (float)sTime; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)sUnscaledTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)sUnscaledTime; }

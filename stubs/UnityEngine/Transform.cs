@@ -8,67 +8,44 @@ namespace UnityEngine
     {
         internal Transform mParent;
         internal List<Transform> mChildren = new List<Transform>();
-        Vector3 mLocalPosition = Vector3.zero;
-        Quaternion mLocalRotation = Quaternion.identity;
-        Vector3 mLocalScale = Vector3.one;
 
-        public Vector3 localPosition
-        {
-            get { return mLocalPosition; }
-            set { mLocalPosition = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return mLocalRotation; }
-            set { mLocalRotation = value; }
-        }
-
-        public Vector3 localScale
-        {
-            get { return mLocalScale; }
-            set { mLocalScale = value; }
-        }
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 position
         {
-            get { return mParent == null ? mLocalPosition : mParent.TransformPoint(mLocalPosition); }
-            set { mLocalPosition = mParent == null ? value : mParent.InverseTransformPoint(value); }
+            get { return mParent == null ? localPosition : mParent.TransformPoint(localPosition); }
+            set { localPosition = mParent == null ? value : mParent.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return mParent == null ? mLocalRotation : mParent.rotation * mLocalRotation; }
-            set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
+            get { return mParent == null ? localRotation : mParent.rotation * localRotation; }
+            set { localRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
         }
 
         public Vector3 localEulerAngles
         {
-            get { return mLocalRotation.eulerAngles; }
-            set { mLocalRotation = Quaternion.Euler(value); }
+            get { return localRotation.eulerAngles; }
+            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale
         {
-            get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); }
+            get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); }
         }
 
         public Vector3 TransformPoint(Vector3 aPoint)
         {
-            Vector3 p = mLocalRotation * Vector3.Scale(mLocalScale, aPoint) + mLocalPosition;
+            Vector3 p = localRotation * Vector3.Scale(localScale, aPoint) + localPosition;
             return mParent == null ? p : mParent.TransformPoint(p);
         }
 
         public Vector3 InverseTransformPoint(Vector3 aPoint)
         {
             Vector3 p = mParent == null ? aPoint : mParent.InverseTransformPoint(aPoint);
-            return Divide(Quaternion.Inverse(mLocalRotation) * (p - mLocalPosition), mLocalScale);
+            return Divide(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);
         }
 
         static Vector3 Divide(Vector3 a, Vector3 b)
@@ -79,7 +56,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return mParent; }
-            set { SetParent(value); }
         }
 
         public Transform root
@@ -142,16 +118,11 @@ namespace UnityEngine
             {
                 position = worldPosition;
                 rotation = worldRotation;
-                mLocalScale = aParent == null ? worldScale : Divide(worldScale, aParent.lossyScale);
+                localScale = aParent == null ? worldScale : Divide(worldScale, aParent.lossyScale);
             }
-            bool isActive = gameObject.activeInHierarchy;
-            if (wasActive && !isActive)
+            if (gameObject.activeInHierarchy != wasActive)
             {
-                Engine.Deactivate(gameObject);
-            }
-            else if (!wasActive && isActive)
-            {
-                Engine.Activate(gameObject);
+                Engine.Activate(gameObject, !wasActive);
             }
         }
 
@@ -160,33 +131,23 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in aPath.Split('/'))
             {
-                Transform found = null;
-                foreach (Transform child in t.mChildren)
-                {
-                    if (child.name == part)
-                    {
-                        found = child;
-                        break;
-                    }
-                }
-                if (found == null)
+                t = t.mChildren.Find(child => child.name == part);
+                if (t == null)
                 {
                     return null;
                 }
-                t = found;
             }
             return t;
         }
 
         public void SetAsLastSibling()
         {
-            List<Transform> siblings = mParent != null ? mParent.mChildren : null;
-            if (siblings != null)
+            if (mParent != null)
             {
-                siblings.Remove(this);
-                siblings.Add(this);
+                mParent.mChildren.Remove(this);
+                mParent.mChildren.Add(this);
             }
-            else if (gameObject.mScene != null)
+            else
             {
                 gameObject.MoveToScene(gameObject.mScene);
             }
@@ -194,9 +155,9 @@ namespace UnityEngine
 
         internal void CopyLocal(Transform aFrom)
         {
-            mLocalPosition = aFrom.mLocalPosition;
-            mLocalRotation = aFrom.mLocalRotation;
-            mLocalScale = aFrom.mLocalScale;
+            localPosition = aFrom.localPosition;
+            localRotation = aFrom.localRotation;
+            localScale = aFrom.localScale;
             RectTransform from = aFrom as RectTransform;
             RectTransform to = this as RectTransform;
             if (from != null && to != null)

@@ -51,31 +51,15 @@ namespace UnityEngine
         {
             try
             {
-                if (mUrl.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                using (var client = new WebClient())
                 {
-                    string path = mUrl.Substring(7);
-                    if (path.Length > 2 && path[0] == '/' && path[2] == ':')
-                    {
-                        path = path.Substring(1);
-                    }
-                    mBytes = File.ReadAllBytes(path);
+                    mBytes = client.DownloadData(mUrl);
                 }
-                else
-                {
-                    using (var client = new WebClient())
-                    {
-                        mBytes = client.DownloadData(mUrl);
-                    }
-                }
-            }
-            catch (WebException e)
-            {
-                var response = e.Response as HttpWebResponse;
-                mError = response != null ? (int)response.StatusCode + " " + response.StatusDescription : e.Message;
             }
             catch (Exception e)
             {
-                mError = e.Message;
+                var response = (e as WebException)?.Response as HttpWebResponse;
+                mError = response != null ? (int)response.StatusCode + " " + response.StatusDescription : e.Message;
             }
             mIsDone = true;
         }

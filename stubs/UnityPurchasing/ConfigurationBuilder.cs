@@ -7,10 +7,6 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<Product> mProducts = new List<Product>();
 
-        ConfigurationBuilder()
-        {
-        }
-
         public static ConfigurationBuilder Instance(StandardPurchasingModule module)
         {
             return new ConfigurationBuilder();
@@ -18,17 +14,12 @@ namespace UnityEngine.Purchasing
 
         public void AddProduct(string id, ProductType type)
         {
-            mProducts.RemoveAll(p => p.definition.id == id);
             mProducts.Add(new Product(new ProductDefinition(id)));
         }
     }
 
     public class StandardPurchasingModule
     {
-        StandardPurchasingModule()
-        {
-        }
-
         public static StandardPurchasingModule Instance()
         {
             return new StandardPurchasingModule();

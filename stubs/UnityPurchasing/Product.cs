@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Purchasing (Unity IAP): Product, ProductDefinition, ProductMetadata, ProductCollection, PurchaseEventArgs.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
@@ -11,8 +12,8 @@ namespace UnityEngine.Purchasing
             metadata = new ProductMetadata(aDefinition.id);
         }
 
-        public ProductDefinition definition { get; private set; }
-        public ProductMetadata metadata { get; private set; }
+        public ProductDefinition definition { get; }
+        public ProductMetadata metadata { get; }
         public bool availableToPurchase
         {
             get { return true; }
@@ -32,7 +33,7 @@ namespace UnityEngine.Purchasing
             id = aId;
         }
 
-        public string id { get; private set; }
+        public string id { get; }
         public string storeSpecificId
         {
             get { return id; }
@@ -47,7 +48,7 @@ namespace UnityEngine.Purchasing
             localizedTitle = aTitle;
         }
 
-        public string localizedTitle { get; private set; }
+        public string localizedTitle { get; }
         public string localizedPriceString
         {
             get { return string.Empty; }
@@ -61,18 +62,11 @@ namespace UnityEngine.Purchasing
             set = new HashSet<Product>(aProducts);
         }
 
-        public HashSet<Product> set { get; private set; }
+        public HashSet<Product> set { get; }
 
         public Product WithID(string id)
         {
-            foreach (Product product in set)
-            {
-                if (product.definition.id == id)
-                {
-                    return product;
-                }
-            }
-            return null;
+            return set.FirstOrDefault(product => product.definition.id == id);
         }
     }
 
@@ -83,6 +77,6 @@ namespace UnityEngine.Purchasing
             purchasedProduct = aProduct;
         }
 
-        public Product purchasedProduct { get; private set; }
+        public Product purchasedProduct { get; }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine.Purchasing
     internal class StoreController : IStoreController, IExtensionProvider
     {
         readonly IStoreListener mListener;
-        int mTransactions;
 
         public StoreController(IStoreListener aListener, List<Product> aProducts)
         {
@@ -14,7 +13,7 @@ namespace UnityEngine.Purchasing
             products = new ProductCollection(aProducts);
         }
 
-        public ProductCollection products { get; private set; }
+        public ProductCollection products { get; }
 
         // The store answers on the next frame.
         public void InitiatePurchase(Product product)
@@ -26,8 +25,7 @@ namespace UnityEngine.Purchasing
                     mListener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }
-                mTransactions++;
-                product.transactionID = "transaction" + mTransactions;
+                product.transactionID = "transaction of " + product.definition.id;
                 product.receipt = "receipt of " + product.definition.id;
                 mListener.ProcessPurchase(new PurchaseEventArgs(product));
             });

@@ -29,7 +29,7 @@ namespace TalroDor.SharingSystem
             return sInstance;
         }
 
-        // At the end of the frame: a blank screen-sized texture, spriteGO set, then OnScreenshotTaken.
+        // On the next frame: a blank screen-sized texture, spriteGO set, then OnScreenshotTaken.
         public static void DOTakeScreenShot()
         {
             sInstance.StartCoroutine(sInstance.TakeScreenShot());
@@ -44,16 +44,12 @@ namespace TalroDor.SharingSystem
                 spriteGO = new GameObject("Screenshot");
                 spriteGO.transform.SetParent(transform, false);
             }
-            if (OnScreenshotTaken != null)
-            {
-                OnScreenshotTaken(texture);
-            }
+            OnScreenshotTaken?.Invoke(texture);
         }
 
         public static void DOShareScreenshot(string aText, ShareType aType)
         {
             sSharedTexts.Add(aText);
-            Debug.Log("VSSHARE share (" + aType + "): " + aText);
         }
     }
 }

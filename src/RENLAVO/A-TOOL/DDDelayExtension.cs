@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using MovementEffects;
@@ -35,17 +36,9 @@ namespace RENLAVO
             List<DelayItem> items;
             if (!sItems.TryGetValue(timing, out items))
             {
-                var destroyed = new List<Timing>();
-                foreach (Timing t in sItems.Keys)
+                foreach (Timing destroyed in sItems.Keys.Where(key => key == null).ToList())
                 {
-                    if (t == null)
-                    {
-                        destroyed.Add(t);
-                    }
-                }
-                foreach (Timing t in destroyed)
-                {
-                    sItems.Remove(t);
+                    sItems.Remove(destroyed);
                 }
                 items = new List<DelayItem>();
                 sItems.Add(timing, items);
@@ -85,7 +78,7 @@ namespace RENLAVO
                 }
                 aAction();
             }
-            while (aIsRepeat && !aItem.mIsKilled);
+            while (aIsRepeat);
         }
 
         public static void DelayCall(this GameObject aGameObject, string aTag, float aDelay, Action aAction)

@@ -14,7 +14,7 @@ namespace RENLAVO
 
         private static Dictionary<GameEventType, List<Listener>> sListeners = new Dictionary<GameEventType, List<Listener>>();
 
-        // aUserData reaches the handler when the event carries no data
+        // 事件不带数据时，处理函数收到 aUserData
         public static void AddListener(UnityEngine.Object aOwner, GameEventType aType, Action<object> aHandler, object aUserData = null)
         {
             List<Listener> listeners;
@@ -34,7 +34,6 @@ namespace RENLAVO
             {
                 return;
             }
-            listeners.RemoveAll(l => l.mOwner == null);
             foreach (Listener listener in listeners.ToArray())
             {
                 if (listener.mOwner != null)

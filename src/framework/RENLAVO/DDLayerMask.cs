@@ -36,7 +36,7 @@ namespace RENLAVO
             {
                 return;
             }
-            int layer = (int)GameLayerMaskType.POPUP1 + Mathf.Min(index, 9) - 1;
+            int layer = (int)GameLayerMaskType.POPUP1 + index - 1;
             foreach (GameObject root in aScene.GetRootGameObjects())
             {
                 root.SetGameObjectLayerForCreateGameObject(layer);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 namespace RENLAVO
@@ -18,14 +17,9 @@ namespace RENLAVO
 
         public static void PopScene(int aCount)
         {
-            var scenes = new List<Scene>();
-            for (int i = SceneManager.sceneCount - 1; i > 0 && scenes.Count < aCount; --i)
+            for (int i = SceneManager.sceneCount - 1; i > 0 && aCount > 0; --i, --aCount)
             {
-                scenes.Add(SceneManager.GetSceneAt(i));
-            }
-            foreach (Scene scene in scenes)
-            {
-                SceneManager.UnloadSceneAsync(scene);
+                SceneManager.UnloadSceneAsync(SceneManager.GetSceneAt(i));
             }
         }
     }

@@ -27,33 +27,15 @@ namespace RENLAVO
             return PlayerPrefs.GetInt(AUDIO_ENABLED_KEY, 1) != 0;
         }
 
-        public static void SetAudioEnabled(bool aEnabled)
-        {
-            PlayerPrefs.SetInt(AUDIO_ENABLED_KEY, aEnabled ? 1 : 0);
-            if (!aEnabled)
-            {
-                MusicSource.Stop();
-            }
-            else if (GetMusicEnabled() && MusicSource.clip != null && !MusicSource.isPlaying)
-            {
-                MusicSource.Play();
-            }
-        }
-
         public static bool GetMusicEnabled()
         {
             return PlayerPrefs.GetInt(MUSIC_ENABLED_KEY, 1) != 0;
         }
 
-        private static void SetMusicEnabled(bool aEnabled)
-        {
-            PlayerPrefs.SetInt(MUSIC_ENABLED_KEY, aEnabled ? 1 : 0);
-        }
-
         // 打开音乐开关并播放；aRestart 为 false 时同一首正在播放则继续
         public static void PlayMusic(string aResourcePath, bool aLoop, bool aRestart = false)
         {
-            SetMusicEnabled(true);
+            PlayerPrefs.SetInt(MUSIC_ENABLED_KEY, 1);
             AudioSource source = MusicSource;
             AudioClip clip = DDResourcesDD.Load(aResourcePath) as AudioClip;
             source.loop = aLoop;
@@ -71,7 +53,7 @@ namespace RENLAVO
         // 关闭音乐开关并停止
         public static void StopMusic()
         {
-            SetMusicEnabled(false);
+            PlayerPrefs.SetInt(MUSIC_ENABLED_KEY, 0);
             MusicSource.Stop();
         }
     }

@@ -5,48 +5,27 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        [SerializeField] private int mSamples;
-        [SerializeField] private int mFrequency;
-
-        public float length
-        {
-            get { return mFrequency > 0 ? (float)mSamples / mFrequency : 0f; }
-        }
+        public float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.mSamples = lengthSamples;
-            clip.mFrequency = frequency;
-            return clip;
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
         }
     }
 
     public class AudioSource : Behaviour
     {
-        [SerializeField] private AudioClip mClip;
-        [SerializeField] private bool mLoop;
         [NonSerialized] private bool mPlaying;
         [NonSerialized] private float mStartTime;
 
-        public AudioClip clip
-        {
-            get { return mClip; }
-            set { mClip = value; }
-        }
-
-        public bool loop
-        {
-            get { return mLoop; }
-            set { mLoop = value; }
-        }
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
 
         public bool isPlaying
         {
             get
             {
-                if (mPlaying && (mClip == null || (!mLoop && Time.realtimeSinceStartup - mStartTime >= mClip.length)))
+                if (mPlaying && (clip == null || (!loop && Time.realtimeSinceStartup - mStartTime >= clip.length)))
                 {
                     mPlaying = false;
                 }
@@ -56,7 +35,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            mPlaying = mClip != null;
+            mPlaying = clip != null;
             mStartTime = Time.realtimeSinceStartup;
         }
 

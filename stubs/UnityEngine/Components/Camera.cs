@@ -3,19 +3,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        [SerializeField] private bool mOrthographic;
-        [SerializeField] private float mOrthographicSize = 5f;
-
-        public bool orthographic
-        {
-            get { return mOrthographic; }
-            set { mOrthographic = value; }
-        }
-
-        public float orthographicSize
-        {
-            get { return mOrthographicSize; }
-            set { mOrthographicSize = value; }
-        }
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
     }
 }

@@ -7,14 +7,9 @@ namespace UnityEngine
         {
             public Color color;
 
-            public MinMaxGradient(Color aColor)
-            {
-                color = aColor;
-            }
-
             public static implicit operator MinMaxGradient(Color aColor)
             {
-                return new MinMaxGradient(aColor);
+                return new MinMaxGradient { color = aColor };
             }
         }
 
@@ -50,7 +45,7 @@ namespace UnityEngine
             }
         }
 
-        [SerializeField] private MinMaxGradient mStartColor = new MinMaxGradient(Color.white);
+        [SerializeField] private MinMaxGradient mStartColor = Color.white;
         [SerializeField] private Vector3 mShapeBox = Vector3.one;
 
         public MainModule main

@@ -5,13 +5,7 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        [SerializeField] private int mRenderQueue = 2000;
-
-        public int renderQueue
-        {
-            get { return mRenderQueue; }
-            set { mRenderQueue = value; }
-        }
+        public int renderQueue { get; set; } = 2000;
     }
 
     public class Renderer : Component
@@ -20,26 +14,12 @@ namespace UnityEngine
 
         public Material material
         {
-            get
-            {
-                if (mMaterial == null)
-                {
-                    mMaterial = new Material();
-                }
-                return mMaterial;
-            }
-            set { mMaterial = value; }
+            get { return mMaterial ?? (mMaterial = new Material()); }
         }
     }
 
     public class SpriteRenderer : Renderer
     {
-        [SerializeField] private Sprite mSprite;
-
-        public Sprite sprite
-        {
-            get { return mSprite; }
-            set { mSprite = value; }
-        }
+        public Sprite sprite { get; set; }
     }
 }

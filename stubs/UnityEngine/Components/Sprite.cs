@@ -3,18 +3,8 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
-        [SerializeField] private Texture2D mTexture;
-        [SerializeField] private Rect mRect;
-
-        public Texture2D texture
-        {
-            get { return mTexture; }
-        }
-
-        public Rect rect
-        {
-            get { return mRect; }
-        }
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
 
         public bool packed
         {
@@ -23,10 +13,7 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D aTexture, Rect aRect, Vector2 aPivot)
         {
-            Sprite sprite = new Sprite();
-            sprite.mTexture = aTexture;
-            sprite.mRect = aRect;
-            return sprite;
+            return new Sprite { texture = aTexture, rect = aRect };
         }
     }
 }

@@ -3,16 +3,6 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        [SerializeField] private string mText;
-
-        public TextAsset(string aText)
-        {
-            mText = aText ?? string.Empty;
-        }
-
-        public string text
-        {
-            get { return mText; }
-        }
+        public string text { get; private set; }
     }
 }

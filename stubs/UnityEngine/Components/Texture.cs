@@ -1,31 +1,16 @@
-// Stand-in for UnityEngine (Unity engine): Texture, Texture2D (no pixels, only the size).
+// Stand-in for UnityEngine (Unity engine): Texture2D (no pixels, only the size).
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        [SerializeField] private int mWidth;
-        [SerializeField] private int mHeight;
-
-        public virtual int width
-        {
-            get { return mWidth; }
-            protected set { mWidth = value; }
-        }
-
-        public virtual int height
-        {
-            get { return mHeight; }
-            protected set { mHeight = value; }
-        }
-    }
-
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
         public Texture2D(int aWidth, int aHeight)
         {
             width = aWidth;
             height = aHeight;
         }
+
+        public int width { get; private set; }
+        public int height { get; private set; }
 
         // Reads the size from a PNG or JPEG header; false (size unchanged) for anything else.
         public bool LoadImage(byte[] aData)

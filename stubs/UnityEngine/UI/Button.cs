@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.UI (Unity UI): Button.
-using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -7,23 +6,13 @@ namespace UnityEngine.UI
 {
     public class Button : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
+        public UnityEvent onClick { get; } = new UnityEvent();
 
-        [SerializeField] private ButtonClickedEvent mOnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return mOnClick; }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
+        public void OnPointerClick(PointerEventData eventData)
         {
             if (IsClickable())
             {
-                mOnClick.Invoke();
+                onClick.Invoke();
             }
         }
     }

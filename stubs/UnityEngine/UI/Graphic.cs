@@ -1,17 +1,9 @@
 // Stand-in for UnityEngine.UI (Unity UI): Graphic, MaskableGraphic.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
-        [SerializeField] private Color mColor = Color.white;
-
-        public virtual Color color
-        {
-            get { return mColor; }
-            set { mColor = value; }
-        }
+        public Color color { get; set; } = Color.white;
 
         public RectTransform rectTransform
         {

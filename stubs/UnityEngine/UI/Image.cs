@@ -3,14 +3,9 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        [SerializeField] private Sprite mSprite;
         [SerializeField] private float mFillAmount = 1f;
 
-        public Sprite sprite
-        {
-            get { return mSprite; }
-            set { mSprite = value; }
-        }
+        public Sprite sprite { get; set; }
 
         public float fillAmount
         {
@@ -21,9 +16,9 @@ namespace UnityEngine.UI
         public void SetNativeSize()
         {
             RectTransform rt = rectTransform;
-            if (mSprite != null && rt != null)
+            if (sprite != null && rt != null)
             {
-                rt.sizeDelta = mSprite.rect.size;
+                rt.sizeDelta = sprite.rect.size;
             }
         }
     }

@@ -4,54 +4,42 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     {
         public enum MovementType
         {
-            Unrestricted,
             Elastic,
-            Clamped,
         }
 
-        [SerializeField] private RectTransform mContent;
-        [SerializeField] private RectTransform mViewport;
-        [SerializeField] private bool mHorizontal = true;
-        [SerializeField] private bool mVertical = true;
-        [SerializeField] private MovementType mMovementType = MovementType.Elastic;
-        [SerializeField] private float mElasticity = 0.1f;
-        [SerializeField] private bool mInertia = true;
-        [SerializeField] private float mDecelerationRate = 0.135f;
-        [SerializeField] private Scrollbar mHorizontalScrollbar;
-        [SerializeField] private Scrollbar mVerticalScrollbar;
         [NonSerialized] private Vector2 mVelocity;
         [NonSerialized] private bool mDragging;
 
-        public RectTransform content { get { return mContent; } set { mContent = value; } }
-        public RectTransform viewport { get { return mViewport; } set { mViewport = value; } }
-        public bool horizontal { get { return mHorizontal; } set { mHorizontal = value; } }
-        public bool vertical { get { return mVertical; } set { mVertical = value; } }
-        public MovementType movementType { get { return mMovementType; } set { mMovementType = value; } }
-        public float elasticity { get { return mElasticity; } set { mElasticity = value; } }
-        public bool inertia { get { return mInertia; } set { mInertia = value; } }
-        public float decelerationRate { get { return mDecelerationRate; } set { mDecelerationRate = value; } }
-        public Scrollbar horizontalScrollbar { get { return mHorizontalScrollbar; } set { mHorizontalScrollbar = value; } }
-        public Scrollbar verticalScrollbar { get { return mVerticalScrollbar; } set { mVerticalScrollbar = value; } }
+        public RectTransform content { get; set; }
+        public RectTransform viewport { get; set; }
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
+        public MovementType movementType { get; set; } = MovementType.Elastic;
+        public float elasticity { get; set; } = 0.1f;
+        public bool inertia { get; set; } = true;
+        public float decelerationRate { get; set; } = 0.135f;
+        public Scrollbar horizontalScrollbar { get; set; }
+        public Scrollbar verticalScrollbar { get; set; }
         public Vector2 velocity { get { return mVelocity; } }
 
         private RectTransform viewRect
         {
-            get { return mViewport != null ? mViewport : transform as RectTransform; }
+            get { return viewport != null ? viewport : transform as RectTransform; }
         }
 
         // Content and view edges on x, in the view's space (the content is a child of the view).
         private float ContentMinX()
         {
-            return mContent.localPosition.x + mContent.rect.xMin * mContent.localScale.x;
+            return content.localPosition.x + content.rect.xMin * content.localScale.x;
         }
 
         private float HiddenWidth()
         {
-            return mContent.rect.width * mContent.localScale.x - viewRect.rect.width;
+            return content.rect.width * content.localScale.x - viewRect.rect.width;
         }
 
         public float horizontalNormalizedPosition
@@ -69,9 +57,9 @@ namespace UnityEngine.UI
             set
             {
                 float target = viewRect.rect.xMin - value * HiddenWidth();
-                Vector3 pos = mContent.localPosition;
+                Vector3 pos = content.localPosition;
                 pos.x += target - ContentMinX();
-                mContent.localPosition = pos;
+                content.localPosition = pos;
             }
         }
 
@@ -83,10 +71,8 @@ namespace UnityEngine.UI
 
         public void OnDrag(PointerEventData eventData)
         {
-            Vector2 delta = eventData.delta;
-            delta.x = mHorizontal ? delta.x : 0f;
-            delta.y = mVertical ? delta.y : 0f;
-            mContent.localPosition += new Vector3(delta.x, delta.y, 0f);
+            Vector2 delta = new Vector2(horizontal ? eventData.delta.x : 0f, vertical ? eventData.delta.y : 0f);
+            content.localPosition += new Vector3(delta.x, delta.y, 0f);
             if (Time.unscaledDeltaTime > 0f)
             {
                 mVelocity = delta / Time.unscaledDeltaTime;
@@ -100,22 +86,17 @@ namespace UnityEngine.UI
 
         void LateUpdate()
         {
-            if (mDragging || mContent == null || mVelocity == Vector2.zero)
+            if (mDragging || content == null || mVelocity == Vector2.zero)
             {
-                return;
-            }
-            if (!mInertia)
-            {
-                mVelocity = Vector2.zero;
                 return;
             }
             float dt = Time.unscaledDeltaTime;
-            mVelocity *= Mathf.Pow(mDecelerationRate, dt);
+            mVelocity *= Mathf.Pow(decelerationRate, dt);
             if (mVelocity.magnitude < 1f)
             {
                 mVelocity = Vector2.zero;
             }
-            mContent.localPosition += new Vector3(mVelocity.x * dt, mVelocity.y * dt, 0f);
+            content.localPosition += new Vector3(mVelocity.x * dt, mVelocity.y * dt, 0f);
         }
     }
 }

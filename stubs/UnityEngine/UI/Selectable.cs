@@ -1,17 +1,9 @@
 // Stand-in for UnityEngine.UI (Unity UI): Selectable, Scrollbar.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
-        [SerializeField] private bool mInteractable = true;
-
-        public bool interactable
-        {
-            get { return mInteractable; }
-            set { mInteractable = value; }
-        }
+        public bool interactable { get; set; } = true;
 
         // The target graphic: the Image on the same object.
         public Image image
@@ -21,7 +13,7 @@ namespace UnityEngine.UI
 
         protected bool IsClickable()
         {
-            return isActiveAndEnabled && mInteractable;
+            return isActiveAndEnabled && interactable;
         }
     }
 

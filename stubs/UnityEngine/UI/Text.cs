@@ -5,7 +5,7 @@ namespace UnityEngine.UI
     {
         [SerializeField] private string mText = string.Empty;
 
-        public virtual string text
+        public string text
         {
             get { return mText; }
             set { mText = value ?? string.Empty; }

@@ -5,19 +5,13 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable, IPointerClickHandler
     {
-        [SerializeField] private bool mIsOn = true;
+        public bool isOn { get; set; } = true;
 
-        public bool isOn
-        {
-            get { return mIsOn; }
-            set { mIsOn = value; }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
+        public void OnPointerClick(PointerEventData eventData)
         {
             if (IsClickable())
             {
-                mIsOn = !mIsOn;
+                isOn = !isOn;
             }
         }
     }

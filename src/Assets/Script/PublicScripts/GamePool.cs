@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using RENLAVO;
@@ -22,8 +23,6 @@ public class GamePool : MonoBehaviour
 
     private Dictionary<string, List<GameObject>> mFree = new Dictionary<string, List<GameObject>>();
     private Dictionary<GameObject, string> mNames = new Dictionary<GameObject, string>();
-    private Dictionary<GameObject, int> mSpawnSerials = new Dictionary<GameObject, int>();
-    private int mSpawnSerial;
 
     #region 音效（声音开关打开才播放，播完自动回收）
     public static AudioSource SpawnButtonAudio(Component aCaller) { return SpawnSound("ButtonAudio", aCaller); }
@@ -81,7 +80,7 @@ public class GamePool : MonoBehaviour
         {
             source.Play();
         }
-        Pool.StartCoroutine(Pool.ReturnAfterPlaying(source.gameObject, source, Pool.mSpawnSerial));
+        Pool.StartCoroutine(Pool.ReturnAfterPlaying(source));
         return source;
     }
 
@@ -110,7 +109,10 @@ public class GamePool : MonoBehaviour
         }
         else
         {
-            ForgetDestroyed();
+            foreach (GameObject destroyed in mNames.Keys.Where(key => key == null).ToList())
+            {
+                mNames.Remove(destroyed);
+            }
             go = Instantiate(prefab);
             go.name = aName;
             mNames.Add(go, aName);
@@ -119,7 +121,6 @@ public class GamePool : MonoBehaviour
         go.transform.localRotation = prefab.transform.localRotation;
         go.transform.localScale = prefab.transform.localScale;
         SceneManager.MoveGameObjectToScene(go, aScene);
-        mSpawnSerials[go] = ++mSpawnSerial;
         go.SetActive(true);
         go.SendMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
         return go;
@@ -144,34 +145,16 @@ public class GamePool : MonoBehaviour
         free.Add(aGameObject);
     }
 
-    private void ForgetDestroyed()
-    {
-        var destroyed = new List<GameObject>();
-        foreach (GameObject go in mNames.Keys)
-        {
-            if (go == null)
-            {
-                destroyed.Add(go);
-            }
-        }
-        foreach (GameObject go in destroyed)
-        {
-            mNames.Remove(go);
-            mSpawnSerials.Remove(go);
-        }
-    }
-
-    private IEnumerator ReturnAfterPlaying(GameObject aGameObject, AudioSource aSource, int aSpawnSerial)
+    private IEnumerator ReturnAfterPlaying(AudioSource aSource)
     {
         do
         {
             yield return null;
         }
         while (aSource != null && aSource.isPlaying);
-        int serial;
-        if (aGameObject != null && mSpawnSerials.TryGetValue(aGameObject, out serial) && serial == aSpawnSerial)
+        if (aSource != null)
         {
-            Return(aGameObject);
+            Return(aSource.gameObject);
         }
     }
 }

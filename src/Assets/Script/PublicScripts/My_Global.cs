@@ -40,7 +40,5 @@ public class My_Global : MonoBehaviour
         }
         mInited = true;
         Cur_Music_State = (DDPool.GetAudioEnabled() && DDPool.GetMusicEnabled()) ? MusicBtnState.play : MusicBtnState.mute;
-        init_BGmusic = false;
-        Main场景动画播放 = false;
     }
 }

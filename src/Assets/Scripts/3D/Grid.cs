@@ -88,7 +88,7 @@ public class Grid : MonoBehaviour
         DDEvent.SendEvent(GameEventType.GameStart_游戏开始);
         if (My_Global.Instance.Cur_Music_State == MusicBtnState.play)
         {
-            DDPool.PlayMusic("Music/level_Bg_music", true, false);
+            DDPool.PlayMusic("Music/level_Bg_music", true);
         }
         foreach (Piece3dPrefab item in piece3dPrefabs)
         {
@@ -99,7 +99,7 @@ public class Grid : MonoBehaviour
             for (int x = 0; x < xDim; x++)
             {
                 GameObject bg = Instantiate(bgCell, transform);
-                bg.transform.localPosition = new Vector3(GetPosition(x, y).x, GetPosition(x, y).y, 0);
+                bg.transform.localPosition = (Vector2)GetPosition(x, y);
                 mBgs.Add(bg.GetComponent<Image>());
             }
         }
@@ -318,15 +318,8 @@ public class Grid : MonoBehaviour
         foreach (GamePiece3d piece in chain)
         {
             piece.transform.DOLocalMove(last.pos, mPieceTime);
-            piece.transform.DOScale(Vector3.zero, mPieceTime);
         }
-        yield return new WaitForSeconds(mPieceTime);
-
-        foreach (GamePiece3d piece in chain)
-        {
-            pieces[piece.x, piece.y] = null;
-            Destroy(piece.gameObject);
-        }
+        yield return Vanish(chain.Contains, mPieceTime);
         GamePiece3d result = SpawnPiece(last.x, last.y, resultType);
         if (chain.Count >= 4)
         {
@@ -440,24 +433,13 @@ public class Grid : MonoBehaviour
     private IEnumerator SetBoard(Piece3dType[,] aTypes)
     {
         mBusy = true;
-        foreach (GamePiece3d piece in pieces)
-        {
-            if (piece != null && piece.type != aTypes[piece.x, piece.y])
-            {
-                piece.transform.DOScale(0, mTime);
-            }
-        }
-        yield return new WaitForSeconds(mTime);
+        yield return Vanish(piece => piece.type != aTypes[piece.x, piece.y], mTime);
         for (int x = 0; x < xDim; x++)
         {
             for (int y = 0; y < yDim; y++)
             {
-                if (pieces[x, y] == null || pieces[x, y].type != aTypes[x, y])
+                if (pieces[x, y] == null)
                 {
-                    if (pieces[x, y] != null)
-                    {
-                        Destroy(pieces[x, y].gameObject);
-                    }
                     GamePiece3d piece = SpawnPiece(x, y, aTypes[x, y]);
                     piece.transform.localScale = Vector3.zero;
                     piece.transform.DOScale(1, mTime);
@@ -466,6 +448,28 @@ public class Grid : MonoBehaviour
         }
         yield return new WaitForSeconds(mTime);
         EndTurn();
+    }
+
+    /// <summary>
+    /// 符合条件的棋子缩小后移除
+    /// </summary>
+    private IEnumerator Vanish(Predicate<GamePiece3d> aWhich, float aTime)
+    {
+        var gone = new List<GamePiece3d>();
+        foreach (GamePiece3d piece in pieces)
+        {
+            if (piece != null && aWhich(piece))
+            {
+                piece.transform.DOScale(0, aTime);
+                gone.Add(piece);
+            }
+        }
+        yield return new WaitForSeconds(aTime);
+        foreach (GamePiece3d piece in gone)
+        {
+            pieces[piece.x, piece.y] = null;
+            Destroy(piece.gameObject);
+        }
     }
 
     /// <summary>
@@ -506,27 +510,8 @@ public class Grid : MonoBehaviour
         while (MaxType() - mLowType >= 9)
         {
             //升级: 最小的数字离开
-            foreach (GamePiece3d piece in pieces)
-            {
-                if (piece.type == mLowType)
-                {
-                    piece.transform.DOScale(0, mPieceTime);
-                }
-            }
-            yield return new WaitForSeconds(mPieceTime);
-            for (int x = 0; x < xDim; x++)
-            {
-                for (int y = 0; y < yDim; y++)
-                {
-                    if (pieces[x, y].type == mLowType)
-                    {
-                        Destroy(pieces[x, y].gameObject);
-                        pieces[x, y] = null;
-                    }
-                }
-            }
+            yield return Vanish(piece => piece.type == mLowType, mPieceTime);
             mLowType++;
-            recordList.Clear();
             DDEvent.SendEvent(GameEventType.LevelUp_游戏升级);
             Fill();
             DDEvent.SendEvent(GameEventType.LevelUp_Piece_下落事件);
@@ -631,15 +616,12 @@ public class Grid : MonoBehaviour
     {
         mBusy = true;
         mClickX2 = false;
-        float x2Time = 1f;
         GamePool.Spawn_Level_X2_Music(this);
         var ps = GamePool.SpawnMyX2Effect_Green(this);
         ps.transform.localPosition = aPiece.pos / 100 + new Vector3(0, 0, -1);
         var ps_main = ps.main;
         ps_main.startColor = aPiece.lineComponet.color;
-        aPiece.transform.DOScale(0, x2Time * 0.5f);
-        yield return new WaitForSeconds(x2Time * 0.5f);
-        Destroy(aPiece.gameObject);
+        yield return Vanish(piece => piece == aPiece, mTime);
         GamePiece3d piece = SpawnPiece(aPiece.x, aPiece.y, aPiece.type + 1);
         var ps_child = ps.GetComponentsInChildren<ParticleSystem>();
         for (int i = 1; i < ps_child.Length; i++)
@@ -648,8 +630,8 @@ public class Grid : MonoBehaviour
             ps_child_main.startColor = piece.lineComponet.color;
         }
         piece.transform.localScale = Vector3.zero;
-        piece.transform.DOScale(1, x2Time * 0.5f).SetEase(Ease.InOutSine);
-        yield return new WaitForSeconds(x2Time * 0.5f);
+        piece.transform.DOScale(1, mTime).SetEase(Ease.InOutSine);
+        yield return new WaitForSeconds(mTime);
         EndTurn();
     }
 

@@ -1,4 +1,3 @@
-using System.Text;
 using System.Security.Cryptography;
 
 namespace RENLAVO
@@ -7,14 +6,7 @@ namespace RENLAVO
     {
         public static string ComputeSha1LowerCase(byte[] data)
         {
-            StringBuilder sb = new StringBuilder();
-            SHA1 retSha1 = new SHA1CryptoServiceProvider();
-            byte[] buffer = retSha1.ComputeHash(data);
-            for (int i = 0; i < buffer.Length; i++)
-            {
-                sb.AppendFormat("{0:x2}", buffer[i]);
-            }
-            return sb.ToString();
+            return DDUtil.BytesToHexString(new SHA1CryptoServiceProvider().ComputeHash(data)).Substring(2).ToLowerInvariant();
         }
     }
 }

@@ -18,17 +18,12 @@ namespace RENLAVO
             foreach (string one in aText.Split('\n'))
             {
                 string line = one.Trim();
-                if (line.Length == 0 || line[0] == ';' || line[0] == '#')
-                {
-                    continue;
-                }
-                if (line[0] == '[' && line[line.Length - 1] == ']')
+                int equal = line.IndexOf('=');
+                if (line.StartsWith("[") && line.EndsWith("]"))
                 {
                     section = line.Substring(1, line.Length - 2).Trim();
-                    continue;
                 }
-                int equal = line.IndexOf('=');
-                if (equal > 0)
+                else if (equal > 0)
                 {
                     SetValue(section, line.Substring(0, equal).Trim(), line.Substring(equal + 1).Trim());
                 }
@@ -37,8 +32,7 @@ namespace RENLAVO
 
         public void OpenFromSaveDir(string aFile)
         {
-            string path = DDFile.getWritablePath(aFile);
-            OpenFromString(File.Exists(path) ? File.ReadAllText(path) : string.Empty);
+            OpenFromString(File.Exists(DDFile.getWritablePath(aFile)) ? DDString.fromWritableFile(aFile) : string.Empty);
         }
 
         public void WriteToSaveDir(string aFile)
@@ -55,7 +49,7 @@ namespace RENLAVO
                     text.Append(kv.Key).Append('=').Append(kv.Value).Append('\n');
                 }
             }
-            File.WriteAllText(DDFile.getWritablePath(aFile), text.ToString());
+            DDString.writeWritableFile(aFile, text.ToString());
         }
 
         public void SetValue(string aKey, object aValue)
@@ -100,7 +94,7 @@ namespace RENLAVO
         {
             int ret;
             string value = GetStringWithSection(aSection, aKey, null);
-            return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out ret) ? ret : aDefault;
+            return int.TryParse(value, out ret) ? ret : aDefault;
         }
 
         public float GetFloat(string aKey, float aDefault)
