@@ -177,6 +177,8 @@ public class GameJobsTests
         Game.Drag((0, 0), (0, 1));
         EngineHost.Wait(3);
         Assert.Equal("TRY TO MATCH ALL NUMBERS", Game.TextOf("UpTitle"));
+        Game.Drag((0, 1), (1, 1));
+        EngineHost.Wait(1);
         Game.Drag((0, 0), (0, 1));
         EngineHost.Wait(2);
         Game.Drag((0, 1), (1, 1));

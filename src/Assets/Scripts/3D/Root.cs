@@ -736,9 +736,9 @@ public class Root : MonoBehaviour
             {
                 GamePool.Despawn(item);
             }
-            if (currentPiece3d != null && currentPiece3d.type != Piece3dType.empty)
+            foreach (var piece in fingerList)
             {
-                currentPiece3d.lineComponet.line = null;
+                piece.lineComponet.line = null;
             }
             currentPiece3d = null;
             currentLine = null;
