@@ -43,34 +43,34 @@ public class Grid : MonoBehaviour
     public GamePiece3d[,] pieces;
     public List<Record> recordList = new List<Record>();
 
-    private Dictionary<Piece3dType, GameObject> mPrefabs = new Dictionary<Piece3dType, GameObject>();
-    private List<Image> mBgs = new List<Image>();
-    private List<GamePiece3d> mChain = new List<GamePiece3d>();
-    private List<ParticleSystem> mLines = new List<ParticleSystem>();
-    private List<ParticleSystem> mCircles = new List<ParticleSystem>();
-    private Vector3 mCenter;
-    private float mCellSize = 110;
-    private float mRadius = 50;
-    private float mPieceTime = 0.3f;
-    private float mTime = 0.5f;
-    private Piece3dType mLowType = Piece3dType.num2;
-    private Piece3dType mTopType = Piece3dType.num8;
-    private bool mBusy = true;
-    private bool mClickX2;
-    private bool mClickClear;
-    private int mCurScore;
+    private Dictionary<Piece3dType, GameObject> piece3dPrefabDict = new Dictionary<Piece3dType, GameObject>();
+    private List<Image> bgList = new List<Image>();
+    private List<GamePiece3d> fingerList = new List<GamePiece3d>();
+    private List<ParticleSystem> lineList = new List<ParticleSystem>();
+    private List<ParticleSystem> PsList_YuanQuan = new List<ParticleSystem>();
+    private Vector3 center;
+    private float cellSize = 110;
+    private float radius = 50;
+    private float pieceTime = 0.3f;
+    private float time = 0.5f;
+    private Piece3dType lowType = Piece3dType.num2;
+    private Piece3dType topType = Piece3dType.num8;
+    private bool busy = true;
+    private bool click_x2;
+    private bool click_clear;
+    private int curScore;
 
     public int CurScore
     {
         get
         {
-            return mCurScore;
+            return curScore;
         }
         set
         {
-            CurrentScore.Instance.BeforeScore = mCurScore;
-            BestScore.Instance.BeforeScore = mCurScore;
-            mCurScore = value;
+            CurrentScore.Instance.BeforeScore = curScore;
+            BestScore.Instance.BeforeScore = curScore;
+            curScore = value;
             DDEvent.SendEvent(GameEventType.CurrentScore_当前分数变更消息);
         }
     }
@@ -79,7 +79,7 @@ public class Grid : MonoBehaviour
     {
         Instance = this;
         pieces = new GamePiece3d[xDim, yDim];
-        mCenter = DDPositionAt.getCenter中心坐标();
+        center = DDPositionAt.getCenter中心坐标();
         GetComponent<DDTouchSingle>().AddCallback(TouchCallBack);
     }
 
@@ -92,7 +92,7 @@ public class Grid : MonoBehaviour
         }
         foreach (Piece3dPrefab item in piece3dPrefabs)
         {
-            mPrefabs[item.type] = item.prefab;
+            piece3dPrefabDict[item.type] = item.prefab;
         }
         for (int y = 0; y < yDim; y++)
         {
@@ -100,36 +100,36 @@ public class Grid : MonoBehaviour
             {
                 GameObject bg = Instantiate(bgCell, transform);
                 bg.transform.localPosition = (Vector2)GetPosition(x, y);
-                mBgs.Add(bg.GetComponent<Image>());
+                bgList.Add(bg.GetComponent<Image>());
             }
         }
         StartCoroutine(SetBoard(NewTypes(Piece3dType.empty)));
     }
 
-    public Vector3 GetPosition(int aX, int aY)
+    public Vector3 GetPosition(int _x, int _y)
     {
-        return new Vector3(mCenter.x + (aX - (xDim - 1) / 2f) * mCellSize, mCenter.y + ((yDim - 1) / 2f - aY) * mCellSize, -100);
+        return new Vector3(center.x + (_x - (xDim - 1) / 2f) * cellSize, center.y + ((yDim - 1) / 2f - _y) * cellSize, -100);
     }
 
-    public Vector3 GetEmptyPosition(int aX)
+    public Vector3 GetEmptyPosition(int _x)
     {
-        return GetPosition(aX, -1);
+        return GetPosition(_x, -1);
     }
 
     #region 连线
-    private bool TouchCallBack(DDTouch aTouch)
+    private bool TouchCallBack(DDTouch touch)
     {
-        if (aTouch.Phase == TouchPhase.Began && !mBusy)
+        if (touch.Phase == TouchPhase.Began && !busy)
         {
-            OnMouseDown(aTouch.Position);
+            OnMouseDown(touch.Position);
         }
-        else if (aTouch.Phase == TouchPhase.Moved)
+        else if (touch.Phase == TouchPhase.Moved)
         {
-            OnMouseMove(aTouch.Position);
+            OnMouseMove(touch.Position);
         }
-        else if (aTouch.Phase == TouchPhase.Ended)
+        else if (touch.Phase == TouchPhase.Ended)
         {
-            if (mChain.Count > 1)
+            if (fingerList.Count > 1)
             {
                 StartCoroutine(MouseUp());
             }
@@ -141,11 +141,11 @@ public class Grid : MonoBehaviour
         return true;
     }
 
-    private GamePiece3d PieceAt(Vector2 aPosition)
+    private GamePiece3d PieceAt(Vector2 vector2)
     {
         foreach (GamePiece3d piece in pieces)
         {
-            if (piece != null && Vector2.Distance(aPosition, piece.pos) < mRadius)
+            if (piece != null && Vector2.Distance(vector2, piece.pos) < radius)
             {
                 return piece;
             }
@@ -153,9 +153,9 @@ public class Grid : MonoBehaviour
         return null;
     }
 
-    private bool IsNext(GamePiece3d aFrom, GamePiece3d aTo)
+    private bool IsNext(GamePiece3d _from, GamePiece3d _to)
     {
-        return Mathf.Abs(aFrom.x - aTo.x) + Mathf.Abs(aFrom.y - aTo.y) == 1 && aFrom.type == aTo.type;
+        return Mathf.Abs(_from.x - _to.x) + Mathf.Abs(_from.y - _to.y) == 1 && _from.type == _to.type;
     }
 
     /// <summary>
@@ -163,30 +163,30 @@ public class Grid : MonoBehaviour
     /// </summary>
     private bool IsLoop()
     {
-        int n = mChain.Count;
-        if (n < 4 || n % 2 != 0 || !IsNext(mChain[n - 1], mChain[0]))
+        int n = fingerList.Count;
+        if (n < 4 || n % 2 != 0 || !IsNext(fingerList[n - 1], fingerList[0]))
         {
             return false;
         }
-        return new Vector2(mChain[0].x + mChain[n / 2].x, mChain[0].y + mChain[n / 2].y) ==
-               new Vector2(mChain[n / 2 - 1].x + mChain[n - 1].x, mChain[n / 2 - 1].y + mChain[n - 1].y);
+        return new Vector2(fingerList[0].x + fingerList[n / 2].x, fingerList[0].y + fingerList[n / 2].y) ==
+               new Vector2(fingerList[n / 2 - 1].x + fingerList[n - 1].x, fingerList[n / 2 - 1].y + fingerList[n - 1].y);
     }
 
-    private void OnMouseDown(Vector2 aPosition)
+    private void OnMouseDown(Vector2 vector2)
     {
-        GamePiece3d piece = PieceAt(aPosition);
+        GamePiece3d piece = PieceAt(vector2);
         if (piece == null)
         {
             return;
         }
-        if (mClickX2)
+        if (click_x2)
         {
             if (piece.type < MaxType())
             {
                 StartCoroutine(X2_Animation(piece));
             }
         }
-        else if (mClickClear)
+        else if (click_clear)
         {
             StartCoroutine(Clear_Animation(piece));
         }
@@ -196,17 +196,17 @@ public class Grid : MonoBehaviour
         }
     }
 
-    private void OnMouseMove(Vector2 aPosition)
+    private void OnMouseMove(Vector2 vector2)
     {
-        if (mChain.Count == 0)
+        if (fingerList.Count == 0)
         {
             return;
         }
-        GamePiece3d piece = PieceAt(aPosition);
-        GamePiece3d last = mChain[mChain.Count - 1];
+        GamePiece3d piece = PieceAt(vector2);
+        GamePiece3d last = fingerList[fingerList.Count - 1];
         Vector3 start = last.pos;
-        Vector3 end = (piece != null && IsNext(last, piece)) ? piece.pos : new Vector3(aPosition.x, aPosition.y, -100);
-        ParticleSystem line = mLines[mLines.Count - 1];
+        Vector3 end = (piece != null && IsNext(last, piece)) ? piece.pos : new Vector3(vector2.x, vector2.y, -100);
+        ParticleSystem line = lineList[lineList.Count - 1];
         line.transform.localPosition = (start + (end - start) / 2) / 100;
         var muShape = line.shape;
         muShape.box = new Vector3(0, 0, (end - start).magnitude / 100);
@@ -221,7 +221,7 @@ public class Grid : MonoBehaviour
         {
             return;
         }
-        int t = mChain.IndexOf(piece);
+        int t = fingerList.IndexOf(piece);
         if (t < 0 && IsNext(last, piece))
         {
             AddToChain(piece);
@@ -234,22 +234,22 @@ public class Grid : MonoBehaviour
         }
     }
 
-    private void AddToChain(GamePiece3d aPiece)
+    private void AddToChain(GamePiece3d _piece)
     {
         ParticleSystem line = GamePool.SpawnMyPSHelp粒子(this);
-        line.transform.localPosition = aPiece.pos / 100;
+        line.transform.localPosition = _piece.pos / 100;
         var muMain = line.main;
-        muMain.startColor = aPiece.lineComponet.color;
+        muMain.startColor = _piece.lineComponet.color;
         var muShape = line.shape;
         muShape.box = Vector3.zero;
         ParticleSystem yuanQuan = GamePool.SpawnMyPieceYuanQuan(this);
-        yuanQuan.transform.position = aPiece.pos / 100;
+        yuanQuan.transform.position = _piece.pos / 100;
         var yuanQuanMain = yuanQuan.main;
-        yuanQuanMain.startColor = aPiece.lineComponet.color;
-        mChain.Add(aPiece);
-        mLines.Add(line);
-        mCircles.Add(yuanQuan);
-        int index = mChain.Count - 1;
+        yuanQuanMain.startColor = _piece.lineComponet.color;
+        fingerList.Add(_piece);
+        lineList.Add(line);
+        PsList_YuanQuan.Add(yuanQuan);
+        int index = fingerList.Count - 1;
         if (index >= 3 && index % 3 == 0)
         {
             //6消除特效
@@ -261,44 +261,44 @@ public class Grid : MonoBehaviour
                 case 2: sixEffect = GamePool.SpawnMyEffect_Red(this); break;
                 default: sixEffect = GamePool.SpawnMyEffect_Yellow(this); break;
             }
-            sixEffect.transform.localPosition = (aPiece.pos + new Vector3(0, 0, 50)) / 100;
-            aPiece.lineComponet.sixEffect = sixEffect;
+            sixEffect.transform.localPosition = (_piece.pos + new Vector3(0, 0, 50)) / 100;
+            _piece.lineComponet.sixEffect = sixEffect;
         }
         LineSound(index);
     }
 
-    private void TrimChain(int aCount)
+    private void TrimChain(int _count)
     {
-        for (int i = mChain.Count - 1; i >= aCount; i--)
+        for (int i = fingerList.Count - 1; i >= _count; i--)
         {
-            LinePiece3d lineComponent = mChain[i].lineComponet;
+            LinePiece3d lineComponent = fingerList[i].lineComponet;
             if (lineComponent.sixEffect != null)
             {
                 GamePool.Despawn(lineComponent.sixEffect);
                 lineComponent.sixEffect = null;
             }
-            GamePool.Despawn(mLines[i]);
-            GamePool.Despawn(mCircles[i]);
-            mChain.RemoveAt(i);
-            mLines.RemoveAt(i);
-            mCircles.RemoveAt(i);
+            GamePool.Despawn(lineList[i]);
+            GamePool.Despawn(PsList_YuanQuan[i]);
+            fingerList.RemoveAt(i);
+            lineList.RemoveAt(i);
+            PsList_YuanQuan.RemoveAt(i);
         }
     }
 
-    private void LineSound(int aIndex)
+    private void LineSound(int _index)
     {
         if (DDPool.GetAudioEnabled())
         {
             var _as = GamePool.SpawnASLineMusic(this);
-            _as.clip = clips[Mathf.Min(aIndex, clips.Length - 1)];
+            _as.clip = clips[Mathf.Min(_index, clips.Length - 1)];
             _as.Play();
         }
     }
 
     private IEnumerator MouseUp()
     {
-        mBusy = true;
-        List<GamePiece3d> chain = new List<GamePiece3d>(mChain);
+        busy = true;
+        List<GamePiece3d> chain = new List<GamePiece3d>(fingerList);
         TrimChain(0);
         recordList.Add(new Record { types = GetTypes(), score = CurScore });
         DDEvent.SendEvent(GameEventType.Upstep_List_添加数据);
@@ -317,9 +317,9 @@ public class Grid : MonoBehaviour
         GamePiece3d last = chain[chain.Count - 1];
         foreach (GamePiece3d piece in chain)
         {
-            piece.transform.DOLocalMove(last.pos, mPieceTime);
+            piece.transform.DOLocalMove(last.pos, pieceTime);
         }
-        yield return Vanish(chain.Contains, mPieceTime);
+        yield return Vanish(chain.Contains, pieceTime);
         GamePiece3d result = SpawnPiece(last.x, last.y, resultType);
         if (chain.Count >= 4)
         {
@@ -330,9 +330,9 @@ public class Grid : MonoBehaviour
             var muMain = myStar.main;
             muMain.startColor = result.lineComponet.color;
         }
-        if (resultType > mTopType)
+        if (resultType > topType)
         {
-            mTopType = resultType;
+            topType = resultType;
             GamePool.SpawnASSurpriseMusic(this);
             var fast = GamePool.SpawnMyPSEffect(this);
             fast.transform.SetParent(result.transform);
@@ -347,19 +347,19 @@ public class Grid : MonoBehaviour
     #endregion
 
     #region 棋盘
-    private GamePiece3d SpawnPiece(int aX, int aY, Piece3dType aType)
+    private GamePiece3d SpawnPiece(int _x, int _y, Piece3dType _type)
     {
-        GamePiece3d piece = Instantiate(mPrefabs[aType], transform).GetComponent<GamePiece3d>();
-        if (aY < 0)
+        GamePiece3d piece = Instantiate(piece3dPrefabDict[_type], transform).GetComponent<GamePiece3d>();
+        if (_y < 0)
         {
-            piece.InitY_1Layer(aX, aType, this);
+            piece.InitY_1Layer(_x, _type, this);
         }
         else
         {
-            piece.Init(aX, aY, aType, this);
-            pieces[aX, aY] = piece;
+            piece.Init(_x, _y, _type, this);
+            pieces[_x, _y] = piece;
         }
-        piece.numberComponent.SetScore(aType);
+        piece.numberComponent.SetScore(_type);
         piece.lineComponet.SetColor();
         piece.transform.localPosition = piece.pos;
         return piece;
@@ -367,7 +367,7 @@ public class Grid : MonoBehaviour
 
     private Piece3dType RandomType()
     {
-        return mLowType + UnityEngine.Random.Range(0, 3);
+        return lowType + UnityEngine.Random.Range(0, 3);
     }
 
     private Piece3dType MaxType()
@@ -396,13 +396,13 @@ public class Grid : MonoBehaviour
         return types;
     }
 
-    private bool HasMove(Piece3dType[,] aTypes)
+    private bool HasMove(Piece3dType[,] _types)
     {
         for (int x = 0; x < xDim; x++)
         {
             for (int y = 0; y < yDim; y++)
             {
-                if ((x + 1 < xDim && aTypes[x, y] == aTypes[x + 1, y]) || (y + 1 < yDim && aTypes[x, y] == aTypes[x, y + 1]))
+                if ((x + 1 < xDim && _types[x, y] == _types[x + 1, y]) || (y + 1 < yDim && _types[x, y] == _types[x, y + 1]))
                 {
                     return true;
                 }
@@ -412,9 +412,9 @@ public class Grid : MonoBehaviour
     }
 
     /// <summary>
-    /// 新的一盘: aKeep类型的棋子保留, 其余随机, 保证有一步可走 (保留的棋子挡住所有走法时也重排)
+    /// 新的一盘: _keep类型的棋子保留, 其余随机, 保证有一步可走 (保留的棋子挡住所有走法时也重排)
     /// </summary>
-    private Piece3dType[,] NewTypes(Piece3dType aKeep)
+    private Piece3dType[,] NewTypes(Piece3dType _keep)
     {
         Piece3dType[,] types = new Piece3dType[xDim, yDim];
         for (int tries = 0; tries == 0 || !HasMove(types); tries++)
@@ -423,48 +423,48 @@ public class Grid : MonoBehaviour
             {
                 for (int y = 0; y < yDim; y++)
                 {
-                    types[x, y] = (tries < 100 && pieces[x, y] != null && pieces[x, y].type == aKeep) ? aKeep : RandomType();
+                    types[x, y] = (tries < 100 && pieces[x, y] != null && pieces[x, y].type == _keep) ? _keep : RandomType();
                 }
             }
         }
         return types;
     }
 
-    private IEnumerator SetBoard(Piece3dType[,] aTypes)
+    private IEnumerator SetBoard(Piece3dType[,] _types)
     {
-        mBusy = true;
-        yield return Vanish(piece => piece.type != aTypes[piece.x, piece.y], mTime);
+        busy = true;
+        yield return Vanish(piece => piece.type != _types[piece.x, piece.y], time);
         for (int x = 0; x < xDim; x++)
         {
             for (int y = 0; y < yDim; y++)
             {
                 if (pieces[x, y] == null)
                 {
-                    GamePiece3d piece = SpawnPiece(x, y, aTypes[x, y]);
+                    GamePiece3d piece = SpawnPiece(x, y, _types[x, y]);
                     piece.transform.localScale = Vector3.zero;
-                    piece.transform.DOScale(1, mTime);
+                    piece.transform.DOScale(1, time);
                 }
             }
         }
-        yield return new WaitForSeconds(mTime);
+        yield return new WaitForSeconds(time);
         EndTurn();
     }
 
     /// <summary>
     /// 符合条件的棋子缩小后移除
     /// </summary>
-    private IEnumerator Vanish(Predicate<GamePiece3d> aWhich, float aTime)
+    private IEnumerator Vanish(Predicate<GamePiece3d> _which, float _time)
     {
         var gone = new List<GamePiece3d>();
         foreach (GamePiece3d piece in pieces)
         {
-            if (piece != null && aWhich(piece))
+            if (piece != null && _which(piece))
             {
-                piece.transform.DOScale(0, aTime);
+                piece.transform.DOScale(0, _time);
                 gone.Add(piece);
             }
         }
-        yield return new WaitForSeconds(aTime);
+        yield return new WaitForSeconds(_time);
         foreach (GamePiece3d piece in gone)
         {
             pieces[piece.x, piece.y] = null;
@@ -506,16 +506,16 @@ public class Grid : MonoBehaviour
     private IEnumerator Settle()
     {
         Fill();
-        yield return new WaitForSeconds(mPieceTime);
-        while (MaxType() - mLowType >= 9)
+        yield return new WaitForSeconds(pieceTime);
+        while (MaxType() - lowType >= 9)
         {
             //升级: 最小的数字离开
-            yield return Vanish(piece => piece.type == mLowType, mPieceTime);
-            mLowType++;
+            yield return Vanish(piece => piece.type == lowType, pieceTime);
+            lowType++;
             DDEvent.SendEvent(GameEventType.LevelUp_游戏升级);
             Fill();
             DDEvent.SendEvent(GameEventType.LevelUp_Piece_下落事件);
-            yield return new WaitForSeconds(mPieceTime);
+            yield return new WaitForSeconds(pieceTime);
         }
         EndTurn();
     }
@@ -524,13 +524,13 @@ public class Grid : MonoBehaviour
     {
         if (HasMove(GetTypes()))
         {
-            mBusy = false;
+            busy = false;
             return;
         }
         DDEvent.SendEvent(GameEventType.GameOver_游戏结束);
-        foreach (Image bg in mBgs)
+        foreach (Image bg in bgList)
         {
-            bg.DOFade(0, mTime);
+            bg.DOFade(0, time);
         }
         DDLoadLevel.PushScene("gameover");
     }
@@ -542,34 +542,34 @@ public class Grid : MonoBehaviour
 
     public void ReinstateBgFade()
     {
-        foreach (Image bg in mBgs)
+        foreach (Image bg in bgList)
         {
-            bg.DOFade(1, mTime);
+            bg.DOFade(1, time);
         }
     }
     #endregion
 
     #region 道具
-    private void UseItem(Func<int> aGetCount, Action<int> aSetCount, Action aAction)
+    private void UseItem(Func<int> _getCount, Action<int> _setCount, Action _action)
     {
-        if (mBusy || mClickX2 || mClickClear)
+        if (busy || click_x2 || click_clear)
         {
             return;
         }
         GamePool.SpawnButtonAudio(this);
-        if (aGetCount() > 0)
+        if (_getCount() > 0)
         {
-            aSetCount(aGetCount() - 1);
+            _setCount(_getCount() - 1);
             GamePref.sInstance.Save();
-            aAction();
+            _action();
         }
         else
         {
-            DDAd.sInstance.RewardAdShow((bool aSuccess) =>
+            DDAd.sInstance.RewardAdShow((bool success) =>
             {
-                if (aSuccess)
+                if (success)
                 {
-                    aAction();
+                    _action();
                 }
             });
         }
@@ -577,17 +577,17 @@ public class Grid : MonoBehaviour
 
     public void X2Piece()
     {
-        UseItem(() => GamePref.sInstance.X2, (aCount) => GamePref.sInstance.X2 = aCount, () => mClickX2 = true);
+        UseItem(() => GamePref.sInstance.X2, (_count) => GamePref.sInstance.X2 = _count, () => click_x2 = true);
     }
 
     public void ClearPiece()
     {
-        UseItem(() => GamePref.sInstance.ClearOne, (aCount) => GamePref.sInstance.ClearOne = aCount, () => mClickClear = true);
+        UseItem(() => GamePref.sInstance.ClearOne, (_count) => GamePref.sInstance.ClearOne = _count, () => click_clear = true);
     }
 
     public void RefreshOneGrid()
     {
-        UseItem(() => GamePref.sInstance.RefreshOneGrid, (aCount) => GamePref.sInstance.RefreshOneGrid = aCount, Refresh);
+        UseItem(() => GamePref.sInstance.RefreshOneGrid, (_count) => GamePref.sInstance.RefreshOneGrid = _count, Refresh);
     }
 
     public void UpStep()
@@ -596,7 +596,7 @@ public class Grid : MonoBehaviour
         {
             return;
         }
-        UseItem(() => GamePref.sInstance.UpStep, (aCount) => GamePref.sInstance.UpStep = aCount, () =>
+        UseItem(() => GamePref.sInstance.UpStep, (_count) => GamePref.sInstance.UpStep = _count, () =>
         {
             Record record = recordList[recordList.Count - 1];
             recordList.RemoveAt(recordList.Count - 1);
@@ -612,17 +612,17 @@ public class Grid : MonoBehaviour
         StartCoroutine(SetBoard(NewTypes(max > Piece3dType.num8 ? max : Piece3dType.empty)));
     }
 
-    private IEnumerator X2_Animation(GamePiece3d aPiece)
+    private IEnumerator X2_Animation(GamePiece3d _piece)
     {
-        mBusy = true;
-        mClickX2 = false;
+        busy = true;
+        click_x2 = false;
         GamePool.Spawn_Level_X2_Music(this);
         var ps = GamePool.SpawnMyX2Effect_Green(this);
-        ps.transform.localPosition = aPiece.pos / 100 + new Vector3(0, 0, -1);
+        ps.transform.localPosition = _piece.pos / 100 + new Vector3(0, 0, -1);
         var ps_main = ps.main;
-        ps_main.startColor = aPiece.lineComponet.color;
-        yield return Vanish(piece => piece == aPiece, mTime);
-        GamePiece3d piece = SpawnPiece(aPiece.x, aPiece.y, aPiece.type + 1);
+        ps_main.startColor = _piece.lineComponet.color;
+        yield return Vanish(piece => piece == _piece, time);
+        GamePiece3d piece = SpawnPiece(_piece.x, _piece.y, _piece.type + 1);
         var ps_child = ps.GetComponentsInChildren<ParticleSystem>();
         for (int i = 1; i < ps_child.Length; i++)
         {
@@ -630,31 +630,31 @@ public class Grid : MonoBehaviour
             ps_child_main.startColor = piece.lineComponet.color;
         }
         piece.transform.localScale = Vector3.zero;
-        piece.transform.DOScale(1, mTime).SetEase(Ease.InOutSine);
-        yield return new WaitForSeconds(mTime);
+        piece.transform.DOScale(1, time).SetEase(Ease.InOutSine);
+        yield return new WaitForSeconds(time);
         EndTurn();
     }
 
-    private IEnumerator Clear_Animation(GamePiece3d aPiece)
+    private IEnumerator Clear_Animation(GamePiece3d _piece)
     {
-        mBusy = true;
-        mClickClear = false;
+        busy = true;
+        click_clear = false;
         float needTime = 0.08f;
-        aPiece.transform.DOScaleY(0.2f, needTime);
-        aPiece.transform.DOScaleX(2f, needTime);
-        aPiece.transform.DOLocalMoveY(aPiece.pos.y - 30, needTime);
+        _piece.transform.DOScaleY(0.2f, needTime);
+        _piece.transform.DOScaleX(2f, needTime);
+        _piece.transform.DOLocalMoveY(_piece.pos.y - 30, needTime);
         var ps = GamePool.SpawnMySmoke(this);
-        ps.transform.position = (aPiece.pos + new Vector3(0, -40, 0)) / 100;
+        ps.transform.position = (_piece.pos + new Vector3(0, -40, 0)) / 100;
         ps.transform.localRotation = Quaternion.Euler(new Vector3(-90, 0, 90));
         yield return new WaitForSeconds(needTime);
         var ps_boom = GamePool.SpawnMyPS1000tBoom(this);
-        ps_boom.transform.position = (aPiece.pos + new Vector3(0, -40, 0)) / 100;
+        ps_boom.transform.position = (_piece.pos + new Vector3(0, -40, 0)) / 100;
         ps_boom.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
         var m_ps = ps_boom.main;
-        m_ps.startColor = aPiece.lineComponet.color;
+        m_ps.startColor = _piece.lineComponet.color;
         GamePool.SpawnAS1000tBoom(this);
-        pieces[aPiece.x, aPiece.y] = null;
-        Destroy(aPiece.gameObject);
+        pieces[_piece.x, _piece.y] = null;
+        Destroy(_piece.gameObject);
         yield return Settle();
     }
     #endregion
