@@ -9,11 +9,12 @@ using UnityEngine.SceneManagement;
 
 public static class Game
 {
-    // The game launched anew, at the first scene "main" (loaded, Awake and Start run; the menu still sliding in).
-    public static void Start()
+    // The game launched anew, at the first scene "main" (loaded, Awake and Start run; the menu still sliding in),
+    // or at another scene, as the editor plays the scene opened in it.
+    public static void Start(string aScene = "main")
     {
         Launch();
-        SceneManager.LoadScene("main");
+        SceneManager.LoadScene(aScene);
         EngineHost.Step(2);
     }
 

@@ -1,14 +1,15 @@
-// The host program: starts the game at the scene "main" and runs the commands typed on standard input.
+// The host program: starts the game at the scene "main" (or at the scene named by its argument) and runs the commands typed on standard input.
 using System;
 using UnityEngine;
 
 public static class Program
 {
-    public static int Main()
+    public static int Main(string[] aArgs)
     {
-        Game.Start();
+        string scene = aArgs.Length > 0 ? aArgs[0] : "main";
+        Game.Start(scene);
         EngineHost.Wait(2);
-        Console.WriteLine("scene main; type help for the commands");
+        Console.WriteLine("scene " + scene + "; type help for the commands");
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -198,9 +198,10 @@ public static class Scenes
     }
 
     // The demo and test scripts: AdIapDemoAI with its ad toggles and a button per handler, and the small test scripts.
+    // No DDGlobalInitAI: the demo initializes the store with its own items.
     static void BuildTest()
     {
-        MakeRootObjects();
+        MakeCamera();
         GameObject canvas = Canvas("CanvasTest");
         Text("Text", canvas.transform);
         Text("Text (1)", canvas.transform);
@@ -253,8 +254,13 @@ public static class Scenes
     // What every root scene has: the camera, and DDGlobalInitAI (the start-up once, the Escape key always).
     static void MakeRootObjects()
     {
-        Node("Main Camera", null, typeof(Camera), typeof(DDCameraSizeRuntime)).GetComponent<Camera>().orthographic = true;
+        MakeCamera();
         Node("DDGlobalInitAI", null, typeof(DDGlobalInitAI));
+    }
+
+    static void MakeCamera()
+    {
+        Node("Main Camera", null, typeof(Camera), typeof(DDCameraSizeRuntime)).GetComponent<Camera>().orthographic = true;
     }
 
     static GameObject Canvas(string aName, params Type[] aComponents)

@@ -65,6 +65,7 @@ public class FrameworkServicesTests
     {
         Fresh();
         DDAd ad = DDAd.sInstance;
+        Shares("AdmobPage=2000000000\nAdmobVideo=2000000000");
         var results = new List<string>();
         Assert.False(ad.RewardAdIsReady());
         ad.BannerAdShow();
@@ -96,15 +97,43 @@ public class FrameworkServicesTests
         Assert.True(DDAd.IsNoAd());
     }
 
+    // The networks' shares, as the ad server's answer sets them in the game's mediation.
+    static void Shares(string aIni)
+    {
+        var shares = new DDIni();
+        shares.OpenFromString(aIni);
+        ((DDMobileAd)DDInterface.sInstance.ad).UpdateAdPercentWithIni(shares);
+    }
+
+    [Fact]
+    public void Mediation_ServesUnityAds_OnceTheGameRuns_AndAgainAfterEachShow()
+    {
+        Fresh();
+        DDAd ad = DDAd.sInstance;
+        Shares("UnityPage=2000000000\nUnityVideo=2000000000");
+        var results = new List<string>();
+        EngineHost.Wait(1.5f);
+        ad.RewardAdShow(ok => results.Add("reward " + ok));
+        EngineHost.Wait(1.5f);
+        Assert.Single(results);
+        ad.RewardAdShow(ok => results.Add("reward " + ok));
+        EngineHost.Wait(41);
+        ad.PageAdShow(ok => results.Add("page " + ok));
+        EngineHost.Wait(0.5f);
+        Assert.Equal(new[] { "reward True", "reward True", "page True" }, results);
+        Assert.Equal(new[] { "Unity Video Shown", "Unity Video Shown", "Unity Page Shown" }, Analytics.sCustomEvents);
+        Assert.Equal(1, Time.timeScale);
+    }
+
     [Fact]
     public void Mediation_PicksAReadyNetworkByItsShare_AndAnswersAfter3SecondsWhenTheNetworkStaysSilent()
     {
         Fresh();
         var mediation = new DDMobileAd();
         var shares = new DDIni();
-        shares.OpenFromString("UnityPage=1000000000\nFacebookPage=1000000\nAdmobPage=1");
+        shares.OpenFromString("FacebookPage=2000000000");
         mediation.UpdateAdPercentWithIni(shares);
-        // Unity Ads is never ready here; of the two ready networks Audience Network has the far larger share.
+        // Of the three ready networks Audience Network has the far larger share.
         var results = new List<bool>();
         mediation.PageAdShow(results.Add);
         EngineHost.Wait(41);
@@ -112,7 +141,6 @@ public class FrameworkServicesTests
         EngineHost.Wait(0.5f);
         Assert.Equal(new[] { true, false }, results);
         Assert.Contains("FB Page Shown", Analytics.sCustomEvents);
-        Assert.DoesNotContain("Unity Page Shown", Analytics.sCustomEvents);
 
         // The network goes silent (its handler object gone): the mediation answers true itself after 3 s.
         EngineHost.Wait(41);
@@ -194,12 +222,13 @@ public class FrameworkServicesTests
         Assert.True(iap.HasProductInfo());
         Assert.Equal("g1002item01", iap.GetProductName("item01"));
         Assert.Equal("item02 name not found", iap.GetProductName("item02"));
+        iap.Buy("item09", (id, error) => answers.Add(id + ": " + error));
         Alert.sShown.Clear();
         iap.Buy("item01", (id, error) => answers.Add(id + ": " + error));
         EngineHost.Step(2);
-        Assert.Equal(new[] { "item01: Waiting for products info, please try again later. (INITING)", "item01: PaymentDeclined" }, answers);
+        Assert.Equal(new[] { "item01: Waiting for products info, please try again later. (INITING)", "item09: Item Not Found. (item09)", "item01: PaymentDeclined" }, answers);
         Assert.Equal("PaymentDeclined", Alert.sShown.Single().Message);
-        Assert.Equal(new[] { "Buy item01 Start", "Buy item01 Really Failed", "Buy item01 Start", "Buy item01 Really Failed" }, Analytics.sCustomEvents);
+        Assert.Equal(new[] { "Buy item01 Start", "Buy item01 Really Failed", "Buy item09 Start", "Buy item09 Really Failed", "Buy item01 Start", "Buy item01 Really Failed" }, Analytics.sCustomEvents);
 
         iap.OpenPrivacyPolity();
         iap.OpenTermsOfUse();
@@ -240,23 +269,21 @@ public class FrameworkServicesTests
     }
 
     [Fact]
-    public void Job19_DemoScreen_IapAdsAndTogglesFromItsButtons()
+    public void Job19_DemoScreen_StartedOnItsOwn_IapAdsAndTogglesFromItsButtons()
     {
-        World.Fresh();
-        SceneManager.LoadScene("Test");
-        EngineHost.Step(2);
+        World.FreshGame("Test");
         Game.Tap("OnIapInit");
-        Assert.Equal(new[] { "需要把 pGlobalAppNum 修改成com.welvetia.gABCD 的 ABCD 相同。7777, com.welvetia.g1002" }, Alert.sShown.Select(a => a.Message));
+        Assert.Equal("需要把 pGlobalAppNum 修改成com.welvetia.gABCD 的 ABCD 相同。7777, com.welvetia.g1002", Alert.sShown.Last().Message);
         EngineHost.Step();
         Alert.sShown.Clear();
-        // The scene's DDGlobalInitAI started the store with the game's items first: the demo's Init is ignored, its items unknown.
+        // The store started with the demo's own items, under its app number.
         Game.Tap("OnShowProductInfo");
-        Assert.Equal(new[] { "item_consumable", "item_nonconsumable", "item_subscription_auto", "item_subscription_auto_m" }.SelectMany(i => new[] { i + " name not found", i + " price not found" }),
+        Assert.Equal(new[] { "item_consumable", "item_nonconsumable", "item_subscription_auto", "item_subscription_auto_m" }.SelectMany(i => new[] { "g7777" + i, "" }),
             Alert.sShown.Select(a => a.Message));
         Alert.sShown.Clear();
-        Game.Tap("OnIapBuy2222");
+        Game.Tap("OnIapBuy1111");
         EngineHost.Step();
-        Assert.Contains(Alert.sShown, a => a.Message == "购买item_nonconsumable失败Item Not Found. (item_nonconsumable)");
+        Assert.Equal("PaymentDeclined 购买item_consumable失败", Alert.sShown.Last().Title + " " + Alert.sShown.Last().Message);
 
         Alert.sShown.Clear();
         Game.Find("TAll").GetComponent<Toggle>().isOn = false;

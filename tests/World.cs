@@ -14,11 +14,11 @@ static class World
         Game.Launch();
     }
 
-    // At the first scene "main", as the player starts it.
-    public static void FreshGame()
+    // At the first scene "main" (or the scene named), as the player starts it.
+    public static void FreshGame(string aScene = "main")
     {
         EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
-        Game.Start();
+        Game.Start(aScene);
     }
 
     // Frames until the condition holds (files and requests load on their own threads).

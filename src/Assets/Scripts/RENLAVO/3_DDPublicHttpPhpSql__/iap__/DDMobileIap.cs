@@ -322,6 +322,7 @@ namespace RENLAVO
             else
             {
                 DDHourGlass.HideHourGlass();
+                mState = DDIapMobileState.INIT_SUCCESS;
                 mOnBuy(aItemID, "Item Not Found. (" + aItemID + ")");
             }
         }
