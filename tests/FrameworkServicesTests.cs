@@ -11,7 +11,6 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -97,12 +96,12 @@ public class FrameworkServicesTests
         Assert.True(DDAd.IsNoAd());
     }
 
-    // The networks' shares, as the ad server's answer sets them in the game's mediation.
-    static void Shares(string aIni)
+    // The networks' shares, as the ad server's answer sets them in a mediation (the game's by default).
+    static void Shares(string aIni, DDMobileAd aMediation = null)
     {
         var shares = new DDIni();
         shares.OpenFromString(aIni);
-        ((DDMobileAd)DDInterface.sInstance.ad).UpdateAdPercentWithIni(shares);
+        (aMediation ?? (DDMobileAd)DDInterface.sInstance.ad).UpdateAdPercentWithIni(shares);
     }
 
     [Fact]
@@ -130,9 +129,7 @@ public class FrameworkServicesTests
     {
         Fresh();
         var mediation = new DDMobileAd();
-        var shares = new DDIni();
-        shares.OpenFromString("FacebookPage=2000000000");
-        mediation.UpdateAdPercentWithIni(shares);
+        Shares("FacebookPage=2000000000", mediation);
         // Of the three ready networks Audience Network has the far larger share.
         var results = new List<bool>();
         mediation.PageAdShow(results.Add);
