@@ -99,7 +99,7 @@ public class GameJobsTests
     {
         World.FreshGame();
         GamePref.sInstance.BestScore = 512;
-        GamePref.sInstance.D1 = DateTime.Now.Day;
+        GamePref.sInstance.D1 = GamePref.Today;
         GamePref.sInstance.Save();
         Game.Start();
         EngineHost.Wait(3);
@@ -397,7 +397,7 @@ public class GameJobsTests
     {
         World.FreshGame();
         GamePref pref = GamePref.sInstance;
-        pref.D1 = DateTime.Now.Day == 1 ? 2 : DateTime.Now.Day - 1;
+        pref.D1 = int.Parse(DateTime.Now.AddMonths(-1).ToString("yyyyMMdd"));
         pref.Save();
         Game.Start();
         EngineHost.Wait(2.5f);
@@ -406,8 +406,9 @@ public class GameJobsTests
         Assert.Equal(new[] { false, true, false }, new[] { 1, 2, 3 }.Select(d => Game.Find("Day" + d + "_Button").GetComponent<Button>().enabled));
 
         Game.Tap("Day2_Button");
+        Game.Tap("Day2_Button");
         Assert.Equal(1, pref.X2);
-        Assert.Equal(DateTime.Now.Day, pref.D2);
+        Assert.Equal(GamePref.Today, pref.D2);
         EngineHost.Wait(4);
         Assert.True(Game.Find("Day2_Button/pos/GouZi").activeSelf);
         Assert.Matches(@"^\d\d:\d\d:\d\d$", Game.TextOf("Day3_Button/Timer_Text"));

@@ -100,6 +100,8 @@ public class CanvasSignIn :MonoBehaviour {
                 btn1_btn7[curIndex + 1].transform.Find("Image").gameObject.SetActive(false);
                 CurButton = btn1_btn7[curIndex + 1];
                 CurReward = rewards[curIndex + 1];
+                curIndex++;
+                CurButton.onClick.AddListener(delegate () { Click_SignIn_Button(CurReward, CurButton); });
             }
         }
 
@@ -129,7 +131,7 @@ public class CanvasSignIn :MonoBehaviour {
         }
 
         for (int i = 0; i < p1_p7.Length; i++) {
-            if (d1_d7[i] == DateTime.Now.Day) {
+            if (d1_d7[i] == GamePref.Today) {
                 todaySignIn = true;
                 curIndex = i;
             }
@@ -171,8 +173,9 @@ public class CanvasSignIn :MonoBehaviour {
 
     void Click_SignIn_Button(GameObject reward, Button btn) {
 
+        isSign = false;
         for (int i = 0; i < d1_d7.Length; i++) {
-            if (d1_d7[i] == DateTime.Now.Day) {
+            if (d1_d7[i] == GamePref.Today) {
                 isSign = true;
             }
         }
@@ -192,37 +195,38 @@ public class CanvasSignIn :MonoBehaviour {
         //保存签到日期，以及数量
         if (CurReward.tag == "day1") {//ClearOne
             GamePref.sInstance.ClearOne++;
-            GamePref.sInstance.D1 = DateTime.Now.Day;
+            GamePref.sInstance.D1 = GamePref.Today;
         }
         else if (CurReward.tag == "day2") {//X2
             GamePref.sInstance.X2++;
-            GamePref.sInstance.D2 = DateTime.Now.Day;
+            GamePref.sInstance.D2 = GamePref.Today;
         }
         else if (CurReward.tag == "day3") {//RefreshOneGrid
             GamePref.sInstance.RefreshOneGrid++;
-            GamePref.sInstance.D3 = DateTime.Now.Day;
+            GamePref.sInstance.D3 = GamePref.Today;
         }
         else if (CurReward.tag == "day4") {//ClearOne ＋RefreshOneGrid
             GamePref.sInstance.ClearOne++;
             GamePref.sInstance.RefreshOneGrid++;
-            GamePref.sInstance.D4 = DateTime.Now.Day;
+            GamePref.sInstance.D4 = GamePref.Today;
         }
         else if (CurReward.tag == "day5") {//X2
             GamePref.sInstance.X2 += 2;
-            GamePref.sInstance.D5 = DateTime.Now.Day;
+            GamePref.sInstance.D5 = GamePref.Today;
 
         }
         else if (CurReward.tag == "day6") {//RefreshOneGrid
             GamePref.sInstance.RefreshOneGrid += 2;
-            GamePref.sInstance.D6 = DateTime.Now.Day;
+            GamePref.sInstance.D6 = GamePref.Today;
         }
         else if (CurReward.tag == "day7") {//ClearOne ＋RefreshOneGrid
             GamePref.sInstance.ClearOne += 2;
             GamePref.sInstance.RefreshOneGrid++;
-            GamePref.sInstance.D7 = DateTime.Now.Day;
+            GamePref.sInstance.D7 = GamePref.Today;
         }
 
         GamePref.sInstance.Save();
+        d1_d7[curIndex] = GamePref.Today;
     }
     IEnumerator ItemAnimation(GameObject reward, int btnIndex) {
 
@@ -241,9 +245,9 @@ public class CanvasSignIn :MonoBehaviour {
         yield return new WaitForSeconds(time);
 
         item.AddComponent<Button>().onClick.AddListener(delegate () {
+            isclick = true;
             itemImage.DOFade(0, time);
             child.transform.DOLocalMove(endPos, time).OnComplete(delegate () {
-                isclick = true;
                 Destroy(item);
                 Transform[] CurChildren = btn1_btn7[btnIndex].transform.Find("pos").GetComponentsInChildren<Transform>(true);
                 foreach (Transform mark in CurChildren) {

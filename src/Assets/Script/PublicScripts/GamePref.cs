@@ -17,7 +17,9 @@ public class GamePref
         }
     }
 
-    // 签到日期（日），-1 为未签
+    // 签到日期（年月日，yyyyMMdd），-1 为未签
+    public static int Today { get { return int.Parse(System.DateTime.Now.ToString("yyyyMMdd")); } }
+
     public int D1 { get { return PlayerPrefs.GetInt("D1", -1); } set { PlayerPrefs.SetInt("D1", value); } }
     public int D2 { get { return PlayerPrefs.GetInt("D2", -1); } set { PlayerPrefs.SetInt("D2", value); } }
     public int D3 { get { return PlayerPrefs.GetInt("D3", -1); } set { PlayerPrefs.SetInt("D3", value); } }

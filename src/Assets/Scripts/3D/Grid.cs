@@ -69,7 +69,7 @@ public class Grid : MonoBehaviour
         set
         {
             CurrentScore.Instance.BeforeScore = curScore;
-            BestScore.Instance.BeforeScore = curScore;
+            BestScore.Instance.BeforeScore = GamePref.sInstance.BestScore;
             curScore = value;
             DDEvent.SendEvent(GameEventType.CurrentScore_当前分数变更消息);
         }

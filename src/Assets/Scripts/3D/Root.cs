@@ -131,6 +131,7 @@ public class Root : MonoBehaviour
 
     private bool touch;
     private List<GameObject> myfingers;
+    private System.Collections.IEnumerator fingerAnimation;
     private bool isFinishFirstStep;
     private Vector3 start;
     private Vector3 end;
@@ -205,7 +206,7 @@ public class Root : MonoBehaviour
              FirstStep();
 
              Cur_State = RootState.canPlay;
-             StartCoroutine(FingerAnimation());
+             StartCoroutine(fingerAnimation = FingerAnimation());
          });
 
         Vector2 x2Button_Pos = new Vector2(0.2f, 0.8f);
@@ -421,7 +422,7 @@ public class Root : MonoBehaviour
         yield return new WaitForSeconds(time * 2);//不要写成time*3会生成2个手指
         if (!touch && !isFinishFirstStep)
         {
-            StartCoroutine(FingerAnimation());
+            StartCoroutine(fingerAnimation = FingerAnimation());
         }
     }
 
@@ -450,7 +451,7 @@ public class Root : MonoBehaviour
             {
                 if (!isFinishFirstStep)
                 {
-                    StartCoroutine(FingerAnimation());
+                    StartCoroutine(fingerAnimation = FingerAnimation());
                 }
                 OnMouseEnd(touch.Position);
             }
@@ -472,10 +473,10 @@ public class Root : MonoBehaviour
     private ParticleSystem RandomParticleSystem()
     {
         flag_list.Remove(flag_list[0]);
-        int i = -1;
+        int i = flag_list[0];
         while (flag_list.Contains(i))
         {
-            i = UnityEngine.Random.Range(0, 3);
+            i = UnityEngine.Random.Range(0, 4);
 
         }
         flag_list.Add(i);
@@ -671,7 +672,6 @@ public class Root : MonoBehaviour
                         return;//如果是六宫格则不需要执行返回清除
                     }
                 }
-                else
                 {
                     for (int i = fingerList.Count - 1; i > t; i--)
                     {
@@ -802,7 +802,7 @@ public class Root : MonoBehaviour
         if (curScore == 4)
         {
             isFinishFirstStep = true;//为了不再生成天灾一样的手指动画
-            StopCoroutine(FingerAnimation());
+            StopCoroutine(fingerAnimation);
             foreach (var go in myfingers)
             {
                 Destroy(go);

@@ -21,6 +21,7 @@ public class BestScore : MonoBehaviour
 		 {
 			 if (Grid.Instance.CurScore > GamePref.sInstance.BestScore)
 			 {
+				 StopAllCoroutines();
 				 StartCoroutine(NewScoreAnimation(Grid.Instance.CurScore));
 				 transform.DOScale(1.2f, 0.5f).SetLoops(2, DG.Tweening.LoopType.Yoyo);
 				 GamePref.sInstance.BestScore = Grid.Instance.CurScore;

@@ -19,6 +19,7 @@ public class CurrentScore : MonoBehaviour
 		curScoreText = GetComponent<UnityEngine.UI.Text>();
 		RENLAVO.DDEvent.AddListener(this, GameEventType.CurrentScore_当前分数变更消息, obj =>
 		{
+			StopAllCoroutines();
 			StartCoroutine(NewScoreAnimation(Grid.Instance.CurScore));
 			transform.DOScale(1.2f,1).SetLoops(2, LoopType.Yoyo).OnComplete(() => 
 			{

@@ -46,7 +46,7 @@ public class CanvasMain : MonoBehaviour
         if (signIndate[0] != -1 && signIndate[1] != -1 && signIndate[2] != -1 && signIndate[3] != -1 && signIndate[4] != -1 && signIndate[5] != -1 && signIndate[6] != -1)
         {
             ///说明这7天都签到了
-            if (signIndate[6] == System.DateTime.Now.Day)
+            if (signIndate[6] == GamePref.Today)
             {
                 allSignIned = true;
             }
@@ -54,7 +54,7 @@ public class CanvasMain : MonoBehaviour
 
         if (signIndate[0] != -1 && signIndate[1] != -1 && signIndate[2] != -1 && signIndate[3] != -1 && signIndate[4] != -1 && signIndate[5] != -1 && signIndate[6] != -1)
         {
-            if (signIndate[6] != System.DateTime.Now.Day)
+            if (signIndate[6] != GamePref.Today)
             {
                 GamePref.sInstance.D1 = -1;
                 GamePref.sInstance.D2 = -1;
@@ -72,7 +72,7 @@ public class CanvasMain : MonoBehaviour
 
             foreach (var item in signIndate)
             {
-                if (item == System.DateTime.Now.Day)
+                if (item == GamePref.Today)
                 {
                     todaySignIn = true;
                 }

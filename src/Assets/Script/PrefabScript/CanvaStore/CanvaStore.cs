@@ -248,8 +248,8 @@ public class CanvaStore : MonoBehaviour
         if (child != null)
         {
             child.transform.localPosition = startPos;
+            child.transform.DOLocalMove(Vector3.zero, time);
         }
-        child.transform.DOLocalMove(Vector3.zero, time);
         yield return new WaitForSeconds(time);
 
         bool isclick = false;
@@ -261,7 +261,10 @@ public class CanvaStore : MonoBehaviour
             {
                 Destroy(ago);
             });
-            child.transform.DOLocalMove(endPos, time);
+            if (child != null)
+            {
+                child.transform.DOLocalMove(endPos, time);
+            }
 
         });
 
@@ -273,7 +276,10 @@ public class CanvaStore : MonoBehaviour
             {
                 Destroy(ago);
             });
-            child.transform.DOLocalMove(endPos, time);
+            if (child != null)
+            {
+                child.transform.DOLocalMove(endPos, time);
+            }
 
         }
 
