@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Facebook.Unity;
 using GoogleMobileAds.Api;
 using PaperPlaneTools;
@@ -87,6 +88,12 @@ public class FrameworkServicesTests
         Assert.Null(GameObject.Find("DDHourGlass"));
         Assert.Contains(Analytics.sCustomEvents, e => e == "Admob Page Shown" || e == "FB Page Shown");
         Assert.Contains("Admob Video Shown", Analytics.sCustomEvents);
+
+        // Audience Network's banner fails to load, then is destroyed before its retry 31 s later.
+        var fbBanner = _DDFacebookBannerAd.sInstance;
+        ((AudienceNetwork.AdView)typeof(_DDFacebookBannerAd).GetField("mAdView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fbBanner)).AdViewDidFailWithError("no fill");
+        fbBanner.BannerAdDestroy();
+        Assert.DoesNotContain("Exception", Logged(() => EngineHost.Wait(32)));
 
         ad.SetBuyNoADSuccess(true);
         ad.BannerAdShow();

@@ -65,7 +65,10 @@ namespace RENLAVO
               DDLog.Log("错误", error);
               DDDelay.DelayCall(31.0f, () =>
               {
-                  this.mAdView.LoadAd();
+                  if (this.mAdView != null)
+                  {
+                      this.mAdView.LoadAd();
+                  }
               });
           };
 

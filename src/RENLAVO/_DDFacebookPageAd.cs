@@ -91,11 +91,6 @@ namespace RENLAVO
 
             };
 
-            mInterstitialAd.InterstitialAdWillLogImpression = () =>
-            {
-                DDInterface.sInstance.log.LogEvent("FB Page Shown");
-            };
-
             mInterstitialAd.InterstitialAdDidClick = () =>
             {
                 mIsClicked = true;

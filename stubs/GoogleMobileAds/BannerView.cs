@@ -2,6 +2,7 @@
 #pragma warning disable 0067
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -10,6 +11,7 @@ namespace GoogleMobileAds.Api
         // The banners loaded and not destroyed, for the host to see.
         public static readonly List<BannerView> sShown = new List<BannerView>();
 
+        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
@@ -17,12 +19,20 @@ namespace GoogleMobileAds.Api
         {
         }
 
+        // OnAdLoaded on the next frame.
         public void LoadAd(AdRequest request)
         {
             if (!sShown.Contains(this))
             {
                 sShown.Add(this);
             }
+            Engine.Later(() =>
+            {
+                if (sShown.Contains(this))
+                {
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+            });
         }
 
         public void Destroy()

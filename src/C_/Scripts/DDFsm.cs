@@ -37,7 +37,7 @@ namespace RENLAVO
     {
         public FSM __pRealFsm { get; set; }
 
-        private static int sStateSwitchCount状态变更计数 = 0;
+        private int mStateSwitchCount状态变更计数 = 0;
 
         private bool mIsCurrentStateFinished;
 
@@ -116,8 +116,8 @@ namespace RENLAVO
         {
             if (mStates.ContainsKey(aKey))
             {
-                ++sStateSwitchCount状态变更计数;
-                int lTickID = sStateSwitchCount状态变更计数;
+                ++mStateSwitchCount状态变更计数;
+                int lTickID = mStateSwitchCount状态变更计数;
 
                 mIsCurrentStateFinished = false;
                 
@@ -147,11 +147,11 @@ namespace RENLAVO
                     bool lFinished = vNewState.EnterState(vCurrentState, aData);
 
                     //判断是否还是当前状态, 如果已经被切换掉了, 就不再执行了
-                    if(lTickID == sStateSwitchCount状态变更计数) {
+                    if(lTickID == mStateSwitchCount状态变更计数) {
                         mIsCurrentStateFinished = lFinished;
                     }
 
-                    if(lFinished || lTickID != sStateSwitchCount状态变更计数)
+                    if(lFinished || lTickID != mStateSwitchCount状态变更计数)
                     {
                         return;
                     }
@@ -159,7 +159,7 @@ namespace RENLAVO
                     //进入状态之后, 立刻执行状态. 不用等下一帧了
                     lFinished = vNewState.UpdateState();
                     //判断是否还是当前状态, 如果已经被切换掉了, 就不再执行了
-                    if (lTickID == sStateSwitchCount状态变更计数) {
+                    if (lTickID == mStateSwitchCount状态变更计数) {
                         mIsCurrentStateFinished = lFinished;
                     }
                 }

@@ -34,6 +34,10 @@ public class _DDAdmobBannerAD : IDDAdBanner {
                 AdRequest request = new AdRequest.Builder()
                 .AddTestDevice("D22997E35F37FFA03586A168B01BC7D7")
                                 .Build();
+        mBannerView.OnAdLoaded += (sender, e) =>
+        {
+            mFailedTimes = 0;
+        };
         mBannerView.OnAdFailedToLoad += (sender, e) =>
         {
             mBannerView.Destroy();

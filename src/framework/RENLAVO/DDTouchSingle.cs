@@ -89,12 +89,12 @@ public class DDTouchSingle : MonoBehaviour
 				if (touch.Phase == TouchPhase.Canceled)
 					touch.Phase = TouchPhase.Ended;
 
-				if (touch.Phase == TouchPhase.Ended)
+				if (touch.Phase == TouchPhase.Ended && t.fingerId == mTouchFingerID)
 					mIsTouch = false;
 				if (touch.Phase == TouchPhase.Stationary)
 					touch.Phase = TouchPhase.Moved;
 				
-				if ((touch.Phase== TouchPhase.Ended) || (t.fingerId == mTouchFingerID)) {
+				if (t.fingerId == mTouchFingerID) {
 					this.Callback(touch);
 					break;
 				}

@@ -16,6 +16,7 @@ namespace RENLAVO
             StringBuilder sb = new StringBuilder();
             MD5 retMd5 = new MD5CryptoServiceProvider();
             byte[] buffer = retMd5.ComputeHash(data);
+            retMd5.Dispose();
             sb.Remove(0, sb.Length);
             for (int i = 0; i < buffer.Length; i++)
             {

@@ -34,7 +34,7 @@ namespace RENLAVO
         public override Vector3 GetComputePositionDivice100()
         {
             Sprite sprite = getSprite(gameObject);
-            Vector3 position = getSpritePositionInScreenDivice100(sprite, useIPhoneX, mParentWidth, mParentHeight);
+            Vector3 position = sprite ? getSpritePositionInScreenDivice100(sprite, useIPhoneX, mParentWidth, mParentHeight) : Vector2.zero;
             position.z = 0;
 
             return position + new Vector3(offsetX, offsetY, 0.0f) / 100;

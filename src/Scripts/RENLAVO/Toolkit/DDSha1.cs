@@ -6,7 +6,10 @@ namespace RENLAVO
     {
         public static string ComputeSha1LowerCase(byte[] data)
         {
-            return DDUtil.BytesToHexString(new SHA1CryptoServiceProvider().ComputeHash(data)).Substring(2).ToLowerInvariant();
+            using (SHA1 sha1 = new SHA1CryptoServiceProvider())
+            {
+                return DDUtil.BytesToHexString(sha1.ComputeHash(data)).Substring(2).ToLowerInvariant();
+            }
         }
     }
 }

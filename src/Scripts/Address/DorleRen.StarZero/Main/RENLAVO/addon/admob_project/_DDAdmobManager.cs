@@ -342,7 +342,6 @@ namespace RENLAVO
 				}
 			}
 			DDLog.Log("__PickAdVideo();", __PickAdVideo());
-			__PickAdVideo();
 			DDLog.Log("mCurrentVideoAd != null", mCurrentVideoAd != null);
 			if (mCurrentVideoAd != null)
 			{
@@ -842,7 +841,6 @@ namespace RENLAVO
 			int pageInterval = DDMobileSelfAd.sInstance.GetPageInterval();
 			if (Mathf.Abs(diff_time) < (forSelfAd ? 30 : pageInterval))
 				return false;
-			mLastShowAdTime = Time.realtimeSinceStartup;
 			return true;
 		}
 
