@@ -51,13 +51,34 @@ public class FrameworkServicesTests
         return sLog.ToString();
     }
 
+    static readonly byte[] sImage = { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
+
     // The self-ad cache DDMobileSelfAd reads at its creation: its ini (self_percent 100: self ads go first) and the ad's image.
     static void CacheSelfAd(string aNumId, bool aCached)
     {
-        byte[] image = { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
-        DDFile.writeToSavePath(DDMobileSelfAd.GetJpgFileInSaveDir(aNumId), image);
-        File.WriteAllText(DDFile.getWritablePath("AdV2CachingANDROID.ini"), "self_percent=100\ncount=1\n[item_0]\nsorted_order=1\nnumid=" + aNumId
-            + "\ncaching=" + aCached + "\nsha1=" + DDSha1.ComputeSha1LowerCase(image) + "\nandroid_url=https://play.example/g" + aNumId + "\n");
+        DDFile.writeToSavePath(DDMobileSelfAd.GetJpgFileInSaveDir(aNumId), sImage);
+        File.WriteAllText(DDFile.getWritablePath("AdV2CachingANDROID.ini"), "self_percent=100\ncount=1\n" + SelfAdItem(0, aNumId, aCached));
+    }
+
+    // An ad's section of a self-ad ini, in the order of its index, with the image's sha1.
+    static string SelfAdItem(int aIndex, string aNumId, bool aCached)
+    {
+        return "[item_" + aIndex + "]\nsorted_order=" + (aIndex + 1) + "\nnumid=" + aNumId + "\ncaching=" + aCached
+            + "\nsha1=" + DDSha1.ComputeSha1LowerCase(sImage) + "\nandroid_url=https://play.example/g" + aNumId + "\n";
+    }
+
+    // The ad server's ini with these ads, served from the save folder to DDMobileSelfAd (created here) in place of the ad server.
+    static void ServeSelfAdIni(params string[] aNumIds)
+    {
+        string ini = "self_percent=100\ncount=" + aNumIds.Length + "\n" + string.Concat(aNumIds.Select((id, i) => SelfAdItem(i, id, false)));
+        File.WriteAllText(DDFile.getWritablePath("adv2_android_ini.php"), ini);
+        typeof(DDMobileSelfAd).GetField("ad_ini_url", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(DDMobileSelfAd.sInstance, "file://" + DDFile.getWritablePath("adv2_android_ini.php"));
+    }
+
+    // The saved self-ad cache lists this ad (an ini download has ended).
+    static bool SavedSelfAd(string aNumId)
+    {
+        return File.ReadAllText(DDFile.getWritablePath("AdV2CachingANDROID.ini")).Contains("numid=" + aNumId);
     }
 
     [Fact]
@@ -209,6 +230,23 @@ public class FrameworkServicesTests
         Assert.False(DDMobileSelfAd.sInstance.RewardAdIsShowing());
         Assert.Null(GameObject.Find(Panel));
         Assert.Empty(Application.OpenedURLs);
+
+        // An ini download ending while an ad is ready: the cached ad of the new list is shown.
+        Fresh();
+        CacheSelfAd("1003", true);
+        ServeSelfAdIni("1004", "1003");
+        Assert.True(DDMobileSelfAd.sInstance.RewardAdIsReady());
+        World.Until(() => SavedSelfAd("1004"));
+        DDMobileSelfAd.sInstance.RewardAdShow();
+        World.Until(() => GameObject.Find(Panel) != null);
+        EngineHost.Step();
+        Tap(GameObject.Find(Panel + "/Download"));
+        EngineHost.Step();
+        Assert.Equal(new[] { "https://play.example/g1003" }, Application.OpenedURLs);
+        // Then a shorter list without a cached ad: not ready.
+        ServeSelfAdIni("1005");
+        World.Until(() => { DDMobileSelfAd.sInstance.CheckNeedRestartDownloadIni(true); return SavedSelfAd("1005"); });
+        Assert.False(DDMobileSelfAd.sInstance.RewardAdIsReady());
     }
 
     [Fact]
@@ -330,6 +368,20 @@ public class FrameworkServicesTests
         Assert.Matches("&twolanguage=[a-z]+$", sent[0]);
         Assert.StartsWith("http://stats.example/ddad/php/resume.php?adv=2&appid=com.welvetia.g1002&", sent[1]);
         Assert.Contains("&deviceid=" + SystemInfo.deviceUniqueIdentifier + "&keepsecond=" + WWW.EscapeURL(kept.ToString()) + "&cputype=", sent[1]);
+
+        // A device five hours behind UTC.
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Etc/GMT+5");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Assert.Contains("&timezone=-300&", _DDUploadInfo.GetUploadUrlParams());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
     }
 
     [Fact]

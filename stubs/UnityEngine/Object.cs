@@ -75,6 +75,15 @@ namespace UnityEngine
             Engine.sDestroyQueue.Add(aObject);
         }
 
+        // An object that is no GameObject (a texture or sprite made at run time): null from then on.
+        public static void Destroy(Object aObject)
+        {
+            if ((object)aObject != null)
+            {
+                aObject.mDestroyed = true;
+            }
+        }
+
         public static void DestroyImmediate(GameObject aObject)
         {
             Engine.DestroyObject(aObject);

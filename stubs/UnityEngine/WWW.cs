@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly string mUrl;
         volatile bool mIsDone;
@@ -62,6 +62,11 @@ namespace UnityEngine
                 mError = response != null ? (int)response.StatusCode + " " + response.StatusDescription : e.Message;
             }
             mIsDone = true;
+        }
+
+        // Nothing native to release: the loading thread ends on its own.
+        public void Dispose()
+        {
         }
 
         // Form encoding: space as '+', other reserved characters as %XX of their UTF-8 bytes.

@@ -14,12 +14,15 @@ public class DDWWW : MonoBehaviour
         WWW www = new WWW(mUrl);
         yield return www;
 
-        mOnDone(www);
-
-        DDDelay.DelayCall(0, () =>
-        {
-            Destroy(this.gameObject);
-        });
+        try {
+            mOnDone(www);
+        } finally {
+            www.Dispose();
+            DDDelay.DelayCall(0, () =>
+            {
+                Destroy(this.gameObject);
+            });
+        }
     }
 
     void Update () {

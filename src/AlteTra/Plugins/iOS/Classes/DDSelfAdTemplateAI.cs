@@ -34,6 +34,7 @@ namespace RENLAVO
         float mDownloadClickTime = 0;
         float mLastTimeDelta = 0;
         float mRealtimeSinceStartup;
+        Sprite mSpriteBG;
         float GetNowTime()
         {
             return Time.realtimeSinceStartup; // 演示时候有加速。
@@ -49,6 +50,7 @@ namespace RENLAVO
             if (mBgImage && sSpriteBG)
                 mBgImage.sprite = sSpriteBG;
 
+            mSpriteBG = sSpriteBG;
             sSpriteBG = null;
             GetComponent<Image>().sprite = GetSprite(0);
         }
@@ -56,6 +58,11 @@ namespace RENLAVO
         public void OnDestroy()
         {
             sIsForPage = true;
+            if (mSpriteBG)
+            {
+                Destroy(mSpriteBG.texture);
+                Destroy(mSpriteBG);
+            }
         }
 
         public void OnClose()
@@ -67,8 +74,9 @@ namespace RENLAVO
                 {
                     sBonusAction(mDownloadClick != 0);
                 }
-                catch (System.Exception)
+                catch (System.Exception e)
                 {
+                    Debug.LogException(e);
                 }
                 sBonusAction = null;
             }
@@ -183,7 +191,7 @@ namespace RENLAVO
                     return;
                 }
 
-                sSpriteBG = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width * 0.5f, texture.height * 0.5f));
+                sSpriteBG = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 object aResObj = DDResourcesDD.Load("SelfAdTemplate");
                 GameObject aPanel = aResObj as GameObject;
 

@@ -211,6 +211,8 @@ namespace RENLAVO
                 }
             }
             mAdIDSList = newAdIDSList;
+            mIsAdReady = false;
+            mLastPickIndex = -1;
             SaveAdCaching();
             StartJpgWWW(aDownloadBatching);
         }
@@ -516,8 +518,9 @@ namespace RENLAVO
                             aBonusAction(aIsBonus);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
+                        Debug.LogException(e);
                     }
                     ((DDMobileAd)(object)DDInterface.sInstance.ad).__UpdatePageAdShowTime();
 

@@ -97,7 +97,7 @@ internal class _DDUploadInfo
         var localDateTime = DateTime.Now;
         var universalDateTime = DateTime.UtcNow;
         var localTimeZoneMinute = (localDateTime - universalDateTime).TotalMinutes + 0.5f;
-        return ((int)localTimeZoneMinute);
+        return ((int)Math.Floor(localTimeZoneMinute));
     }
 
     /// <summary>
