@@ -157,11 +157,11 @@ namespace RENLAVO
 
         public void RewardAdShow(Action<bool> aBonusAction = null)
         {
-            Action<bool> inBonusAction = (_aIsClicked) =>
+            Action<bool> inBonusAction = (_aIsComplete) =>
             {
                 if (aBonusAction != null)
                 {
-                    aBonusAction(_aIsClicked);
+                    aBonusAction(_aIsComplete);
                 }
             };
 

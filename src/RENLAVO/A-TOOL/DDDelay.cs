@@ -16,7 +16,7 @@ namespace RENLAVO
         {
             return GetTiming(obj.scene);
         }
-        private static Dictionary<Scene, Timing> mTimings = new Dictionary<Scene, Timing>();
+        private static Dictionary<Scene, Timing> sTimings = new Dictionary<Scene, Timing>();
         static Timing sDontDestroyOnLoadTiming = null;
         static UnityEngine.SceneManagement.Scene sDontDestroyOnLoadScene;
         private static Timing GetGTiming()
@@ -37,7 +37,7 @@ namespace RENLAVO
 
             Timing timing;
 
-            if (mTimings.TryGetValue(scene, out timing))
+            if (sTimings.TryGetValue(scene, out timing))
             {
                 return timing;
             }
@@ -45,7 +45,7 @@ namespace RENLAVO
 
             // clean.
             var scenes = new HashSet<Scene>();
-            foreach (KeyValuePair<Scene, Timing> kv in mTimings)
+            foreach (KeyValuePair<Scene, Timing> kv in sTimings)
             {
                 scenes.Add(kv.Key);
             }
@@ -57,122 +57,101 @@ namespace RENLAVO
 
             foreach (var s in scenes)
             {
-                mTimings.Remove(s);
+                sTimings.Remove(s);
             }
 
             var timingGo = new GameObject("Movement Effects");
             UnityEngine.SceneManagement.SceneManager.MoveGameObjectToScene(timingGo, scene);
             timing = timingGo.AddComponent<Timing>();
-            mTimings.Add(scene, timing);
+            sTimings.Add(scene, timing);
             return timing;
         }
         public static void DelayCall(string tag, float delay, Action action)
         {
-            Timing t = GetGTiming();
-            t.gameObject.DelayCall(tag, delay, action);
+            GetGTiming().gameObject.DelayCall(tag, delay, action);
         }
         public static void DelayCall<T>(string tag, float delay, Action<T> action, T t)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCall<T>(tag, delay, action, t);
+            GetGTiming().gameObject.DelayCall<T>(tag, delay, action, t);
         }
 
         public static void DelayCallRepeat(string tag, float period, Action action)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallRepeat(tag, period, action);
+            GetGTiming().gameObject.DelayCallRepeat(tag, period, action);
         }
         public static void DelayCallRepeat<T>(string tag, float period, Action<T> action, T t)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallRepeat<T>(tag, period, action, t);
+            GetGTiming().gameObject.DelayCallRepeat<T>(tag, period, action, t);
         }
         public static void DelayCallEveryFrame(string tag, Action action)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallEveryFrame(tag, action);
+            GetGTiming().gameObject.DelayCallEveryFrame(tag, action);
         }
         public static void DelayCallEveryFrame<T>(string tag, Action<T> action, T t)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallEveryFrame<T>(tag, action, t);
+            GetGTiming().gameObject.DelayCallEveryFrame<T>(tag, action, t);
         }
         //------调度中可以执行暂停、恢复、杀死调度
         public static bool DelayPause(string tag)
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayPause(tag);
+            return GetGTiming().gameObject.DelayPause(tag);
         }
         public static bool DelayResume(string tag)
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayResume(tag);
+            return GetGTiming().gameObject.DelayResume(tag);
         }
         public static bool DelayPauseAll()
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayPauseAll();
+            return GetGTiming().gameObject.DelayPauseAll();
         }
         public static bool DelayResumeAll()
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayResumeAll();
+            return GetGTiming().gameObject.DelayResumeAll();
         }
         public static int DelayKill(string tag)
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayKill(tag);
+            return GetGTiming().gameObject.DelayKill(tag);
         }
         public static void DelayKillAll()
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayKillAll();
+            GetGTiming().gameObject.DelayKillAll();
         }
         public static string DelayDump()
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayDump();
+            return GetGTiming().gameObject.DelayDump();
         }
         public static bool DelayContains(string tag)
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayContains(tag);
+            return GetGTiming().gameObject.DelayContains(tag);
         }
         public static bool DelayIsPause(string tag)
         {
-            Timing timing = GetGTiming();
-            return timing.gameObject.DelayIsPause(tag);
+            return GetGTiming().gameObject.DelayIsPause(tag);
         }
         //------调度中可以执行暂停、恢复、杀死调度 end
         public static void DelayCall(float delay, Action action)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCall(delay, action);
+            GetGTiming().gameObject.DelayCall(delay, action);
         }
         public static void DelayCall<T>(float delay, Action<T> action, T t)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCall<T>(delay, action, t);
+            GetGTiming().gameObject.DelayCall<T>(delay, action, t);
         }
         public static void DelayCallRepeat(float period, Action action)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallRepeat(period, action);
+            GetGTiming().gameObject.DelayCallRepeat(period, action);
         }
         public static void DelayCallRepeat<T>(float period, Action<T> action, T t)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallRepeat<T>(period, action, t);
+            GetGTiming().gameObject.DelayCallRepeat<T>(period, action, t);
         }
         public static void DelayCallEveryFrame(Action action)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallEveryFrame(action);
+            GetGTiming().gameObject.DelayCallEveryFrame(action);
         }
         public static void DelayCallEveryFrame<T>(Action<T> action, T t)
         {
-            Timing timing = GetGTiming();
-            timing.gameObject.DelayCallEveryFrame<T>(action, t);
+            GetGTiming().gameObject.DelayCallEveryFrame<T>(action, t);
         }
     }
 }

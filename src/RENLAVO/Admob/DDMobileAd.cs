@@ -22,7 +22,7 @@ namespace RENLAVO
 
 		public void UpdateAdPercentWithIni(DDIni ini)
 		{
-			Action<AdType> sUpdate = (type) => {
+			Action<AdType> updatePercent = (type) => {
 				int percent = ini.GetInt(type.ToString(), mAdPercents[type]);
 				if (percent != mAdPercents[type])
 					DDLog.Log("发现百分比控制", type, percent);
@@ -31,14 +31,14 @@ namespace RENLAVO
 					mAdPercents[type] = percent;
 			};
 
-			sUpdate(AdType.AdmobPage);
-			sUpdate(AdType.AdmobVideo);
+			updatePercent(AdType.AdmobPage);
+			updatePercent(AdType.AdmobVideo);
 
-			sUpdate(AdType.UnityPage);
-			sUpdate(AdType.UnityVideo);
+			updatePercent(AdType.UnityPage);
+			updatePercent(AdType.UnityVideo);
 
-			sUpdate(AdType.FacebookPage);
-			sUpdate(AdType.FacebookVideo);
+			updatePercent(AdType.FacebookPage);
+			updatePercent(AdType.FacebookVideo);
 		}
 		#endregion
 
@@ -530,9 +530,9 @@ namespace RENLAVO
 		// 这种情况基本上就是显示 you win 无限命元素拿到之后，之前正好点击了有个广告，有个广告延迟显示了，之后播放。
 		public void PageAdShow(Action<bool> aBonusAction = null)
 		{
-			if (sSkipFirstPageAd && mLastShowAdTime == 0)
+			if (mSkipFirstPageAd && mLastShowAdTime == 0)
 			{
-				sSkipFirstPageAd = false;
+				mSkipFirstPageAd = false;
 				if (aBonusAction != null)
 					aBonusAction(true);
 				return;
@@ -849,7 +849,7 @@ namespace RENLAVO
 			mLastShowAdTime = Time.realtimeSinceStartup;
 		}
 		#endregion
-		bool sSkipFirstPageAd = true;
+		bool mSkipFirstPageAd = true;
 		#endregion
 
 		float mLastShowAdTime = 0;

@@ -44,9 +44,6 @@ public class DDTouchSingle : MonoBehaviour
 			aTouch.DeltaPosition = aTouch.Position - mLastTouch.Position;
 		}
 
-		if (!testCallbackIsNull) {
-			testCallbackIsNull = true;
-		}
 		if (mCallback != null && (!mCallback(aTouch))) {
 			mIsMouse 	= false;
 			mIsTouch 	= false;
@@ -54,8 +51,6 @@ public class DDTouchSingle : MonoBehaviour
 		
 		mLastTouch = aTouch;
 	}
-
-	private bool testCallbackIsNull = false;
 
 	private void Update()
 	{
@@ -150,18 +145,18 @@ public class DDTouchSingle : MonoBehaviour
 		tmp.Position = touch.Position - zeroOffset;
 		tmp.DeltaPosition = touch.DeltaPosition;
 
-		float camra2DuiAspect	= DDCameraSizeRuntime.GetScreenAspect();
-		float dynamicScale 		= (camra2DuiAspect < 1) ? ( 1 / camra2DuiAspect ) : camra2DuiAspect;
+		float aspect	= DDCameraSizeRuntime.GetScreenAspect();
+		float dynamicScale 		= (aspect < 1) ? ( 1 / aspect ) : aspect;
 		
 		if(Screen.width < Screen.height)//竖屏状态
 		{
-			dynamicScale = (camra2DuiAspect < 1) 
+			dynamicScale = (aspect < 1) 
 				? (1280 * dynamicScale / Screen.height)
 					: 720 * dynamicScale / Screen.width;
 			
 		}else{//横屏状态
 			
-			dynamicScale = (camra2DuiAspect < 1) 
+			dynamicScale = (aspect < 1) 
 				? (1280 * dynamicScale / Screen.width)
 					: 720 * dynamicScale / Screen.height;
 		}

@@ -14,12 +14,12 @@ namespace RENLAVO
 
             float aspect = DDCameraSizeRuntime.GetScreenAspect();
             aspect = aspect >= 1 ? aspect : 1f / aspect;
-            float halfScreenWidth = (Screen.width < Screen.height ? 720 : 1280) * aspect;
-            float halfScreenHeight = (Screen.width < Screen.height ? 1280 : 720) * aspect;
-            halfScreenWidth += 4;
-            halfScreenHeight += 4;
-            float s1 = halfScreenWidth / sp.rect.width;
-            float s2 = halfScreenHeight / sp.rect.height;
+            float screenWidth = (Screen.width < Screen.height ? 720 : 1280) * aspect;
+            float screenHeight = (Screen.width < Screen.height ? 1280 : 720) * aspect;
+            screenWidth += 4;
+            screenHeight += 4;
+            float s1 = screenWidth / sp.rect.width;
+            float s2 = screenHeight / sp.rect.height;
             float s = Mathf.Max(s1, s2);
             transform.localScale = Vector3.one * s;
 

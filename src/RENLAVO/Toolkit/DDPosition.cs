@@ -89,13 +89,13 @@ namespace RENLAVO
                 Rect rect = sprite.rect;
                 float x = rect.x + rect.width * 0.5f;
                 float y = rect.y + rect.height * 0.5f;
-                float heightDivideWidth = DDCameraSizeRuntime.GetScreenAspect();
+                float aspect = DDCameraSizeRuntime.GetScreenAspect();
                 float xRatio = x / textureWidth;
                 float yRatio = (y - 120) / (textureHeight - 120);
 
                 float screenWidth;
                 float screenHeight;
-                if (heightDivideWidth < 1f)
+                if (aspect < 1f)
                 {
                     if (aParentWidth != 0)
                     {
@@ -150,14 +150,13 @@ namespace RENLAVO
                 Rect rect = sprite.rect;
                 float x = rect.x + rect.width * 0.5f;
                 float y = rect.y + rect.height * 0.5f;
-                float heightDivideWidth = DDCameraSizeRuntime.GetScreenAspect();
+                float aspect = DDCameraSizeRuntime.GetScreenAspect();
 
-                if (heightDivideWidth < 1)
+                if (aspect < 1)
                 {
-                    float xRatio = x / 1280.0f;
-
                     const float screenWidth = 1280.0f;
-                    float newWidth = screenWidth / heightDivideWidth;
+                    float xRatio = x / screenWidth;
+                    float newWidth = screenWidth / aspect;
 
                     x = newWidth * xRatio;
                     x -= newWidth / 2;
@@ -166,10 +165,9 @@ namespace RENLAVO
                 }
                 else
                 {
-                    float yRatio = y / 720.0f;
-
                     const float screenHeight = 720.0f;
-                    float newHeight = screenHeight * heightDivideWidth;
+                    float yRatio = y / screenHeight;
+                    float newHeight = screenHeight * aspect;
 
                     y = newHeight * yRatio;
                     y -= newHeight / 2;

@@ -12,7 +12,7 @@ namespace RENLAVO
         public static string APPSTORE_STOREID {
             get {
                 int a = APPSTORE_URL.IndexOf("/id");
-                a += "/ad".Length;
+                a += "/id".Length;
                 int b = APPSTORE_URL.IndexOf('?', a);
                 string vRet = null;
                 if (b > 0) {
