@@ -37,8 +37,7 @@ namespace RENLAVO
 
         public bool PageAdIsReady()
         {
-            bool isReady = Advertisement.isInitialized && Advertisement.IsReady("video");
-            return isReady;
+            return Advertisement.isInitialized && Advertisement.IsReady("video");
         }
 
         public bool PageAdIsShowing()

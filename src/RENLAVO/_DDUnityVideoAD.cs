@@ -37,8 +37,7 @@ namespace RENLAVO
 
         public bool RewardAdIsReady()
         {
-            bool isReady = Advertisement.isInitialized && Advertisement.IsReady("rewardedVideo");
-            return isReady;
+            return Advertisement.isInitialized && Advertisement.IsReady("rewardedVideo");
         }
 
         public bool RewardAdIsShowing()

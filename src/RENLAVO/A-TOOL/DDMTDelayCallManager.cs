@@ -62,43 +62,42 @@ namespace RENLAVO
             aAction();
         }
 
-        static Dictionary<IEnumerator, Action> mExecuteOnMainThread = new Dictionary<IEnumerator, Action>();
+        static Dictionary<IEnumerator, Action> sExecuteOnMainThread = new Dictionary<IEnumerator, Action>();
 
         void Update()
         {
 
-            lock (mExecuteOnMainThread)
+            lock (sExecuteOnMainThread)
             {
-                foreach (KeyValuePair<IEnumerator, Action> kv in mExecuteOnMainThread)
+                foreach (KeyValuePair<IEnumerator, Action> kv in sExecuteOnMainThread)
                 {
-                    Action aAction = kv.Value;
-                    aAction();
+                    kv.Value();
                 }
-                mExecuteOnMainThread.Clear();
+                sExecuteOnMainThread.Clear();
 
             }
         }
 
         public IEnumerator MTDelayCall(float aDelayTime, Action aAction)
         {
-            IEnumerator runa = _dontcallthisDelayCall(aDelayTime, aAction);
+            IEnumerator routine = _dontcallthisDelayCall(aDelayTime, aAction);
 
-            lock (mExecuteOnMainThread)
+            lock (sExecuteOnMainThread)
             {
-                mExecuteOnMainThread[runa] = () => {
-                    StartCoroutine(runa);
+                sExecuteOnMainThread[routine] = () => {
+                    StartCoroutine(routine);
                 };
 
             }
 
-            return runa;
+            return routine;
         }
 
         public void MTKillDelayCall(IEnumerator e)
         {
-            lock (mExecuteOnMainThread)
+            lock (sExecuteOnMainThread)
             {
-                mExecuteOnMainThread.Remove(e);
+                sExecuteOnMainThread.Remove(e);
                 StopCoroutine(e);
             }
 

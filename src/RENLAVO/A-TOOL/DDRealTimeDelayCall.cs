@@ -48,9 +48,8 @@ namespace RENLAVO
 
         public void DelayCall(float aDelayTime, Action aAction)
         {
-            float targetNow = Time.realtimeSinceStartup;
-            KeyValuePair<Action, float> kv = new KeyValuePair<Action, float>(aAction, targetNow + aDelayTime);
-            _Actions.Add(kv);
+            float now = Time.realtimeSinceStartup;
+            _Actions.Add(new KeyValuePair<Action, float>(aAction, now + aDelayTime));
         }
     }
 

@@ -33,8 +33,8 @@ namespace RENLAVO {
 				return true;
 			}
 			if (!GameObject.Find ("__DDShare__")) {
-				GameObject go0 = DDResourcesDD.Load ("DDShare") as GameObject;
-				GameObject go = GameObject.Instantiate (go0) as GameObject;
+				GameObject prefab = DDResourcesDD.Load ("DDShare") as GameObject;
+				GameObject go = GameObject.Instantiate (prefab);
 				go.name = "__DDShare__";
 				UnityEngine.Object.DontDestroyOnLoad (go);
 			}

@@ -15,8 +15,7 @@ public static class DDString
 {
 	public static string fromResourcesFile(string file)
 	{
-		var jsonText = (DDResourcesDD.Load(file) as TextAsset);
-		return jsonText.text;
+		return (DDResourcesDD.Load(file) as TextAsset).text;
 	}
 	
 	public static string fromWritableFile(string file)

@@ -38,20 +38,17 @@ public static class DDTransformExtension
 	//位置
 	public static void ddexSetX(this Transform transform, float x)
 	{
-		Vector3 temp = new Vector3(x, transform.position.y, transform.position.z);
-		transform.position = temp;
+		transform.position = new Vector3(x, transform.position.y, transform.position.z);
 	}
 	
 	public static void ddexSetY(this Transform transform, float y)
 	{
-		Vector3 temp = new Vector3(transform.position.x, y, transform.position.z);
-		transform.position = temp;
+		transform.position = new Vector3(transform.position.x, y, transform.position.z);
 	}
 	
 	public static void ddexSetZ(this Transform transform, float z)
 	{
-		Vector3 temp = new Vector3(transform.position.x, transform.position.y, z);
-		transform.position = temp;
+		transform.position = new Vector3(transform.position.x, transform.position.y, z);
 	}
 	
 	public static void ddexSetXY(this Transform transform, Vector3 position)
@@ -67,26 +64,22 @@ public static class DDTransformExtension
 	//本地位置
 	public static void ddexSetLocalX(this Transform transform, float x)
 	{
-		Vector3 temp = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
-		transform.localPosition = temp;
+		transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
 	}
 	
 	public static void ddexSetLocalY(this Transform transform, float y)
 	{
-		Vector3 temp = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
-		transform.localPosition = temp;
+		transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
 	}
 	
 	public static void ddexSetLocalZ(this Transform transform, float z)
 	{
-		Vector3 temp = new Vector3(transform.localPosition.x, transform.localPosition.y, z);
-		transform.localPosition = temp;
+		transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, z);
 	}
 
 	public static void ddexSetLocalXY(this Transform transform, Vector3 position)
 	{
-		Vector3 temp = new Vector3(position.x, position.y, transform.localPosition.z);
-		transform.localPosition = temp;
+		transform.localPosition = new Vector3(position.x, position.y, transform.localPosition.z);
 	}
 	
 	//本地偏移角度
@@ -141,20 +134,17 @@ public static class DDTransformExtension
 	//本地缩放尺寸
 	public static void ddexSetLocalScaleX(this Transform transform, float x)
 	{
-		Vector3 temp = new Vector3(x, transform.localScale.y, transform.localScale.z);
-		transform.localScale = temp;
+		transform.localScale = new Vector3(x, transform.localScale.y, transform.localScale.z);
 	}
 	
 	public static void ddexSetLocalScaleY(this Transform transform, float y)
 	{
-		Vector3 temp = new Vector3(transform.localScale.x, y, transform.localScale.z);
-		transform.localScale = temp;
+		transform.localScale = new Vector3(transform.localScale.x, y, transform.localScale.z);
 	}
 	
 	public static void ddexSetLocalScaleZ(this Transform transform, float z)
 	{
-		Vector3 temp = new Vector3(transform.localScale.x, transform.localScale.y, z);
-		transform.localScale = temp;
+		transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, z);
 	}
 	
 	public static bool ddexEqualsInHierarchy(this Transform transform, Transform other)

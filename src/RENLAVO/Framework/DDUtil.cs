@@ -49,7 +49,6 @@ public static class DDUtil
 		if (bytes == null) {
 			return "null";
 		}
-		string ret		= string.Empty;
 		string hexSet	= "0123456789ABCDEF";
 		var sb = new System.Text.StringBuilder(bytes.Length * 2 + 2);
 		sb.Append("0x");

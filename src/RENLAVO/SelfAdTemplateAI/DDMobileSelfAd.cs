@@ -188,7 +188,7 @@ namespace RENLAVO
             DDIni ini = new DDIni();
             ini.OpenFromString(text);
             mSelfAdPercent = ini.GetFloat(CONST_SELF_PERCENT_KEY, 0);
-            ((DDMobileAd)(object)DDInterface.sInstance.ad).UpdateAdPercentWithIni(ini);
+            ((DDMobileAd)DDInterface.sInstance.ad).UpdateAdPercentWithIni(ini);
 
             List<AdV2Caching> newAdIDSList = LoadAdCachingFromIni(ini);
             //保留原来的快取资料状况
@@ -220,9 +220,7 @@ namespace RENLAVO
         public static string GetJpgFileInSaveDir(string numid)
         {
             DDLog.Log("numid", numid);
-            string ret = null;
-            ret = "adv2_android_" + numid + ".jpg";
-            return ret;
+            return "adv2_android_" + numid + ".jpg";
         }
 
         private void StartJpgWWW(object aDownloadBatching)
@@ -504,8 +502,7 @@ namespace RENLAVO
             }
 
             string jpgFile = GetJpgFileInSaveDir(mAdIDSList[mLastPickIndex].numid);
-            string url = null;
-            url = mAdIDSList[mLastPickIndex].android_url;
+            string url = mAdIDSList[mLastPickIndex].android_url;
 
             Action<bool> closeFunc =
                 aIsBonus =>
@@ -522,7 +519,7 @@ namespace RENLAVO
                     {
                         Debug.LogException(e);
                     }
-                    ((DDMobileAd)(object)DDInterface.sInstance.ad).__UpdatePageAdShowTime();
+                    ((DDMobileAd)DDInterface.sInstance.ad).__UpdatePageAdShowTime();
 
                     CheckNeedRestartDownloadIni(false);
                 };
@@ -550,9 +547,9 @@ namespace RENLAVO
             public string iphone_url = string.Empty;
             public bool downloading;
 
-            public bool FromIni(DDIni ini, int indexFrom1)
+            public bool FromIni(DDIni ini, int index)
             {
-                string section = "item_" + indexFrom1;
+                string section = "item_" + index;
                 if (!ini.ContainsKey(section, "sorted_order"))
                 {
                     return false;
@@ -566,9 +563,9 @@ namespace RENLAVO
                 this.downloading = false;
                 return true;
             }
-            public void ToIni(DDIni ini, int indexFrom1)
+            public void ToIni(DDIni ini, int index)
             {
-                string section = "item_" + indexFrom1;
+                string section = "item_" + index;
                 ini.SetValue(section, "sorted_order", this.sorted_order);
                 ini.SetValue(section, "numid", this.numid);
                 ini.SetValue(section, "caching", this.caching);

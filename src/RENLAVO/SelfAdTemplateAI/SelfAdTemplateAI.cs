@@ -32,7 +32,7 @@ namespace RENLAVO
         bool mNeedCheckRealtimeSinceStartup = true;
         private int mDownloadClick = 0; //0 UnClick, 1 Click And WaitForClose, 2 Closed
         float mDownloadClickTime = 0;
-        float mLastTimeDelta = 0;
+        float mLastSpriteSwapTime = 0;
         float mRealtimeSinceStartup;
         Sprite mSpriteBG;
         float GetNowTime()
@@ -192,11 +192,10 @@ namespace RENLAVO
                 }
 
                 sSpriteBG = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-                object aResObj = DDResourcesDD.Load("SelfAdTemplate");
-                GameObject aPanel = aResObj as GameObject;
+                GameObject panel = DDResourcesDD.Load("SelfAdTemplate") as GameObject;
 
                 //实例化Panel，设置大小为相等，父节点一样
-                GameObject panelClone = (GameObject)GameObject.Instantiate(aPanel);
+                GameObject panelClone = GameObject.Instantiate(panel);
                 panelClone.transform.localScale = Vector3.one;
                 panelClone.transform.localPosition = Vector3.zero;
                 panelClone.transform.localRotation = Quaternion.identity;
@@ -237,13 +236,13 @@ namespace RENLAVO
                 }
             }
 
-            if (mLastTimeDelta == 0)
-                mLastTimeDelta = GetNowTime();
+            if (mLastSpriteSwapTime == 0)
+                mLastSpriteSwapTime = GetNowTime();
 
 
-            if (GetNowTime() >= mLastTimeDelta + 0.5f)
+            if (GetNowTime() >= mLastSpriteSwapTime + 0.5f)
             { //0.5s
-                mLastTimeDelta = GetNowTime();
+                mLastSpriteSwapTime = GetNowTime();
                 Sprite prevSprite = GetComponent<Image>().sprite;
                 if (prevSprite == GetSprite(0))
                     GetComponent<Image>().sprite = GetSprite(1);

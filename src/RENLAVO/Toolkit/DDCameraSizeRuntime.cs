@@ -16,13 +16,11 @@ namespace RENLAVO
         {
             if (Screen.width < Screen.height)
             {
-                float ar = (1f * Screen.width / Screen.height) / (9 / 16f);
-                return ar;
+                return (1f * Screen.width / Screen.height) / (9 / 16f);
             }
             else
             {
-                float ar = (1f * Screen.height / Screen.width) / (9 / 16f);
-                return ar;
+                return (1f * Screen.height / Screen.width) / (9 / 16f);
             }
         }
         void changeCameraSize()

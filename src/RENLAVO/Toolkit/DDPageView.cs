@@ -45,14 +45,12 @@ namespace RENLAVO
         {
             get
             {
-                RectTransform rect = ((RectTransform)transform);
-                return rect.ddexGetSize();
+                return ((RectTransform)transform).ddexGetSize();
             }
 
             set
             { 
-                RectTransform rect = ((RectTransform)transform);
-                rect.ddexSetSize(value);
+                ((RectTransform)transform).ddexSetSize(value);
             }
         }
 
@@ -73,9 +71,7 @@ namespace RENLAVO
         public RectTransform GetSubPage取子页(int indexFrom0起)
         {
             string pageName = "Viewport/Content" + "/Page" + indexFrom0起;
-            Transform trans = transform.Find(pageName);
-            RectTransform rect = trans as RectTransform;
-            return rect;
+            return transform.Find(pageName) as RectTransform;
         }
 
         void Start()
@@ -147,7 +143,6 @@ namespace RENLAVO
             }
             else if (mStatus == PageViewStatus.Attracting)
             {
-                RectTransform content = mScrollRect.content;
                 float targetH = GetPageHorizontalNormalizedPosition(mPageIndex第几页0起);
 
                 float currH = mScrollRect.horizontalNormalizedPosition;
@@ -458,13 +453,13 @@ namespace RENLAVO
                 float width = mScrollRect.viewport.ddexGetWidth();
                 float height = mScrollRect.viewport.ddexGetHeight();
                 float startX = (width - (mPageCount页数 - 1) * mIndicatorXOffsetX间隔) / 2;
-                float xindex = startX + mIndicatorXOffsetX间隔 * i;
-                float yindex = -height + mIndicatorYPosY位置底往上;
-                gb.GetComponent<RectTransform>().ddexSetPositionOfPivot设置位置(new Vector2(xindex, yindex));
+                float x = startX + mIndicatorXOffsetX间隔 * i;
+                float y = -height + mIndicatorYPosY位置底往上;
+                gb.GetComponent<RectTransform>().ddexSetPositionOfPivot设置位置(new Vector2(x, y));
             }
             string nameOfSelectdGameObject = "Indicator" + mPageIndex第几页0起;
-            RectTransform rectTranBySelf = mScrollRect.viewport.Find(nameOfSelectdGameObject) as RectTransform;
-            rectTranBySelf.GetComponent<Image>().color = mPageIndicatorHighLight页指示器高亮颜色;
+            RectTransform selectedIndicator = mScrollRect.viewport.Find(nameOfSelectdGameObject) as RectTransform;
+            selectedIndicator.GetComponent<Image>().color = mPageIndicatorHighLight页指示器高亮颜色;
         }
 
         /// <summary>
@@ -491,8 +486,8 @@ namespace RENLAVO
             }
             mLastHighLight = newPageIndex;
             string nameOfSelectdGameObject = "Indicator" + newPageIndex;
-            RectTransform rectTranBySelf = mScrollRect.viewport.Find(nameOfSelectdGameObject) as RectTransform;
-            rectTranBySelf.GetComponent<Image>().color = mPageIndicatorHighLight页指示器高亮颜色;
+            RectTransform selectedIndicator = mScrollRect.viewport.Find(nameOfSelectdGameObject) as RectTransform;
+            selectedIndicator.GetComponent<Image>().color = mPageIndicatorHighLight页指示器高亮颜色;
         }
 
         #region --- vars & properties

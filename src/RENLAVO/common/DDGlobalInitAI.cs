@@ -44,10 +44,9 @@ namespace RENLAVO
             if (FB.IsInitialized) {
                 FB.ActivateApp();
             } else {
-                InitDelegate aInitDelegate = () => {
+                FB.Init(() => {
                     FB.ActivateApp();
-                };
-                FB.Init(aInitDelegate);
+                });
             }
 
 
