@@ -1,4 +1,4 @@
-// Jobs 16-21: ads mediation, self-promotion ads, IAP, the AdIapDemoAI screen, statistics upload and the event log.
+// The framework's services: ads mediation, self-promotion ads, IAP, the AdIapDemoAI screen, statistics upload and the event log.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,7 +82,7 @@ public class FrameworkServicesTests
     }
 
     [Fact]
-    public void Job16_Ads_BannerRewardAndPageThroughTheMediation_ThenNoAds()
+    public void Ads_BannerRewardAndPageThroughTheMediation_ThenNoAds()
     {
         Fresh();
         DDAd ad = DDAd.sInstance;
@@ -181,7 +181,7 @@ public class FrameworkServicesTests
     }
 
     [Fact]
-    public void Job17_SelfAd_FromTheCache_DownloadOpensItsPage_WhileTheIniDownloadFailsAndRetries()
+    public void SelfAd_FromTheCache_DownloadOpensItsPage_WhileTheIniDownloadFailsAndRetries()
     {
         Fresh();
         CacheSelfAd("1003", true);
@@ -250,7 +250,7 @@ public class FrameworkServicesTests
     }
 
     [Fact]
-    public void Job18_Iap_InitNamesDeclinedBuyLinksAndAppNumberCheck()
+    public void Iap_InitNamesDeclinedBuyLinksAndAppNumberCheck()
     {
         World.Fresh();
         DDIap iap = DDIap.sInstance;
@@ -311,7 +311,7 @@ public class FrameworkServicesTests
     }
 
     [Fact]
-    public void Job19_DemoScreen_StartedOnItsOwn_IapAdsAndTogglesFromItsButtons()
+    public void DemoScreen_StartedOnItsOwn_IapAdsAndTogglesFromItsButtons()
     {
         World.FreshGame("Test");
         Game.Tap("OnIapInit");
@@ -345,7 +345,7 @@ public class FrameworkServicesTests
     }
 
     [Fact]
-    public void Job20_StartupAndResumeStatistics_SendTheDeviceParametersThroughDDWWW()
+    public void StartupAndResumeStatistics_SendTheDeviceParametersThroughDDWWW()
     {
         Fresh();
         float kept = 0;
@@ -385,7 +385,7 @@ public class FrameworkServicesTests
     }
 
     [Fact]
-    public void Job21_EventLog_ReachesFacebookAndAnalytics()
+    public void EventLog_ReachesFacebookAndAnalytics()
     {
         World.FreshGame();
         DDAnalytics.LogEvent("level up");

@@ -1,4 +1,4 @@
-// Jobs 22-31: delays, state machines, data and scene helpers, UI components, DDAssert, DDMsg, links, test scripts, UT mail.
+// The framework's tools: delays, state machines, data and scene helpers, UI components, DDAssert, DDMsg, links, test scripts, UT mail.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +23,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job22_DDDelay_TaggedOnceRepeatEveryFrame_KillAndDump()
+    public void DDDelay_TaggedOnceRepeatEveryFrame_KillAndDump()
     {
         World.Fresh();
         int once = 0, repeat = 0, frames = 0, arg = 0;
@@ -95,7 +95,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job23_DDFsm_EntersDefaultSwitchesWithData_AndASwitchInsideEnterLeavesTheFirstState()
+    public void DDFsm_EntersDefaultSwitchesWithData_AndASwitchInsideEnterLeavesTheFirstState()
     {
         var log = new List<string>();
         var fsm = new TestFsm();
@@ -145,7 +145,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job24_DataHelpers_FilesIniAndGlobalData()
+    public void DataHelpers_FilesIniAndGlobalData()
     {
         World.FreshGame();
         DDString.writeWritableFile("note.txt", "a longer text");
@@ -176,7 +176,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job25_SceneHelpers_PopupStackLayersClickableEventsAndPositionAt()
+    public void SceneHelpers_PopupStackLayersClickableEventsAndPositionAt()
     {
         World.FreshGame();
         DDLoadLevel.PushScene("pause");
@@ -214,7 +214,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job26_UiComponents_TouchBangStarsAndFrameAnimation()
+    public void UiComponents_TouchBangStarsAndFrameAnimation()
     {
         World.FreshGame();
         Image bang = Game.Find("DDShareComponents/iPhoneBang").GetComponent<Image>();
@@ -326,7 +326,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job27_DDAssert_FailedCheckCopiesTheMessageAndShowsOneBoxPerTwoFrames()
+    public void DDAssert_FailedCheckCopiesTheMessageAndShowsOneBoxPerTwoFrames()
     {
         World.Fresh();
         var clips = new List<string>();
@@ -362,7 +362,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job28_DDMsg_MessageAndConfirmBoxes()
+    public void DDMsg_MessageAndConfirmBoxes()
     {
         World.Fresh();
         var answers = new List<bool>();
@@ -377,7 +377,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job29_Links_TwitterPageAndTheEditorAndStandaloneFallbacks()
+    public void Links_TwitterPageAndTheEditorAndStandaloneFallbacks()
     {
         World.FreshGame();
         DDTwiter.OpenTwitterPage();
@@ -399,7 +399,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job30_TestScene_TestAndTutorialScripts()
+    public void TestScene_TestAndTutorialScripts()
     {
         World.FreshGame();
         int silver = GamePref.sInstance.YB银币;
@@ -430,7 +430,7 @@ public class FrameworkToolsTests
     }
 
     [Fact]
-    public void Job31_MailImpl_ComposeHandsTheMessageToTheAndroidPlugin()
+    public void MailImpl_ComposeHandsTheMessageToTheAndroidPlugin()
     {
         World.Fresh();
         string file = Path.Combine(Application.persistentDataPath, "shot.png");
