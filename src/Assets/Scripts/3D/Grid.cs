@@ -650,8 +650,8 @@ public class Grid : MonoBehaviour
         var ps_boom = GamePool.SpawnMyPS1000tBoom(this);
         ps_boom.transform.position = (_piece.pos + new Vector3(0, -40, 0)) / 100;
         ps_boom.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
-        var m_ps = ps_boom.main;
-        m_ps.startColor = _piece.lineComponet.color;
+        var boomMain = ps_boom.main;
+        boomMain.startColor = _piece.lineComponet.color;
         GamePool.SpawnAS1000tBoom(this);
         pieces[_piece.x, _piece.y] = null;
         Destroy(_piece.gameObject);

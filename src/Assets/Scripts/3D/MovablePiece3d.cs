@@ -25,7 +25,7 @@ public class MovablePiece3d : MonoBehaviour
             piece.x = newX;
             piece.y = newY;
             piece.pos = piece.grid.GetPosition(newX, newY);
-            Tweener myTweener = transform.DOLocalMove(piece.pos, time, false);
+            transform.DOLocalMove(piece.pos, time, false);
         }
     }
     public void MoveFormClouds(int newX, int newY)
@@ -44,7 +44,7 @@ public class MovablePiece3d : MonoBehaviour
             piece.x = newX;
             piece.y = newY;
             piece.pos = piece.root.GetHelp2position(newX, newY);
-            Tweener myTweener = transform.DOLocalMove(piece.pos, time, false);
+            transform.DOLocalMove(piece.pos, time, false);
 
         }
     }
@@ -53,7 +53,7 @@ public class MovablePiece3d : MonoBehaviour
     {
         float len = 1f;
         Transform model = transform.Find("model");
-        if (piece.type == 0 || piece.type == Grid.Piece3dType.num2k)
+        if (piece.type == Grid.Piece3dType.num2 || piece.type == Grid.Piece3dType.num2k)
         {
             model.transform.localRotation = Quaternion.Euler(new Vector3(0, 20, 0));
             pieceTweener = model.DORotate(new Vector3(0, -20, 0), len).SetLoops(-1, LoopType.Yoyo);

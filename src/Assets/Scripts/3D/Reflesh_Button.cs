@@ -1,6 +1,5 @@
 using RENLAVO;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class Reflesh_Button : MonoBehaviour {
@@ -55,7 +54,5 @@ public class Reflesh_Button : MonoBehaviour {
         });
 
     }
-
-    private static UnityAction oo;
 
 }

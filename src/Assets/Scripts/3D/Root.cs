@@ -103,8 +103,8 @@ public class Root : MonoBehaviour
     /// </summary>
     private Vector2[,] v2list;
 
-    private float weight;
-    private float high;
+    private float width;
+    private float height;
 
     private float wDistance;
     private float hDistance;
@@ -135,9 +135,6 @@ public class Root : MonoBehaviour
     private bool isFinishFirstStep;
     private Vector3 start;
     private Vector3 end;
-    private Vector3 mid;
-    private float line_length;
-    private float scale;
     private float angle;
     public GameObject bgCell;
     private List<int> flag_list = new List<int>() { 0, 1, 2, 3 };
@@ -184,10 +181,9 @@ public class Root : MonoBehaviour
             Cur_State = RootState.noReady;
         }, null);
 
-        float alpha = 1f;
         ParentIamge = parent.GetComponent<Image>();
         ParentIamge.DOFade(0, 0);
-        ParentIamge.DOFade(1, alpha).OnComplete(() =>
+        ParentIamge.DOFade(1, 1f).OnComplete(() =>
          {
              piece3dPrefabDict = new Dictionary<Piece3dType, GameObject>();
              myfingers = new List<GameObject>();
@@ -209,18 +205,9 @@ public class Root : MonoBehaviour
              StartCoroutine(fingerAnimation = FingerAnimation());
          });
 
-        Vector2 x2Button_Pos = new Vector2(0.2f, 0.8f);
-        Vector2 ClearButton_Pos = new Vector2(0.5f, 0.8f);
-        Vector2 RefreshButton_Pos = new Vector2(0.8f, 0.8f);
-
-        x2Button_Pos = DDPositionAt.getPositionAt(x2Button_Pos.x, x2Button_Pos.y);
-        x2Button.transform.localPosition = x2Button_Pos;
-
-        ClearButton_Pos = DDPositionAt.getPositionAt(ClearButton_Pos.x, ClearButton_Pos.y);
-        ClearButton.transform.localPosition = ClearButton_Pos;
-
-        RefreshButton_Pos = DDPositionAt.getPositionAt(RefreshButton_Pos.x, RefreshButton_Pos.y);
-        RefreshButton.transform.localPosition = RefreshButton_Pos;
+        x2Button.transform.localPosition = DDPositionAt.getPositionAt(0.2f, 0.8f);
+        ClearButton.transform.localPosition = DDPositionAt.getPositionAt(0.5f, 0.8f);
+        RefreshButton.transform.localPosition = DDPositionAt.getPositionAt(0.8f, 0.8f);
 
         x2Button.gameObject.SetActive(false);
         ClearButton.gameObject.SetActive(false);
@@ -234,51 +221,51 @@ public class Root : MonoBehaviour
 
     private void InitScreenWidthHieght()
     {
-        float[] ddqq = new float[6];
+        float[] ratioDiffs = new float[6];
         //以当前设备为基准，计算与机型宽高比差值
         float scaleP = (float)Screen.width / (float)Screen.height;
-        ddqq[0] = Mathf.Abs(0.75f - scaleP);
-        ddqq[1] = Mathf.Abs(0.671875f - scaleP);
-        ddqq[2] = Mathf.Abs(0.59375f - scaleP);
-        ddqq[3] = Mathf.Abs(0.5625f - scaleP);
-        ddqq[4] = Mathf.Abs(0.4864865f - scaleP);
-        ddqq[5] = Mathf.Abs(0.46153846f - scaleP);
+        ratioDiffs[0] = Mathf.Abs(0.75f - scaleP);
+        ratioDiffs[1] = Mathf.Abs(0.671875f - scaleP);
+        ratioDiffs[2] = Mathf.Abs(0.59375f - scaleP);
+        ratioDiffs[3] = Mathf.Abs(0.5625f - scaleP);
+        ratioDiffs[4] = Mathf.Abs(0.4864865f - scaleP);
+        ratioDiffs[5] = Mathf.Abs(0.46153846f - scaleP);
 
-        float min = ddqq[0];
-        for (int i = 0; i < ddqq.Length; i++)
+        float min = ratioDiffs[0];
+        for (int i = 0; i < ratioDiffs.Length; i++)
         {
-            if (ddqq[i] <= min)
+            if (ratioDiffs[i] <= min)
             {
-                min = ddqq[i];
+                min = ratioDiffs[i];
             }
         }
         //根据最接近当前设备宽高比的分辨率参数判断参数
-        if (min == ddqq[0])
+        if (min == ratioDiffs[0])
         {
             screenWidth = 960;
             screenHeight = 1160;
         }
-        else if (min == ddqq[1])
+        else if (min == ratioDiffs[1])
         {
             screenWidth = 860;
             screenHeight = 1160;
         }
-        else if (min == ddqq[2])
+        else if (min == ratioDiffs[2])
         {
             screenWidth = 760;
             screenHeight = 1160;
         }
-        else if (min == ddqq[3])
+        else if (min == ratioDiffs[3])
         {
             screenWidth = 720;
             screenHeight = 1160;
         }
-        else if (min == ddqq[4])
+        else if (min == ratioDiffs[4])
         {
             screenWidth = 720;
             screenHeight = 1360;
         }
-        else if (min == ddqq[5])
+        else if (min == ratioDiffs[5])
         {
             screenWidth = 720;
             screenHeight = 1440;
@@ -288,17 +275,13 @@ public class Root : MonoBehaviour
 
     private Vector2 GetTruePosition(float x, float y)
     {
-        float x1 = x / screenWidth + 0.5f;
-        float y1 = y / screenHeight + 0.5f;
-        Vector2 v2 = new Vector2(x1, y1);
-        return v2;
+        return new Vector2(x / screenWidth + 0.5f, y / screenHeight + 0.5f);
     }
 
     private void GetTrueDistance()
     {
         float x1 = 110 / screenWidth + 0.5f;
-        var cc = DDPositionAt.getCenter中心坐标();
-        float y1 = (110 - cc.y) / screenHeight + 0.5f;
+        float y1 = (110 - DDPositionAt.getCenter中心坐标().y) / screenHeight + 0.5f;
         var v2 = DDPositionAt.getPositionAt(x1, y1);
         wDistance = v2.x;
         hDistance = v2.y;
@@ -323,34 +306,34 @@ public class Root : MonoBehaviour
     {
         if (xdim == 1 && ydim == 2)
         {
-            weight = 110;
-            high = 0;
+            width = 110;
+            height = 0;
         }
         else if (xdim == 2 && ydim == 2)
         {
-            weight = 110;
-            high = 110;
+            width = 110;
+            height = 110;
         }
         else if (xdim == 3 && ydim == 3)
         {
-            weight = 220;
-            high = 220;
+            width = 220;
+            height = 220;
         }
         vlist = new Vector3[xdim, ydim];
         v2list = new Vector2[xdim, ydim];
 
-        float weightDistance = 0;
-        float highDistance = 0;
+        float widthDistance = 0;
+        float heightDistance = 0;
 
         for (int i = 0; i < xdim; i++)
         {
             for (int j = 0; j < ydim; j++)
             {
-                v2list[i, j] = new Vector2(-weight / 2f + weightDistance, -high / 2f + highDistance);
-                weightDistance += wDistance;
+                v2list[i, j] = new Vector2(-width / 2f + widthDistance, -height / 2f + heightDistance);
+                widthDistance += wDistance;
             }
-            weightDistance = 0;
-            highDistance += hDistance;
+            widthDistance = 0;
+            heightDistance += hDistance;
         }
         for (int i = 0; i < xdim; i++)
         {
@@ -512,9 +495,9 @@ public class Root : MonoBehaviour
             currentLine = GamePool.SpawnMyPSHelp粒子(this);
             currentLine.transform.localPosition = currentPiece3d.pos / 100;
             var muMain = currentLine.main;
-            muMain.startColor = (Color)currentPiece3d.lineComponet.color;
+            muMain.startColor = currentPiece3d.lineComponet.color;
             var muShape = currentLine.shape;
-            muShape.box = Vector3.one * 0;
+            muShape.box = Vector3.zero;
             currentPiece3d.lineComponet.line = currentLine;
             start = currentPiece3d.pos;
             if (DDPool.GetAudioEnabled())
@@ -527,7 +510,7 @@ public class Root : MonoBehaviour
             ps_YuanQuan.gameObject.SetGameObjectLayerForCreateGameObject(GameLayerMaskType.help);
             ps_YuanQuan.transform.position = currentPiece3d.pos / 100;
             var m_ps_YuanQuan = ps_YuanQuan.main;
-            m_ps_YuanQuan.startColor = (Color)currentPiece3d.lineComponet.color;
+            m_ps_YuanQuan.startColor = currentPiece3d.lineComponet.color;
             PsList_YuanQuan.Add(ps_YuanQuan);
             fingerList.Add(currentPiece3d);
             lineList.Add(currentLine);
@@ -578,18 +561,15 @@ public class Root : MonoBehaviour
         {
             if (canMovePieceList.Contains(currentPiece3d))
             {
-                end = (Vector3)currentPiece3d.pos;
+                end = currentPiece3d.pos;
             }
             else
             {
                 end = new Vector3(vector2.x, vector2.y, -100);
             }
-            mid = (start + (end - start) / 2) / 100;
-            currentLine.transform.localPosition = mid;
-            line_length = (end - start).magnitude;
-            scale = line_length / 100;
+            currentLine.transform.localPosition = (start + (end - start) / 2) / 100;
             var muShape = currentLine.shape;
-            muShape.box = new Vector3(0, 0, scale);
+            muShape.box = new Vector3(0, 0, (end - start).magnitude / 100);
             angle = Vector3.Angle(Vector3.left, (end - start) / 100);
             if (((end - start) / 100).y < 0)
             {
@@ -607,7 +587,7 @@ public class Root : MonoBehaviour
             currentLine = GamePool.SpawnMyPSHelp粒子(this);
             currentLine.transform.localPosition = currentPiece3d.pos / 100;
             var muMain = currentLine.main;
-            muMain.startColor = (Color)currentPiece3d.lineComponet.color;
+            muMain.startColor = currentPiece3d.lineComponet.color;
             currentPiece3d.lineComponet.line = currentLine;
             start = currentPiece3d.pos;
             fingerList.Add(currentPiece3d);
@@ -647,7 +627,7 @@ public class Root : MonoBehaviour
             ps_YuanQuan.gameObject.SetGameObjectLayerForCreateGameObject(GameLayerMaskType.help);
             ps_YuanQuan.transform.position = currentPiece3d.pos / 100;
             var m_ps_YuanQuan = ps_YuanQuan.main;
-            m_ps_YuanQuan.startColor = (Color)currentPiece3d.lineComponet.color;
+            m_ps_YuanQuan.startColor = currentPiece3d.lineComponet.color;
             PsList_YuanQuan.Add(ps_YuanQuan);
         }
         //返回操作
@@ -780,9 +760,9 @@ public class Root : MonoBehaviour
     {
         if (sixEffectList.Count > 0)
         {
-            foreach (var five in sixEffectList)
+            foreach (var effect in sixEffectList)
             {
-                GamePool.Despawn(five);
+                GamePool.Despawn(effect);
             }
             sixEffectList.Clear();
         }
@@ -860,14 +840,14 @@ public class Root : MonoBehaviour
                     .InitHelp(fingerList[i].x, fingerList[i].y, Piece3dType.empty, this);
             }
         }
-        ParticleSystem xiaohuozi = SpawnPiece(resultType);
+        ParticleSystem resultPiece = SpawnPiece(resultType);
         int lastIndex = fingerList.Count - 1;
         int x = fingerList[lastIndex].x;
         int y = fingerList[lastIndex].y;
 
-        xiaohuozi.transform.SetParent(transform, false);
-        xiaohuozi.transform.localPosition = fingerList[lastIndex].pos;
-        pieces3d[x, y] = xiaohuozi.GetComponent<GamePiece3d>();
+        resultPiece.transform.SetParent(transform, false);
+        resultPiece.transform.localPosition = fingerList[lastIndex].pos;
+        pieces3d[x, y] = resultPiece.GetComponent<GamePiece3d>();
         pieces3d[x, y].InitHelp(fingerList[lastIndex].x, fingerList[lastIndex].y, resultType, this);
         pieces3d[x, y].numberComponent.SetScore(resultType);
         pieces3d[x, y].lineComponet.SetColor();
@@ -880,7 +860,7 @@ public class Root : MonoBehaviour
             myStar.transform.SetParent(pieces3d[x, y].transform, false);
             myStar.transform.localPosition = Vector3.zero;
             var muMain = myStar.main;
-            muMain.startColor = (Color)pieces3d[x, y].lineComponet.color;
+            muMain.startColor = pieces3d[x, y].lineComponet.color;
         }
         if (!typeList.Contains(resultType))
         {
@@ -924,9 +904,9 @@ public class Root : MonoBehaviour
 
     private void SpawnEmptyAndInintPiece(ref GamePiece3d[,] _pieces, int _x, int _y, Piece3dType _type = Piece3dType.empty)
     {
-        var scc = Instantiate(piece3dPrefabDict[_type], transform);
-        scc.transform.localPosition = vlist[_x, _y];
-        _pieces[_x, _y] = scc.GetComponent<GamePiece3d>();
+        var empty = Instantiate(piece3dPrefabDict[_type], transform);
+        empty.transform.localPosition = vlist[_x, _y];
+        _pieces[_x, _y] = empty.GetComponent<GamePiece3d>();
         _pieces[_x, _y].InitHelp(_x, _y, _type, this);
     }
 
@@ -1085,10 +1065,8 @@ public class Root : MonoBehaviour
             }
             SetXdimYdim(2, 2);
             SetHelpPosition();
-            pieces3d = null;
-            pieces3d = new GamePiece3d[2, 2];
-            bgs3d = null;
-            bgs3d = new GameObject[2, 2];
+            pieces3d = new GamePiece3d[xdim, ydim];
+            bgs3d = new GameObject[xdim, ydim];
             Piece3dType type = Grid.Piece3dType.num2;
             for (int i = 0; i < xdim; i++)
             {
@@ -1115,8 +1093,7 @@ public class Root : MonoBehaviour
 
             SetXdimYdim(2, 2);
             SetHelpPosition();
-            pieces3d = null;
-            pieces3d = new GamePiece3d[2, 2];
+            pieces3d = new GamePiece3d[xdim, ydim];
             Piece3dType type = Grid.Piece3dType.num2;
             for (int i = 0; i < xdim; i++)
             {
@@ -1194,28 +1171,28 @@ public class Root : MonoBehaviour
 
     private bool FillStep()
     {
-        bool getTheEpmty = false;
+        bool moved = false;
         for (int y = xdim - 1; y > 0; y--)
         {
             for (int b = 0; b < ydim; b++)
             {
-                GamePiece3d scores = pieces3d[y, b];
-                if (scores != null && scores.isCanMoved())
+                GamePiece3d piece = pieces3d[y, b];
+                if (piece != null && piece.isCanMoved())
                 {
-                    GamePiece3d emptys = pieces3d[y - 1, b];
+                    GamePiece3d below = pieces3d[y - 1, b];
 
-                    if (emptys.type == Piece3dType.empty)
+                    if (below.type == Piece3dType.empty)
                     {
-                        Destroy(emptys.gameObject);
-                        scores.moveComponent.HelpMove(y - 1, b);
-                        pieces3d[y - 1, b] = scores;
+                        Destroy(below.gameObject);
+                        piece.moveComponent.HelpMove(y - 1, b);
+                        pieces3d[y - 1, b] = piece;
                         SpawnEmptyAndInintPiece(ref pieces3d, y, b, Piece3dType.empty);
-                        getTheEpmty = true;
+                        moved = true;
                     }
                 }
             }
         }
-        return getTheEpmty;
+        return moved;
     }
 
     public GameObject finger_Prefab;
@@ -1258,7 +1235,7 @@ public class Root : MonoBehaviour
             graphics.Add(ParentIamge);
             Image[] close_buttonImages = close_button.transform.GetComponentsInChildren<Image>();
             var starTweemers = sssstars.GetComponent<Stars>().GetStarTweemers();
-            var dfgGradient = sssstars.GetComponentsInChildren<Image>();
+            var starImages = sssstars.GetComponentsInChildren<Image>();
             foreach (var item in starTweemers)
             {
                 item.Kill(false);
@@ -1267,7 +1244,7 @@ public class Root : MonoBehaviour
             {
                 graphics.Add(item);
             }
-            foreach (var item in dfgGradient)
+            foreach (var item in starImages)
             {
                 graphics.Add(item);
             }
@@ -1339,27 +1316,27 @@ public class Root : MonoBehaviour
                 var ps = GamePool.SpawnMyX2Effect_Green(this);
                 ps.gameObject.SetGameObjectLayerForCreateGameObject(GameLayerMaskType.help);
                 ps.transform.localPosition = currentPiece3d.pos / 100 + new Vector3(0, 0, -1);
-                var ps_main = ps.GetComponent<ParticleSystem>().main;
-                ps_main.startColor = (Color)currentPiece3d.lineComponet.color;
+                var ps_main = ps.main;
+                ps_main.startColor = currentPiece3d.lineComponet.color;
                 var ps_child = ps.GetComponentsInChildren<ParticleSystem>();
                 for (int i = 1; i < ps_child.Length; i++)
                 {
                     var ps_child_main = ps_child[i].main;
-                    ps_child_main.startColor = (Color)ColorTable.Instance.LineTypeColorDict[newPieceType];
+                    ps_child_main.startColor = ColorTable.Instance.LineTypeColorDict[newPieceType];
                 }
                 float x2Time = 1f;
                 currentPiece3d.transform.DOScale(0, x2Time * 0.5f);
                 yield return new WaitForSeconds(x2Time * 0.5f);
                 GamePool.Despawn(currentPiece3d);
-                var m_ps = SpawnPiece(newPieceType);
-                m_ps.transform.SetParent(transform, false);
-                m_ps.transform.localPosition = currentPiece3d.pos;
-                m_ps.transform.localScale = Vector3.zero;
-                m_ps.transform.DOScale(1, x2Time * 0.5f).SetEase(Ease.InOutSine).OnComplete(() =>
+                var newPiece = SpawnPiece(newPieceType);
+                newPiece.transform.SetParent(transform, false);
+                newPiece.transform.localPosition = currentPiece3d.pos;
+                newPiece.transform.localScale = Vector3.zero;
+                newPiece.transform.DOScale(1, x2Time * 0.5f).SetEase(Ease.InOutSine).OnComplete(() =>
                 {
-                    m_ps.transform.DOScale(1.2f, x2Time * 0.5f).SetEase(Ease.Flash, 2, 1);
+                    newPiece.transform.DOScale(1.2f, x2Time * 0.5f).SetEase(Ease.Flash, 2, 1);
                 });
-                pieces3d[x, y] = m_ps.GetComponent<GamePiece3d>();
+                pieces3d[x, y] = newPiece.GetComponent<GamePiece3d>();
                 pieces3d[x, y].InitHelp(x, y, newPieceType, this);
                 pieces3d[x, y].numberComponent.SetScore(newPieceType);
                 pieces3d[x, y].lineComponet.SetColor();
@@ -1404,13 +1381,12 @@ public class Root : MonoBehaviour
 
             #region 锤子动画
             float time = 0.3f;
-            float needTime = 0.22222222f * time;
-            needTime = 0.08f;
+            float needTime = 0.08f;
             GameObject go = Instantiate(ChuiZi1000t, transform);
             go.SetGameObjectLayerForCreateGameObject(GameLayerMaskType.help);
             go.transform.localScale = Vector3.one * 50;
             go.transform.localPosition = currentPiece3d.pos + new Vector3(0, 450, 0);
-            go.transform.DOLocalMove(currentPiece3d.pos + new Vector3(0, 30, 0), 0.3f).OnComplete(() =>
+            go.transform.DOLocalMove(currentPiece3d.pos + new Vector3(0, 30, 0), time).OnComplete(() =>
             {
                 go.transform.DOLocalMove(currentPiece3d.pos - new Vector3(0, 30, 0), needTime);
                 currentPiece3d.transform.DOScaleY(0.2f, needTime);
@@ -1426,8 +1402,8 @@ public class Root : MonoBehaviour
             ps_boom.gameObject.SetGameObjectLayerForCreateGameObject(GameLayerMaskType.help);
             ps_boom.transform.position = (currentPiece3d.pos + new Vector3(0, -40, 0)) / 100;
             ps_boom.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
-            var m_ps = ps_boom.main;
-            m_ps.startColor = (Color)currentPiece3d.lineComponet.color;
+            var boomMain = ps_boom.main;
+            boomMain.startColor = currentPiece3d.lineComponet.color;
             GamePool.Despawn(pieces3d[x, y]);
             GamePool.SpawnAS1000tBoom(this);
             float dTime = 0.5f;
@@ -1493,8 +1469,8 @@ public class Root : MonoBehaviour
         }
         foreach (var go in pieces3d)
         {
-            Vector3 v2pos = new Vector3(UnityEngine.Random.Range(-360f, 360f), UnityEngine.Random.Range(-520f, 640f), -100);
-            Vector3[] paths = new Vector3[] { v2pos, RefreshButton.transform.localPosition + new Vector3(0, 0, -100) };
+            Vector3 randomV3 = new Vector3(UnityEngine.Random.Range(-360f, 360f), UnityEngine.Random.Range(-520f, 640f), -100);
+            Vector3[] paths = new Vector3[] { randomV3, RefreshButton.transform.localPosition + new Vector3(0, 0, -100) };
             go.transform.DOLocalPath(paths, time, PathType.CatmullRom, PathMode.Full3D, 10);
             go.transform.DOScale(0, time);
         }
@@ -1542,8 +1518,8 @@ public class Root : MonoBehaviour
                     pieces3d[x, y].lineComponet.SetColor();
                     pieces3d[x, y].lineComponet.line = null;
                 }
-                Vector3 v2pos = new Vector3(UnityEngine.Random.Range(-360f, 360f), UnityEngine.Random.Range(-520f, 640f), -100);
-                Vector3[] paths = new[] { v2pos, pieces3d[x, y].pos };
+                Vector3 randomV3 = new Vector3(UnityEngine.Random.Range(-360f, 360f), UnityEngine.Random.Range(-520f, 640f), -100);
+                Vector3[] paths = new[] { randomV3, pieces3d[x, y].pos };
                 pieces3d[x, y].transform.DOLocalPath(paths, time, PathType.CatmullRom, PathMode.Full3D, 10);
                 pieces3d[x, y].transform.DOScale(1, time);
             }

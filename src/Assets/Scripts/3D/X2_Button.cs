@@ -1,6 +1,5 @@
 using RENLAVO;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class X2_Button : MonoBehaviour {
@@ -54,7 +53,5 @@ public class X2_Button : MonoBehaviour {
         }
       
     }
-
-    private static UnityAction ov;
 
 }
