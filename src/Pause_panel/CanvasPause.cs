@@ -17,7 +17,7 @@ public class CanvasPause : MonoBehaviour {
     Vector3 startPos;
     Image ABG;
     float flash_time = 0.3f;
-    bool Button_Scale_finish = false;
+    bool Button_Scaling = false;
     public RectTransform Pause_panel;
     public Sprite muteSprite;
     public Sprite musicSprite;
@@ -65,34 +65,34 @@ public class CanvasPause : MonoBehaviour {
 
     #region BUTTON_CLICK
     void Click_Close_Button() {
-        if (!Button_Scale_finish) {
+        if (!Button_Scaling) {
             //button音效
             GamePool.SpawnButtonAudio(this);
-            Button_Scale_finish = true;
+            Button_Scaling = true;
 
             Tweener tween = Close_Button.transform.Find("Image").GetComponent<Image>().DOFade(0.5f, flash_time).SetEase(Ease.InOutFlash, 2, 0f);
             tween.OnComplete(delegate () {
-                ((Image)transform.gameObject.GetComponent<Image>()).DOFade(0, time);
+                transform.gameObject.GetComponent<Image>().DOFade(0, time);
                 Tweener child_tween = Pause_panel.DOLocalMove(startPos, time).SetEase(Ease.InBack, 2, 0f);
                 child_tween.OnComplete(delegate () {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDLoadLevel.PopScene(1);
                 });
             });
         }
     }
     void Click_Continue_Button() {
-        if (!Button_Scale_finish) {
-            Button_Scale_finish = true;
+        if (!Button_Scaling) {
+            Button_Scaling = true;
             //button音效
             GamePool.SpawnButtonAudio(this);
 
             Tweener tween = Resume_Button.transform.Find("Image").GetComponent<Image>().DOFade(0.5f, flash_time).SetEase(Ease.InOutFlash, 2, 0f);
             tween.OnComplete(delegate () {
-                ((Image)transform.gameObject.GetComponent<Image>()).DOFade(0, time);
+                transform.gameObject.GetComponent<Image>().DOFade(0, time);
                 Tweener child_tween = Pause_panel.DOLocalMove(startPos, time);
                 child_tween.OnComplete(delegate () {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDLoadLevel.PopScene(1);
                 });
 
@@ -100,33 +100,33 @@ public class CanvasPause : MonoBehaviour {
         }
     }
     void Click_ReStart_Button() {
-        if (!Button_Scale_finish) {
-            Button_Scale_finish = true;
+        if (!Button_Scaling) {
+            Button_Scaling = true;
             //button音效
             GamePool.SpawnButtonAudio(this);
 
             Tweener tween = Restart_Button.transform.Find("Image").GetComponent<Image>().DOFade(0.5f, flash_time).SetEase(Ease.InOutFlash, 2, 0f);
             tween.OnComplete(delegate () {
-                ((Image)transform.gameObject.GetComponent<Image>()).DOFade(0, time);
+                transform.gameObject.GetComponent<Image>().DOFade(0, time);
                 Tweener child_tween = Pause_panel.DOLocalMove(startPos, time);
                 child_tween.OnComplete(delegate () {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDLoadLevel.LoadRoot("level");
                 });
             });
         }
     }
     void Click_Home_Button() {
-        if (!Button_Scale_finish) {
-            Button_Scale_finish = true;
+        if (!Button_Scaling) {
+            Button_Scaling = true;
             //button音效
             GamePool.SpawnButtonAudio(this);
             Tweener tween = Home_Button.transform.Find("Image").GetComponent<Image>().DOFade(0.5f, flash_time).SetEase(Ease.InOutFlash, 2, 0f);
             tween.OnComplete(delegate () {
-                ((Image)transform.gameObject.GetComponent<Image>()).DOFade(0, time);
+                transform.gameObject.GetComponent<Image>().DOFade(0, time);
                 Tweener child_tween = Pause_panel.DOLocalMove(startPos, time);
                 child_tween.OnComplete(delegate () {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDLoadLevel.LoadRoot("main");
                 });
             });
@@ -135,8 +135,8 @@ public class CanvasPause : MonoBehaviour {
     float parentButtonSize = 1.2f;
     float parentButtonTime = .5f;
     public void Click_Music_Button() {
-        if (!Button_Scale_finish) {
-            Button_Scale_finish = true;
+        if (!Button_Scaling) {
+            Button_Scaling = true;
 
             //音乐验证
             GamePool.SpawnButtonAudio(this);
@@ -156,30 +156,30 @@ public class CanvasPause : MonoBehaviour {
 
             Tweener tween = musicImage.transform.DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2, 0f);
             tween.OnComplete(delegate () {
-                Button_Scale_finish = false;
+                Button_Scaling = false;
             });
         }
     }
     void Click_Share_Button() {
-        if (!Button_Scale_finish) {
-            Button_Scale_finish = true;
+        if (!Button_Scaling) {
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
 
             Tweener tween = Share_Button.transform.Find("Image").DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2, 0f);
             tween.OnComplete(delegate () {
-                Button_Scale_finish = false;
+                Button_Scaling = false;
                 DDShare.DoShareNative();
             });
         }
     }
 
     void Click_AppStore_Button() {
-        if (!Button_Scale_finish) {
-            Button_Scale_finish = true;
+        if (!Button_Scaling) {
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
             Tweener tween = AppStore_Button.transform.Find("Image").DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2, 0f);
             tween.OnComplete(delegate () {
-                Button_Scale_finish = false;
+                Button_Scaling = false;
                 DDMoreApps.Open();
             });
         }

@@ -232,7 +232,7 @@ public class CanvasSignIn :MonoBehaviour {
 
         GamePool.Spawn_Store_SignIn_Item_Music(this);
 
-        GameObject item = Instantiate(reward, this.transform) as GameObject;
+        GameObject item = Instantiate(reward, this.transform);
         Image itemImage = item.GetComponent<Image>();
         itemImage.DOFade(0, 0);
         item.transform.localPosition = -Vector3.forward * zPix;

@@ -18,7 +18,7 @@ public class CanvasGameover : MonoBehaviour
 	void Awake () {
         startPos = DDPositionAt.getPositionAt(.5f, 1.5f, true) + DDPositionAt.getCenter中心坐标(true);
 	}
-    bool  Button_Scale_finish = false;
+    bool  Button_Scaling = false;
     public Sprite muteSprite;
     public Sprite musicSprite;
     public Image musicImage;
@@ -84,11 +84,11 @@ public class CanvasGameover : MonoBehaviour
     public void Click_Close_Button()
     {
 
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
             ///音效
             GamePool.SpawnButtonAudio(this); 
-            Button_Scale_finish = true;
+            Button_Scaling = true;
 
             Abg_image.DOFade(0, time);
 
@@ -97,7 +97,7 @@ public class CanvasGameover : MonoBehaviour
             {
                 root.transform.DOLocalMove(startPos, time).SetEase(Ease.InBack, 2f, -1f).OnComplete(() =>
                 {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDLoadLevel.LoadRoot("main");
                 });
             });
@@ -107,13 +107,13 @@ public class CanvasGameover : MonoBehaviour
 
     public void Click_Continue_Button()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
             GamePool.SpawnButtonAudio(this);
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             continueBt.transform.Find("Image").GetComponent<Image>().DOFade(.5f, flash_time).SetEase(Ease.Flash, 2f, 0f).OnComplete(() =>
                     {
-                        Button_Scale_finish = false;
+                        Button_Scaling = false;
 
                         DDAd.sInstance.RewardAdShow((bool aSuccess) =>
                         {
@@ -140,10 +140,10 @@ public class CanvasGameover : MonoBehaviour
 
     public void Click_ReStart_Button()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
             GamePool.SpawnButtonAudio(this);
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             Abg_image.DOFade(0, time);
 
 
@@ -151,7 +151,7 @@ public class CanvasGameover : MonoBehaviour
             {
                 root.transform.DOLocalMove(startPos, time).OnComplete(() =>
                 {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDLoadLevel.LoadRoot("level");
                 });
             });
@@ -160,9 +160,9 @@ public class CanvasGameover : MonoBehaviour
 
     public void Click_Music_Button()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             ///音效
             GamePool.SpawnButtonAudio(this); 
             if (DDPool.GetAudioEnabled() && DDPool.GetMusicEnabled())
@@ -180,33 +180,33 @@ public class CanvasGameover : MonoBehaviour
             musicImage.SetNativeSize();
             musicBt.transform.Find("Image").DOScale(1.2f, .5f).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
             {
-                Button_Scale_finish = false;
+                Button_Scaling = false;
             });
         }
     }
 
     public void Click_Share_Button()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
             shareBt.transform.Find("Image").DOScale(1.2f, .5f).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
             {
-                Button_Scale_finish = false;
+                Button_Scaling = false;
                 DDShare.DoShareNative(null);
             });
         }
     }
     void Click_AppStore_Button()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
             appStBt.transform.Find("Image").DOScale(1.2f, .5f).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
             {
-                Button_Scale_finish = false;
+                Button_Scaling = false;
                 DDMoreApps.Open();
             });
         }

@@ -36,7 +36,7 @@ public class CanvasMain : MonoBehaviour
     /// <summary>
     /// 菜单动画
     /// </summary>
-    bool Button_Scale_finish = false;
+    bool Button_Scaling = false;
     bool allSignIned = false;
 	void Start ()
     {
@@ -292,10 +292,10 @@ public class CanvasMain : MonoBehaviour
 
     void ClickMusicButton()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
             
-            Button_Scale_finish = true;
+            Button_Scaling = true;
            
             GamePool.SpawnButtonAudio(this); 
             if (DDPool.GetAudioEnabled() && DDPool.GetMusicEnabled())  //关闭音乐
@@ -310,50 +310,50 @@ public class CanvasMain : MonoBehaviour
                 DDPool.PlayMusic("Music/main_Bg_music", true, false);
                 musicImage.sprite = musicSprite;
             }
-            musicImage.GetComponent<Image>().SetNativeSize();
+            musicImage.SetNativeSize();
             ///动画
             musicImage.transform.DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
                 {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                 });
         }
     }
 
         public void ClickShareButton()
         {
-            if (!Button_Scale_finish)
+            if (!Button_Scaling)
         {
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
             shareBt.transform.Find("Image").DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
                 {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDShare.DoShareNative(null);
                 });
         }
     }
     void ClickHelpButton()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
             helpBt.transform.Find("Image").DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
                 {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDLoadLevel.PushScene("help");
                 });
         }
     }
     void ClickAppStoreButton()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
             appstBt.transform.Find("Image").DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
                 {
-                    Button_Scale_finish = false;
+                    Button_Scaling = false;
                     DDMoreApps.Open();
                 });
         }
@@ -361,13 +361,13 @@ public class CanvasMain : MonoBehaviour
 
     void ClickAppariseButton()
     {
-        if (!Button_Scale_finish)
+        if (!Button_Scaling)
         {
-            Button_Scale_finish = true;
+            Button_Scaling = true;
             GamePool.SpawnButtonAudio(this);
             aapraiseBt.transform.Find("Image").DOScale(parentButtonSize, parentButtonTime).SetEase(Ease.InOutFlash, 2f, 0f).OnComplete(() =>
             {
-                Button_Scale_finish = false;
+                Button_Scaling = false;
 
                 DDReview.Review评论评星();
             });

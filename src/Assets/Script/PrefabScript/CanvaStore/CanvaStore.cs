@@ -54,8 +54,8 @@ public class CanvaStore : MonoBehaviour
 
     void Awake()
     {
-        startPos = (Vector3)DDPositionAt.getPositionAt(0.5f, 1.5f, true) + DDPositionAt.getCenter中心坐标(true);
-        endPos = (Vector3)DDPositionAt.getPositionAt(0.5f, -0.5f, true);
+        startPos = DDPositionAt.getPositionAt(0.5f, 1.5f, true) + DDPositionAt.getCenter中心坐标(true);
+        endPos = DDPositionAt.getPositionAt(0.5f, -0.5f, true);
     }
 
     // Use this for initialization
