@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-15: the game as a person plays it, from the player's scenes, through taps, drags, keys and alerts; and the level's chain rule.
-public class GameJobsTests
+// The game as a person plays it, from the player's scenes, through taps, drags, keys and alerts; and the level's chain rule.
+public class GamePlayTests
 {
     // The main menu after start-up, the sign-in popup of a new day closed (aFresh: a new save, else the same save relaunched).
     static void Menu(bool aFresh = true)
@@ -95,7 +95,7 @@ public class GameJobsTests
 
 
     [Fact]
-    public void Job01_StartUp_RegistersTheStoreShowsTheBannerBestScoreSignInMarkAndMusic()
+    public void StartUp_RegistersTheStoreShowsTheBannerBestScoreSignInMarkAndMusic()
     {
         World.FreshGame();
         GamePref.sInstance.BestScore = 512;
@@ -116,7 +116,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job02_MusicSwitch_StopsAndStartsSwapsTheIconAndHoldsAcrossScenes()
+    public void MusicSwitch_StopsAndStartsSwapsTheIconAndHoldsAcrossScenes()
     {
         Menu();
         Game.Tap("Music_Button");
@@ -151,7 +151,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job03_StartButton_OpensTheTutorialTheFirstTimeThenTheLevel()
+    public void StartButton_OpensTheTutorialTheFirstTimeThenTheLevel()
     {
         Menu();
         Game.Tap("Start_Button");
@@ -168,7 +168,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job04_Tutorial_WalkedToItsEnd_AFailedStepDealtAgain_ThenTheLevelAndLaterTheCloseButton()
+    public void Tutorial_WalkedToItsEnd_AFailedStepDealtAgain_ThenTheLevelAndLaterTheCloseButton()
     {
         Menu();
         Game.Tap("Start_Button");
@@ -220,7 +220,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job05_LevelMerge_UpdatesTheScoreAndBestScoreLabels_TheColumnsFallAndRefillFromTheTop()
+    public void LevelMerge_UpdatesTheScoreAndBestScoreLabels_TheColumnsFallAndRefillFromTheTop()
     {
         Level(aBest: 103);
         Assert.Equal("103", Game.TextOf("BestScore"));
@@ -265,7 +265,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job06_Items_ASavedCountIsUsedAndItsLabelFollows_AtZeroARewardAd()
+    public void Items_ASavedCountIsUsedAndItsLabelFollows_AtZeroARewardAd()
     {
         Level(aItems: 1);
         string board = NoMove + "2 2 4 16 32";
@@ -317,7 +317,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job07_LevelUp_TheLowestNumberLeavesAndTheUndoButtonGoesWithTheHistory()
+    public void LevelUp_TheLowestNumberLeavesAndTheUndoButtonGoesWithTheHistory()
     {
         Level();
         Put(NoMove + "512 512 2 2 8", 0);
@@ -334,7 +334,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job08_GameOver_ShowsScoreAndBest_ContinueDealsABoardWithAMove_RestartDealsANewLevel_CloseGoesToTheMenu()
+    public void GameOver_ShowsScoreAndBest_ContinueDealsABoardWithAMove_RestartDealsANewLevel_CloseGoesToTheMenu()
     {
         Grid first = Level(aBest: 120);
         GameOver(50);
@@ -363,7 +363,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job09_Pause_CloseAndResumeReturn_RestartDealsAgain_HomeGoesToTheMenu()
+    public void Pause_CloseAndResumeReturn_RestartDealsAgain_HomeGoesToTheMenu()
     {
         Grid first = Level();
         Put(NoMove + "2 2 4 16 32", 30);
@@ -393,7 +393,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job10_DailySignIn_TheNextDaysRewardMarksAndCountdown_NoSecondClaimTheSameDay()
+    public void DailySignIn_TheNextDaysRewardMarksAndCountdown_NoSecondClaimTheSameDay()
     {
         World.FreshGame();
         GamePref pref = GamePref.sInstance;
@@ -427,7 +427,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job11_Store_DeclinedGivesAMessage_ApprovedGivesThePack_AnAdGivesOne_Store2UndoPack()
+    public void Store_DeclinedGivesAMessage_ApprovedGivesThePack_AnAdGivesOne_Store2UndoPack()
     {
         Menu();
         Game.Tap("Store_Button");
@@ -461,7 +461,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job12_Share_FromTheMenuThePauseAndTheGameOver_SharesAScreenshotWithTheAppLinks()
+    public void Share_FromTheMenuThePauseAndTheGameOver_SharesAScreenshotWithTheAppLinks()
     {
         Menu();
         Game.Tap("Share_Button");
@@ -485,7 +485,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job13_MoreApps_AsksFirst_YesOpensTheDeveloperPage()
+    public void MoreApps_AsksFirst_YesOpensTheDeveloperPage()
     {
         Menu();
         Game.Tap("AppStore_Button");
@@ -499,7 +499,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job14_Rate_AsksFirst_YesOpensTheGamesStorePage()
+    public void Rate_AsksFirst_YesOpensTheGamesStorePage()
     {
         Menu();
         Game.Tap("Praise_Button");
@@ -510,7 +510,7 @@ public class GameJobsTests
     }
 
     [Fact]
-    public void Job15_EscapeKey_AsksToQuit_NoStays_YesLeaves()
+    public void EscapeKey_AsksToQuit_NoStays_YesLeaves()
     {
         Menu();
         Game.Key(KeyCode.Escape);
